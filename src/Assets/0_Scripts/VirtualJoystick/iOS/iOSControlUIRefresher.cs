@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class iOSControlUIRefresher : MonoBehaviour {
+	void Start(){
+	}
+	void Update(){
+	}
+}

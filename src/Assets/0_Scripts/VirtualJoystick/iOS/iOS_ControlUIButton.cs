@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class iOS_ControlUIButton : ControlUI {
+
+	public override void SetSprite(){}
+	public override void SetUIPos(){}
+}

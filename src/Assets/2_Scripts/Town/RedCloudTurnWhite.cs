@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class RedCloudTurnWhite : MonoBehaviour {
+	void Start () {
+	}
+	
+	void Update () {
+	
+	}
+}

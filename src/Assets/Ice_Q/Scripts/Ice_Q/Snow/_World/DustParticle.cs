@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class DustParticle : PoolObject
+{
+    public override void OnObjectReuse()
+    {
+        GetComponentInChildren<ParticleSystem>().Play();
+    }
+}

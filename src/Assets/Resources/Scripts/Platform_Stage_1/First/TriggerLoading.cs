@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class TriggerLoading : MonoBehaviour 
+{
+	public void LoadGame()
+	{
+		TitleScreenManager.loadNow = true;
+	}
+
+}

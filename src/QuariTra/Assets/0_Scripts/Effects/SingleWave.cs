@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class SingleWave : PoolObject
+{
+	void Start () {
+	
+	}
+
+	void Update () {
+	
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class EndHintRandomizer : MonoBehaviour {
+
+	
+	void Start () {
+		transform.position += new Vector3(1,0,0) * Random.Range(-125,125);
+	}
+}

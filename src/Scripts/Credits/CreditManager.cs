@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class CreditManager : MonoBehaviour
+{
+
+	void Start()
+	{
+	
+	}
+
+	void Update()
+	{
+	
+	}
+}

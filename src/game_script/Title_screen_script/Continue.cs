@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class Continue : ManuOptions {
+	public override void Activate () {
+		GameController.isPause = false;
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class ManuOptions : MonoBehaviour {
+
+	public virtual void Activate () {
+	
+	}
+}

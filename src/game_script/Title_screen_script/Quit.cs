@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class Quit : ManuOptions {
+	
+	public override void Activate () {
+		Application.Quit();
+	}
+}
