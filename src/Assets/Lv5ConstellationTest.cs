@@ -26,7 +26,7 @@ public class Lv5ConstellationTest : MonoBehaviour {
 		GetComponent<SpriteRenderer> ().color = new Color (1, 1, 1, brightness);
 		
 		if((Vector3.Distance(playerTr[player1].position, myTr.position) < chargeRange) || (Vector3.Distance(playerTr[player2].position, myTr.position) < chargeRange)){
-			if(CharControl_upanddown2.myEndState == CharControl_upanddown2.EndState.NORMAL){
+			if(CharControl_upanddown2.myEndState == CharControl_upanddown2.EndState.NONE){
 				Recharging();
 			}
 		}

@@ -171,7 +171,7 @@ public class SymbolActivateStar : MonoBehaviour {
                Vector3.Distance(playerTr[B].position, myTr.position) < chargeRange)
             {
                
-                    if (CharControl_upanddown2.myEndState == CharControl_upanddown2.EndState.FLYING)
+                    if (CharControl_upanddown2.myEndState == CharControl_upanddown2.EndState.NONE)
                     {
                         ToRecharging();
                        

@@ -55,7 +55,7 @@ public class Camera_3D : MonoBehaviour {
 	
 	private void CameraYPos()
 	{
-		if (CharacterManager.gameStage == CharacterManager.GameStage.START) {
+		if (CharacterManager.gameStage == CharacterManager.STAGE.PRE) {
 			yPosSet = yPosMin;
 		}
 		else {
@@ -86,7 +86,7 @@ public class Camera_3D : MonoBehaviour {
 		
 	private Vector3 MidPos() {
 		
-		if (CharacterManager.gameStage == CharacterManager.GameStage.START) {
+		if (CharacterManager.gameStage == CharacterManager.STAGE.PRE) {
 			if(!fallIntoCamera) {
 				if(char1.position.z < myTr.position.z - cameraUpOffset) {
 					fallIntoCamera = true;

@@ -45,7 +45,7 @@ public class LightUpIsland : MonoBehaviour {
 		if (!beginlightup) {
 			if (Utility.Distance2D (playerTr [a].position, myTr.position) < LightRange || 
 			    Utility.Distance2D (playerTr [b].position, myTr.position) < LightRange
-			    && CharacterManager.gameStage != CharacterManager.STAGE.ZERO) {
+			    && CharacterManager.gameStage != CharacterManager.STAGE.PRE) {
 				beginlightup = true;
 			}
 		}

@@ -34,7 +34,7 @@ public class TwoPlayerUnlockHint : MonoBehaviour
             enable = false;
         }
 
-        if (enable && iOSMenuManager.instance.currentPage != MainMenuPage.levelMenu)
+        if (enable && iOSMenuManager.instance.currentPage != iOSMenuManager.PAGE.BACK)
         {
             Utility.Approach(ref alpha, 0.5f, 1);
             waveT += Time.deltaTime;
@@ -42,7 +42,7 @@ public class TwoPlayerUnlockHint : MonoBehaviour
             myCanvasGroup.interactable = true;
             myCanvasGroup.blocksRaycasts = true;
 
-            if (iOSMenuManager.instance.currentPage >= MainMenuPage.characterRequest)
+            if (iOSMenuManager.instance.currentPage >= iOSMenuManager.PAGE.PLAYERS)
             {
                 HintShownDone();
             }
@@ -76,7 +76,7 @@ public class TwoPlayerUnlockHint : MonoBehaviour
 
     public void OnClick()
     {
-        if (enable && iOSMenuManager.instance.currentPage != MainMenuPage.levelMenu)
+        if (enable && iOSMenuManager.instance.currentPage != iOSMenuManager.PAGE.BACK)
         {
             HintShownDone();
             iOSMenuManager.instance.PreselectTwoPlayers();

@@ -41,14 +41,14 @@ public class LighteningGating : MonoBehaviour {
 		if (!isUnlocked) {
 			if (bTr.position.z > bottomTr.position.z && !CharacterManager.isHit[(int)CharacterManager.CHARACTER.ABYSS]) {
 				CharacterManager.HitStart((int)CharacterManager.CHARACTER.ABYSS);
-				lightening.Flash();
+				CameraFlash.instance.Flash();
 				CameraManager.Zoom(10, 2.5f);
 				hitCount ++;
 			}
 			
 			//A hit, Flash randomly
 			if (aTr.position.z > bottomTr.position.z && aHitEffectTimer <= 0) {
-				lightening.Flash();
+				CameraFlash.instance.Flash();
 				aHitEffectTimer = Random.Range(0.5f,1.5f);
 			}
 			

@@ -101,7 +101,7 @@ public class SaveAndLoad : MonoBehaviour {
 				Save();
 			}
 						
-			if (gameData.twoPlayersUnlocked == false && CharacterManager.endState >= CharacterManager.END_STATE.YEL_GONE) {
+			if (gameData.twoPlayersUnlocked == false && CharacterManager.endState >= CharacterManager.EndState.LIGHTENED) {
 				gameData.twoPlayersUnlocked = true;
 				Save();
 			}
@@ -140,7 +140,7 @@ public class SaveAndLoad : MonoBehaviour {
 				currentCheckPointLevel = TestManager._TestLevel;
 			}	
 			
-			if (CharacterManager.endState >= CharacterManager.END_STATE.YEL_GONE) {
+			if (CharacterManager.endState >= CharacterManager.EndState.LIGHTENED) {
 				gameData.levelToContinue = TestManager.TESTINGLEVEL.NONE;
 				Save ();
 			} else {

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public static class Utility {
+public static partial class Utility {
 	
 	static float _widthRatioComparedToIphone5 = 0;
 	public static float widthRatioComparedToIphone5 {

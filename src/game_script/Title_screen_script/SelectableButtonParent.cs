@@ -97,7 +97,7 @@ public class SelectableButtonParent : MonoBehaviour {
 				
 				LevelButtonManager.instance.LevelChosen();
 			
-				if(level == TestManager.TESTINGLEVEL.I){
+				if(level == TestManager.TESTINGLEVEL.NONE){
 					MenuAudioManager.instance.ChapterI2.Play();
 				}else if (level == TestManager.TESTINGLEVEL.III){
 					MenuAudioManager.instance.ChapterII2.Play();
@@ -115,7 +115,7 @@ public class SelectableButtonParent : MonoBehaviour {
 				
 				selected = true;
 				
-				if(level == TestManager.TESTINGLEVEL.I){
+				if(level == TestManager.TESTINGLEVEL.NONE){
 					MenuAudioManager.instance.ChapterI1.Play();
 				}else if (level == TestManager.TESTINGLEVEL.III){
 					MenuAudioManager.instance.ChapterII1.Play();

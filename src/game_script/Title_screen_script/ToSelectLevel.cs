@@ -21,8 +21,8 @@ public class ToSelectLevel : MonoBehaviour {
 	}
 	
 	void Update(){
-		if((TitleScreenManager.twoPlayerMode && gameData.twoPlayersLevelUnlocked > TestManager.TESTINGLEVEL.I)
-		  ||(!TitleScreenManager.twoPlayerMode && gameData.singlePlayerLevelUnlocked > TestManager.TESTINGLEVEL.I)){
+		if((TitleScreenManager.twoPlayerMode && gameData.twoPlayersLevelUnlocked > TestManager.TESTINGLEVEL.NONE)
+		  ||(!TitleScreenManager.twoPlayerMode && gameData.singlePlayerLevelUnlocked > TestManager.TESTINGLEVEL.NONE)){
 			enable = true;
 			
 			for (int i = 0; i < myIMGs.Length; i++){

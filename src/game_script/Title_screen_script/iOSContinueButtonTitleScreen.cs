@@ -34,7 +34,7 @@ public class iOSContinueButtonTitleScreen : MonoBehaviour {
 	}
 	
 	void SwitchOnAndOff () {
-		if(SaveAndLoad.instance.gameData.levelToContinue == TestManager.TESTINGLEVEL.I){
+		if(SaveAndLoad.instance.gameData.levelToContinue == TestManager.TESTINGLEVEL.NONE){
 			buttonIMG.enabled = false;
 			myButton.enabled = false;
 			

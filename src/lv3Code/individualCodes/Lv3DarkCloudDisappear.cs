@@ -43,13 +43,13 @@ public class IndieDarkCloud : MonoBehaviour {
 			if (col.gameObject.layer == 9) {
 				if (!CharacterManager.isHit[(int)CharacterManager.CHARACTER.ABYSS]) {
 					CharacterManager.HitStart((int)CharacterManager.CHARACTER.ABYSS);
-					lightening.Flash();
+					CameraFlash.instance.Flash();
 					CameraManager.Zoom( 10f, 2.5f );
 				}
 			}
 			if (col.gameObject.layer == 8) {
 				if (aHitTimer <= 0) {
-					lightening.Flash();
+					CameraFlash.instance.Flash();
 					CameraManager.Zoom( 10f, 2.5f );
 					aHitTimer = Random.Range(1, 2f);
 				}

@@ -124,7 +124,7 @@ public class TreeActiveStar : MonoBehaviour
 
     void Update()
     {
-        if (CharacterManager.gameStage != default(CharacterManager.GameStatge))
+        if (CharacterManager.gameStage != default(CharacterManager.STAGE))
         {
             StateManger();
         }

@@ -31,7 +31,7 @@ public class Nubula : MonoBehaviour {
 		if (col.tag == "Player" && !hitOver) {
 			if(Random.value < flashRate * Time.deltaTime){
 				CharControl_upanddown2.hittingInitial = true;
-				lightening.Flash();
+				CameraFlash.instance.Flash();
 				if (!CharControl_upanddown2.isHit) {
 					hitTimes++;
 				}

@@ -8,7 +8,7 @@ public class RedCloudChangeToWhite : MonoBehaviour {
 	}
 	
 	void Update () {
-		if (!changed && CharControl_upanddown2.myEndState != CharControl_upanddown2.EndState.NOT) {
+		if (!changed && CharControl_upanddown2.myEndState != CharControl_upanddown2.EndState.NONE) {
 			changed = true;
 			GetComponent<ParticleSystem> ().startColor = new Color (1, 1, 1);
 		}

@@ -1383,7 +1383,7 @@ public class CharacterManager : MonoBehaviour {
 			float tempDist = Vector3.Distance(bTr.position, darkAreaLightPos[i]);
 			if(darkAreaLightPos[i].z < bTr.position.z && isFaint || darkAreaLightPos[i].z > bTr.position.z && !isFaint)
 			{
-				if(closestDistance > tempDist&&darkAreaScripts[i].myState != STARSTATE.SHOWING)
+				if(closestDistance > tempDist&&darkAreaScripts[i].myState != LightStar.STATE.FULL)
 				{
 					closestDistance = tempDist;
 					targetI = i;
@@ -3025,6 +3025,8 @@ public class CharacterManager : MonoBehaviour {
 		I, II, III, IV, V, VI,
 		END
 	}
+
+	public enum CHARACTER {A, ABYSS} //the index of A and B (ABYSS) in xSpeed, upSpeed, isHit
 
 	public enum AISTATE
 	{

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DG.Tweening;
 
 public class Lv3SubLevelActivated : MonoBehaviour {
     public bool activated;

@@ -1,8 +1,5 @@
 using UnityEngine;
-using DG.Tweening;
 
-using DG.Tweening.Plugins;
-using DG.Tweening.Core;
 
 public class SnowAppear : MonoBehaviour {
     private int indexA = 0;

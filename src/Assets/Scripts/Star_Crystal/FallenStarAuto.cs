@@ -199,7 +199,7 @@ public class FallenStarAuto : MonoBehaviour {
         {
             if (Vector3.Distance(playerTr[a].position, myTr.position) < chargeRange || Vector3.Distance(playerTr[b].position, myTr.position) < chargeRange)
             {
-                if (CharControl_upanddown2.myEndState == CharControl_upanddown2.EndState.UNDIFINED)
+                if (CharControl_upanddown2.myEndState == CharControl_upanddown2.EndState.NONE)
                 {
                     ToRecharging();
                 }
@@ -368,7 +368,7 @@ public class FallenStarAuto : MonoBehaviour {
 					cPuzzleStar.isIgnited = true;
 				}
 				LightStar lightStar = destinationTr.GetComponent<LightStar>();
-				if(lightStar != null && lightStar.myState == LightStar.STATE.LIGHT){
+				if(lightStar != null && lightStar.myState == LightStar.STATE.NONE){
 					lightStar.myState = LightStar.STATE.DARK;
 					mySoundManager.PlayLv1Lv2Sounds(this.GetComponent<AudioSource>());
 				}

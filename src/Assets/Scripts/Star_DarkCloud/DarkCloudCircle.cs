@@ -45,7 +45,7 @@ public class DarkCloudCircle : MonoBehaviour {
                 if(!starHitCloudScript.usedUp)
                 {
                     starHitCloudScript.usedUp = true;
-                    lightening.Flash();
+                    CameraFlash.instance.Flash();
                 }
             }
             else if(col.tag == "Player" && col.gameObject.layer == 9)

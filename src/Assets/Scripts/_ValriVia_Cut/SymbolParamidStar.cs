@@ -56,7 +56,7 @@ public class SymbolParamidStar : MonoBehaviour {
         if (Vector3.Distance(playerTr[playerA].position, myTr.position) < chargeRange
             || Vector3.Distance(playerTr[playerB].position, myTr.position) < chargeRange)
         {
-            if (CharControl_upanddown2.myEndState == CharControl_upanddown2.EndState.Alive)
+            if (CharControl_upanddown2.myEndState == CharControl_upanddown2.EndState.NONE)
             {
 
                 if (begincharge == false)

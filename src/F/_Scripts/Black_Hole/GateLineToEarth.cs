@@ -16,7 +16,7 @@ public class GateLineToEarth : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if (! establishedLine && myLightScript.myState != LightStar.STATE.OFF) {
+		if (! establishedLine && myLightScript.myState != LightStar.STATE.NONE) {
 						establishedLine = true;
 						Vector3 lineOriPos = new Vector3 (myTr.position.x, myTr.position.y, 0f);
 						Transform lineClone = Instantiate (linePrefab, lineOriPos, Quaternion.identity) as Transform;

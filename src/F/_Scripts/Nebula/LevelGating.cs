@@ -30,7 +30,7 @@ public class LevelGating : MonoBehaviour {
 				if (CharMove.canFly) {
 					CharMove.canFly = false;
 					CharMove.fallingTimer = rechargeTime;
-					lightening.Flash ();
+					CameraFlash.instance.Flash();
 				}
 			}
 		}else if (death == false) {
@@ -38,7 +38,7 @@ public class LevelGating : MonoBehaviour {
 				branch.GetComponent<ParticleSystem>().enableEmission = false;
 				branch.Find ("Rain").GetComponent<Rain>().startRainning = true;
 			}
-			lightening.Flash ();
+			CameraFlash.instance.Flash();
 			death = true;
 		}
 	}

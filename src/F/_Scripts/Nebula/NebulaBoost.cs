@@ -31,7 +31,7 @@ public class NebulaBoost : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if (colEnterCount > 0 && CharacterManager.Lv6Stage < CharacterManager.LV6STAGE.SOLVING) {
+		if (colEnterCount > 0 && CharacterManager.Lv6Stage < CharacterManager.LV6STAGE.FALL) {
 
 						if (CharacterManager.isHit [a]) {
 								CharacterManager.HitForceEnd (a);

@@ -67,7 +67,7 @@ public class NebulaHitAndClear : MonoBehaviour {
 		purplePar.enableEmission = false;
 		redPar.enableEmission = false;
 		texturePar.enableEmission = false;
-		lightening.Flash ();
+		CameraFlash.instance.Flash();
 		mySoundScrpit.PlayLv5Sounds (1);
 	}
 	

@@ -35,7 +35,7 @@ public class SnowFloorMark : MonoBehaviour {
 	void Update () {
 		lowestInactivatedStairZpos = Mathf.Infinity;
 		for(int j = 0; j < stairScripts.Length; ++j){
-			if(stairScripts[j].myState == NewSnowStair.STATE.INACTIVATED){
+			if(stairScripts[j].myState == NewSnowStair.STATE.DARK){
 				if(lowestInactivatedStairZpos > stairScripts[j].transform.position.z){
 					lowestInactivatedStairZpos = stairScripts[j].transform.position.z;
 				}

@@ -191,13 +191,13 @@ public class SnowStarAI : PoolObject
                             {
                                 risingFollowingTargetTr = bTr;
                                 if (!isSavedFromFalling)
-                                EmitEnergyFlow.Emit(myTr.position, bTr, 135);
+                                EmitEnergyFlow.Emit(myTr.position, bTr, 135, 15);
                             }
                             else
                             {
                                 risingFollowingTargetTr = aTr;
                                 if (!isSavedFromFalling)
-                                    EmitEnergyFlow.Emit(myTr.position, aTr, 135);
+                                    EmitEnergyFlow.Emit(myTr.position, aTr, 135, 15);
                             }
 
                         }
@@ -295,14 +295,14 @@ public class SnowStarAI : PoolObject
                     if (Utility.Distance2D(myTr, aTr) < 15)
                     {
                         isSavedFromFalling = true;
-                        EmitEnergyFlow.Emit(aTr.position, myTr, 135);
+                        EmitEnergyFlow.Emit(aTr.position, myTr, 135, 15);
                         myState = STATE.RISING;
 
                     }
                     else if (Utility.Distance2D(myTr, bTr) < 15)
                     {
                         isSavedFromFalling = true;
-                        EmitEnergyFlow.Emit(bTr.position, myTr, 135);
+                        EmitEnergyFlow.Emit(bTr.position, myTr, 135, 15);
                         myState = STATE.RISING;
                     }
                 }

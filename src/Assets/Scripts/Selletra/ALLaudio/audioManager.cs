@@ -44,7 +44,7 @@ public class audioManager : MonoBehaviour
 		{
 			if (!startRough) {
 				if(Mathf.Abs(myplayer1.position.x-myplayer2.position.x) < 5f){
-					if(myplayer1.position.z<200 && CharControl_upanddown2.myEndState == CharControl_upanddown2.EndState.OFF){
+					if(myplayer1.position.z<200 && CharControl_upanddown2.myEndState == CharControl_upanddown2.EndState.NONE){
 							startFly1 = true;
 					}
 				}
@@ -95,7 +95,7 @@ public class audioManager : MonoBehaviour
 					EnterSnow = true;
 					Calm = false;
 			}
-			if (EnterSnow && CharControl_upanddown2.myEndState == CharControl_upanddown2.EndState.OFF) {
+			if (EnterSnow && CharControl_upanddown2.myEndState == CharControl_upanddown2.EndState.NONE) {
 					if (ObjFly2.GetComponent<AudioSource> ().enabled) {
 						if(ObjFly2.GetComponent<AudioSource> ().volume > 0){
 							ObjFly2.GetComponent<AudioSource> ().volume -= Time.deltaTime / 10;
@@ -118,7 +118,7 @@ public class audioManager : MonoBehaviour
 					}
 			}
 			
-			if (myplayer1.position.z > 1500 && CharControl_upanddown2.myEndState == CharControl_upanddown2.EndState.OFF) {
+			if (myplayer1.position.z > 1500 && CharControl_upanddown2.myEndState == CharControl_upanddown2.EndState.NONE) {
 					EnterFinal = true;
 					EnterSnow = false;
 			}

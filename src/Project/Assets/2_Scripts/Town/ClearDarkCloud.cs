@@ -29,7 +29,7 @@ public class ClearDarkCloud : MonoBehaviour {
 			}
 		}
 
-		if (!isClear && CharControl_upanddown2.myEndState != CharControl_upanddown2.EndState.NOT ) {
+		if (!isClear && CharControl_upanddown2.myEndState != CharControl_upanddown2.EndState.NONE ) {
 			ClearCould ();		
 		}
 
@@ -49,7 +49,7 @@ public class ClearDarkCloud : MonoBehaviour {
 					script.usedUp = true;
 					if(clearable){
 					}
-					lightening.Flash();
+					CameraFlash.instance.Flash();
 				}
 			}
 			else if(col.tag == "Player"){
@@ -63,7 +63,7 @@ public class ClearDarkCloud : MonoBehaviour {
 
 					thunderContainer.PlayRandomWithoutRepeat();
 				}
-				lightening.Flash();
+				CameraFlash.instance.Flash();
 			}
 		}
 	}

@@ -28,7 +28,7 @@ public class LeafRevive : MonoBehaviour {
 			}
 		}
 		
-		if (!isClear && CharControl_upanddown2.myEndState != CharControl_upanddown2.EndState.NOT ) {
+		if (!isClear && CharControl_upanddown2.myEndState != CharControl_upanddown2.EndState.NONE ) {
 			ClearCould ();		
 		}
 		
@@ -48,7 +48,7 @@ public class LeafRevive : MonoBehaviour {
 					script.usedUp = true;
 					if(clearable){
 					}
-					lightening.Flash();
+					CameraFlash.instance.Flash();
 				}
 			}
 			else if(col.tag == "Player"){
@@ -62,7 +62,7 @@ public class LeafRevive : MonoBehaviour {
 					
 					thunderContainer.PlayRandomWithoutRepeat();
 				}
-				lightening.Flash();
+				CameraFlash.instance.Flash();
 			}
 		}
 	}

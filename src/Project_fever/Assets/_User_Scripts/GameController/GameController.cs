@@ -47,7 +47,7 @@ public class GameController : MonoBehaviour
 	void Start()
 	{
 		Global.gameEnd = false;
-		if (TestManager._TestLevel == TestManager.LEVELS.NOT_TEST)
+		if (TestManager._TestLevel == TestManager.TESTINGLEVEL.NONE)
 		{
 			FadeEffect.FadeIn(3f, 0f);
 		}

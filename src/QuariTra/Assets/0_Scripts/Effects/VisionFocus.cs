@@ -34,7 +34,7 @@ public class VisionFocus : MonoBehaviour {
 		case CharacterManager.STAGE.VI:
 			myColor = meteorColor;
 			
-			if(CharacterManager.Lv6Stage <= CharacterManager.LV6STAGE.SHIP){
+			if(CharacterManager.Lv6Stage <= CharacterManager.LV6STAGE.ENTER){
 				Utility.Approach(ref alpha, METEOR_ALPHA, 0.1f);
 			}else if(CharacterManager.Lv6Stage == CharacterManager.LV6STAGE.FALL)
 			{
@@ -46,7 +46,7 @@ public class VisionFocus : MonoBehaviour {
 			break;
 		case CharacterManager.STAGE.END:
 			myColor = meteorColor;
-			if(CharacterManager.endState >= CharacterManager.ENDSTATE.SHADOW){
+			if(CharacterManager.endState >= CharacterManager.EndState.STRAIGHTUP){
 				Utility.Approach(ref alpha, 0, 0.1f);
 			}else{
 				Utility.Approach(ref alpha, DEATH_ALPHA, 0.1f);

@@ -37,7 +37,7 @@ public class VisionFocusScreenshot : MonoBehaviour {
 			myColor = Color.black;
 			break;
 		case CharacterManager.STAGE.END:
-			if (CharacterManager.endState >= CharacterManager.ENDSTATE.SHADOW) {
+			if (CharacterManager.endState >= CharacterManager.EndState.STRAIGHTUP) {
 				alpha = 0.1f;
 			} else {
 				alpha = 0;

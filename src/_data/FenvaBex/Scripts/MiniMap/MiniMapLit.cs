@@ -64,7 +64,7 @@ public class MiniMapLit : MonoBehaviour
             //check if all building is full
             for (int i = 0; i < buildingScripts.Length; i++)
             {
-                if (buildingScripts[i].myState == LightUpBuilding.STATE.COVERED)
+                if (buildingScripts[i].myState == LightUpBuilding.STATE.NONE)
                 {
                     myState = STATE.NONE;
                     break;

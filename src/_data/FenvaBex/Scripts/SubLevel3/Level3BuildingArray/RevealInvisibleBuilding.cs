@@ -17,7 +17,7 @@ public class RevealInvisibleBuilding : MonoBehaviour
 
     void Update()
     {
-        if (lvScript.SublevelActivated && buildingScript.myState == LightUpBuilding.STATE.COVERED)
+        if (lvScript.SublevelActivated && buildingScript.myState == LightUpBuilding.STATE.NONE)
         {
             buildingScript.ToDark();
             enabled = false;

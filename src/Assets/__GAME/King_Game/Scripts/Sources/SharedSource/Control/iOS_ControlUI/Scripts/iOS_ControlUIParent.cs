@@ -35,7 +35,7 @@ public class iOS_ControlUIParent : MonoBehaviour
 
     public static void RefresAllUI()
     {
-        if (CharacterManager.gameStage == CharacterManager.STAGE.END && CharacterManager.endState >= CharacterManager.ENDSTATE.COMPLETED)
+        if (CharacterManager.gameStage == CharacterManager.STAGE.END && CharacterManager.endState >= CharacterManager.EndState.LIGHTENED)
             return;
 
         refreshAll = true;
@@ -104,7 +104,7 @@ public class iOS_ControlUIParent : MonoBehaviour
 
     protected virtual void Update()
     {
-        if (CharacterManager.endState >= CharacterManager.ENDSTATE.COMPLETED && refresh)
+        if (CharacterManager.endState >= CharacterManager.EndState.LIGHTENED && refresh)
             refresh = false;
 
         if (refreshAll)
