@@ -71,6 +71,12 @@ namespace UnityEngine {
 			if (building == 0) FlushAwake();
 		}
 
+		/// <summary>Makes an object a prefab: an asset outside the scenes, never awake or updated; Instantiate clones it into the scene.</summary>
+		public static GameObject Prefab (GameObject go) {
+			go.asset = true;
+			return go;
+		}
+
 		public static void PressKey (KeyCode key) { Input.Press(key); }
 		public static void ReleaseKey (KeyCode key) { Input.Release(key); }
 		public static void SetAxis (string axis, float value) { Input.axes[axis] = value; }

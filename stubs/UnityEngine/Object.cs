@@ -77,6 +77,7 @@ namespace UnityEngine {
 	public class GameObject : Object {
 		internal readonly List<Component> components = new List<Component>();
 		internal bool activeSelfFlag = true;
+		internal bool asset;
 		internal int sceneIndex;
 		int layerValue;
 		string tagValue = "Untagged";
@@ -101,7 +102,7 @@ namespace UnityEngine {
 		public bool activeSelf { get { return activeSelfFlag; } }
 		public bool activeInHierarchy {
 			get {
-				if (destroyed || !activeSelfFlag) return false;
+				if (destroyed || !activeSelfFlag || asset) return false;
 				Transform p = transform.parent;
 				return p == null || p.gameObject.activeInHierarchy;
 			}
