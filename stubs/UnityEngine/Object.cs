@@ -130,6 +130,7 @@ namespace UnityEngine {
 			}
 			Component c = (Component)Activator.CreateInstance(type, true);
 			c.gameObject = this;
+			if (c is MonoBehaviour) Cloner.InitSerialized(c, 0);
 			components.Add(c);
 			Host.Register(c);
 			Host.ComponentAdded(c);
@@ -330,6 +331,28 @@ namespace UnityEngine {
 
 	// Instantiate: clones a GameObject's hierarchy; references inside it point at the clone.
 	static class Cloner {
+		static bool Serialized (FieldInfo f) {
+			return !f.IsStatic && !f.IsInitOnly && !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField), true));
+		}
+
+		// as Unity's serializer leaves a new script: serialized strings, arrays, lists and [Serializable] classes are never null
+		internal static void InitSerialized (object target, int depth) {
+			for (Type t = target.GetType(); t != null && t.Assembly != typeof(Object).Assembly; t = t.BaseType) {
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
+					if (!Serialized(f) || f.GetValue(target) != null) continue;
+					Type ft = f.FieldType;
+					if (ft == typeof(string)) f.SetValue(target, "");
+					else if (ft.IsArray && ft.GetArrayRank() == 1) f.SetValue(target, Array.CreateInstance(ft.GetElementType(), 0));
+					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(target, Activator.CreateInstance(ft));
+					else if (depth < 7 && ft.IsClass && ft.IsSerializable && !typeof(Object).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null) {
+						object value = Activator.CreateInstance(ft);
+						InitSerialized(value, depth + 1);
+						f.SetValue(target, value);
+					}
+				}
+			}
+		}
+
 		internal static Object Clone (Object original, Vector3? position, Quaternion? rotation, Transform parent) {
 			if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject srcGo = original as GameObject ?? (original as Component)?.gameObject;
@@ -378,8 +401,7 @@ namespace UnityEngine {
 			for (Type t = src.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType) {
 				bool engineType = t.Assembly == typeof(Object).Assembly;
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-					bool serialized = engineType || (f.IsPublic && !f.IsNotSerialized) || f.IsDefined(typeof(SerializeField), true);
-					if (!serialized || f.IsInitOnly && !engineType) continue;
+					if (!engineType && !Serialized(f)) continue;
 					f.SetValue(dst, Map(f.GetValue(src), map));
 				}
 			}
