@@ -232,7 +232,7 @@ public class TitleScreenManager : MonoBehaviour
 				break;
 			}
 		}
-		SceneManager.UnloadScene(LevelIndex.METEOR);
+		SceneManager.UnloadScene(LevelIndex.ENDING);
 		AsyncOperation unload = Resources.UnloadUnusedAssets();
 		yield return unload;
 		LoadLevelTransition.LoadLevel(LevelIndex.MAIN_GAME);
