@@ -12,7 +12,7 @@ public class SubLevel3DiveIn : MonoBehaviour
 	public float OriginaldiveSpeed;
     public static bool divingIn = false;
 
-	float DiveWaitTimeForCamera;
+	float DiveWaitTimeForCamera = 5.5f;
 	ParticleSystem aTrailPar, aShortTrailPar;
 	ParticleSystem bTrailPar, bShortTrailPar;
 	Transform myTr;
