@@ -204,7 +204,7 @@ public class Lv3SubLevelActivated : MonoBehaviour {
                     {
 
                         //图案缩小
-                        lightAlpha -= Time.deltaTime;
+                        LightUpAlpha -= Time.deltaTime;
                     }
                 }
 
