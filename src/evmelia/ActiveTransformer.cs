@@ -14,7 +14,7 @@ public class ActiveTransformer : MonoBehaviour {
     GameObject myMiddle3;
     float mySymbolAlpha;
     public bool TransActivated;
-    float RiseHeight;
+    public float RiseHeight;
     float originalHeight;
 
 	void Start () {
