@@ -49,6 +49,10 @@ namespace UnityEngine {
 
 		/// <summary>Empties the world: objects, scenes, time, input, logs, PlayerPrefs; new empty data folders.</summary>
 		public static void Reset () {
+			// the old world is unloaded: its scripts get OnDisable and OnDestroy
+			foreach (Object o in objects.ToArray()) {
+				if (o is GameObject go && !go.destroyed && go.transform.parent == null) DestroyNow(go);
+			}
 			foreach (Object o in objects) o.destroyed = true;
 			objects.Clear(); pendingAwake.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear();
 			pendingLoads.Clear(); pendingOps.Clear(); building = 0; loadingScene = -2; activeScene = 0; fixedTime = 0f;

@@ -23,6 +23,9 @@ public class J33MusicAndSoundTests : GameTest {
 	AudioSource Src (string name) { return music.transform.Find(name).GetComponent<AudioSource>(); }
 
 	void BuildMusic () {
+		Level3Finished.isFinished = false;
+		Level3Manager.myLv3Stage = Level3Manager.Level3Stage.Sublevel0;
+		SnowLevelManager.SnowBlizzardFinished = false;
 		flight = Flight.Build(new Vector3(0, 0, 0), new Vector3(3, 0, 0), f => {
 			foreach (var m in MARKS) Flight.Mark(m.name, m.z);
 			for (int lv = 1; lv <= 6; lv++) {
