@@ -59,6 +59,27 @@ public class Flight {
 		return f;
 	}
 
+	// the statics a fresh launch of the main game has (they outlive a scene, as in Unity): one player, no test
+	// level, B free, the default touch scheme, not paused, level III unfinished, no wind, no camera attractor
+	public static void Fresh () {
+		TitleScreenManager.twoPlayerMode = false;
+		TestManager._TestLevel = TestManager.TESTINGLEVEL.NONE;
+		CharacterManager.AIState = CharacterManager.AISTATE.REACT;
+		CharacterManager.iOSControlScheme = CharacterManager.iOS_CONTROL_SCHEME.HORIZONTAL_SPLIT;
+		GameController.isPause = false;
+		Level3Finished.isFinished = false;
+		SnowLevelManager.blowState = SnowLevelManager.BLOW_STATE.NONE;
+		CameraAttractor.attractors.Clear();
+	}
+
+	// the player holds a key until the pair is close enough to elevate (at most the given seconds), then lets go
+	public bool Join (KeyCode key, float seconds = 3f) {
+		Host.PressKey(key);
+		for (float t = 0f; t < seconds && !cm.Elevating(); t += 1f / 30f) Host.Step();
+		Host.ReleaseKey(key);
+		return cm.Elevating();
+	}
+
 	public static Transform Mark (string name, float z) {
 		Transform t = new GameObject(name).transform;
 		t.position = new Vector3(0f, 0f, z);
