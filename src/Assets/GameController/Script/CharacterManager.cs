@@ -625,7 +625,7 @@ public class CharacterManager : MonoBehaviour {
 					gameStage = STAGE.ATTEMPT;
 				break;
 			case STAGE.ATTEMPT:
-				if (!Elevating () && zDiff > 10f) {
+				if (!(Elevating () && zDiff > 10f)) {
 					elevateCounted = false;
 				} else if (!elevateCounted) {
 					elevateCounted = true;
