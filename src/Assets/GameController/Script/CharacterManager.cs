@@ -1183,9 +1183,9 @@ public class CharacterManager : MonoBehaviour {
 		if (InputRight2P())
 		{
 			if (xSpeed[1] < 0)
-				xSpeed[1] += aDe * Time.deltaTime;
+				xSpeed[1] += aDe * Time.deltaTime * xSpeedDeltaMod[b];
 			else
-				xSpeed[1] += aAc * Time.deltaTime;	
+				xSpeed[1] += aAc * Time.deltaTime * xSpeedDeltaMod[b];	
 		}
 	}
 
