@@ -26,15 +26,15 @@ public class LockRelativePos : MonoBehaviour
         offset = targetTr.position - targetOriginalPos;
         if (lockX)
         {
-            myTr.position = myOriginalPos + new Vector3(offset.x, 0, 0);
+            myTr.position = new Vector3(myOriginalPos.x + offset.x, myTr.position.y, myTr.position.z);
         }
         if (lockY)
         {
-            myTr.position = myOriginalPos + new Vector3(0, offset.y, 0);
+            myTr.position = new Vector3(myTr.position.x, myOriginalPos.y + offset.y, myTr.position.z);
         }
         if (lockZ)
         {
-            myTr.position = myOriginalPos + new Vector3(0, 0, offset.z);
+            myTr.position = new Vector3(myTr.position.x, myTr.position.y, myOriginalPos.z + offset.z);
         }
     }
 
