@@ -195,13 +195,13 @@ public class TreeActiveStar : MonoBehaviour
             case MY_STATE.LIGHTING_UP:
                 MyLightUp();
 
-                Utility.Approach(ref BMAlpahPivot, BM_ALPHA_PIVOT, 1f / refillTime);
+                Utility.Approach(ref BMAlpahPivot, 1f, 1f / refillTime);
                 Utility.Approach(ref BMAlpha, 1f, 3f);
                 Utility.Approach(ref BMAlpahWidth, BM_ALPHA_WIDTH, 2f);
 
                 BrightMaskSetMat();
 
-                if (alpha == 1f && haloAlpha == 1f && BMAlpahPivot == BM_ALPHA_PIVOT && BMAlpha == 1f && BMAlpahWidth == BM_ALPHA_WIDTH)
+                if (alpha == 1f && haloAlpha == 1f && BMAlpahPivot == 1f && BMAlpha == 1f && BMAlpahWidth == BM_ALPHA_WIDTH)
                 {
                     SwitchToFinished();
                 }
@@ -217,7 +217,7 @@ public class TreeActiveStar : MonoBehaviour
         myRdr.color = new Color(1f, 1f, 1f, alpha);
 
         Utility.Approach(ref haloAlpha, 1f, lightUpsp);
-        haloRdr.color = new Color(1f, 1f, 1f, haloAlpha);
+        if (hasHalo) haloRdr.color = new Color(1f, 1f, 1f, haloAlpha);
     }
 
     private void BrightMaskSetMat()
