@@ -135,4 +135,48 @@ public class J18TreeStarsAndCloudsTests : GameTest {
 		Assert.Equal(0f, rain.emissionRate);
 		NoErrors();
 	}
+
+	[Fact]
+	public void CircleShowsWhileThePairIsCloseInADarkCloudAndBIsHitOnceItsTimeInsideRunsOut () {
+		DarkCloudCircle cloud = null;
+		Transform circle = null;
+		Build(fl => {
+			cloud = L.Trigger("DarkCloud", new Vector3(0f, 0f, 200f), 10f).AddComponent<DarkCloudCircle>();
+			circle = new GameObject("LightCircle", typeof(MeshRenderer), typeof(SphereCollider)).transform;
+			circle.gameObject.AddComponent<LightCircle>().playerTr = new[] { fl.a, fl.b };
+			circle.GetComponent<LightCircle>().CircleRange = 5f;
+			cloud.myCircle = circle;
+			cloud.darkcloudTime = 2f;
+		});
+		L.Hold(f, new Vector3(-1f, 0f, 150f), new Vector3(1f, 0f, 150f), 3);
+		Assert.False(circle.GetComponent<Renderer>().enabled);
+		L.Hold(f, new Vector3(-1f, 0f, 196f), new Vector3(1f, 0f, 200f), 30);
+		Assert.True(circle.GetComponent<Renderer>().enabled);
+		Assert.True(circle.localScale.x < 1f);
+		Assert.False(CC.hittingInitial);
+		// A flies on out of the cloud while B stays in it past its time
+		L.Hold(f, new Vector3(-1f, 0f, 220f), new Vector3(1f, 0f, 200f), 36);
+		Assert.True(CC.hittingInitial);
+		NoErrors();
+	}
+
+	[Fact]
+	public void NebulaCountsOnlyHitsOnAnUnhitBUntilThePrototypeEnds () {
+		Nubula nebula = null;
+		Build(fl => {
+			nebula = L.Trigger("Nebula", new Vector3(0f, 0f, 200f), 30f).AddComponent<Nubula>();
+			L.Child(nebula.transform, "SafeNet").position = new Vector3(0f, 0f, 240f);
+			nebula.bTr = fl.b;
+		});
+		Random.seed = 7;
+		CC.isHit = true;
+		L.Hold(f, new Vector3(-1f, 0f, 195f), new Vector3(1f, 0f, 200f), 300);
+		Assert.Equal(0, Get<int>(nebula, "hitTimes"));
+		Assert.True(CC.hittingInitial);
+		CC.isHit = false;
+		for (int i = 0; i < 60 && CC.myEndState == CC.EndState.NONE; i++) L.Hold(f, new Vector3(-1f, 0f, 195f), new Vector3(1f, 0f, 200f), 30);
+		Assert.Equal(CC.EndState.FALL, CC.myEndState);
+		Assert.Equal(3, Get<int>(nebula, "hitTimes"));
+		NoErrors();
+	}
 }

@@ -64,6 +64,7 @@ public class DarkCloudCircle : MonoBehaviour {
     }
     void OnTriggerExit(Collider col)
     {
+        if (col.tag != "Player" || col.gameObject.layer != 9) return;
         darkTimer = darkcloudTime;
         myCircle.GetComponent<LightCircle>().intoDarkCloud = false;
         myCircle.transform.localScale = originalSize;
