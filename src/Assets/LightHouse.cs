@@ -101,6 +101,7 @@ public class LightHouse : MonoBehaviour {
 	private void Housecharging() {
 
 		if (transform.localScale.z < myTower.localScale.z) {
+						GetComponent<Renderer>().enabled = true;
 						transform.localScale += new Vector3 (0, 0, Time.deltaTime * scaleSpeed);
 						transform.position += new Vector3 (0, 0, Time.deltaTime * scaleSpeed / 2);
 				}

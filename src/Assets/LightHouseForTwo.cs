@@ -67,6 +67,7 @@ public class LightHouseForTwo : MonoBehaviour {
 	private void Housecharging() {
 		
 		if (transform.localScale.z < myTower.localScale.z) {
+			GetComponent<Renderer>().enabled = true;
 			transform.localScale += new Vector3 (0, 0, Time.deltaTime * scaleSpeed);
 			transform.position += new Vector3 (0, 0, Time.deltaTime * scaleSpeed / 2);
 		}

@@ -20,9 +20,9 @@ public class J18TreeStarsAndCloudsTests : GameTest {
 		TitleScreenManager.twoPlayerMode = false;
 	}
 
-	void Build (System.Action<Flight> extra) {
+	void Build (System.Action<Flight> extra, bool withSound = true) {
 		f = Flight.Build(new Vector3(-3f, 0f, 100f), new Vector3(3f, 0f, 100f), fl => {
-			sound = L.SoundManager();
+			if (withSound) sound = L.SoundManager();
 			flash = L.Flash();
 			extra(fl);
 		});
@@ -167,7 +167,7 @@ public class J18TreeStarsAndCloudsTests : GameTest {
 			nebula = L.Trigger("Nebula", new Vector3(0f, 0f, 200f), 30f).AddComponent<Nubula>();
 			L.Child(nebula.transform, "SafeNet").position = new Vector3(0f, 0f, 240f);
 			nebula.bTr = fl.b;
-		});
+		}, false);
 		Random.seed = 7;
 		CC.isHit = true;
 		L.Hold(f, new Vector3(-1f, 0f, 195f), new Vector3(1f, 0f, 200f), 300);

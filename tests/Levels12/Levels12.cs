@@ -15,7 +15,7 @@ public static class Levels12 {
 		foreach (string path in groups) {
 			Transform parent = sm.transform;
 			foreach (string part in path.Split('/')) parent = parent.Find(part) ?? Child(parent, part);
-			for (int i = 0; i < 9; i++) Sound(Child(parent, "s" + i));
+			for (int i = 0; i < (path.EndsWith("4Lines") ? 9 : 6); i++) Sound(Child(parent, "s" + i));
 		}
 		foreach (string s in new[] { "Lv2GatingSound", "Lv3GatingSound", "Lv3BuildingLightUpSound" }) Sound(Child(sm.transform, s));
 		string[] marks = { "Lv2SoundStartMark", "Lv2SoundMark1", "Lv2SoundMark2", "Lv2SoundMark3", "Lv2SoundMark4", "SnowCircleFallingMark" };
