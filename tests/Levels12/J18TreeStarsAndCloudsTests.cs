@@ -179,4 +179,22 @@ public class J18TreeStarsAndCloudsTests : GameTest {
 		Assert.Equal(3, Get<int>(nebula, "hitTimes"));
 		NoErrors();
 	}
+
+	[Fact]
+	public void IslandLightsUpNearAStarOnlyOnceTheFlightHasBegun () {
+		SpriteRenderer island = null;
+		Build(fl => {
+			island = new GameObject("Island", typeof(SpriteRenderer)).GetComponent<SpriteRenderer>();
+			island.transform.position = new Vector3(0f, 0f, 30f);
+			island.gameObject.AddComponent<LightUpIsland>();
+		}, false);
+		CharacterManager.gameStage = CharacterManager.STAGE.PRE;
+		L.Hold(f, new Vector3(0f, 0f, 25f), new Vector3(60f, 0f, 25f), 15);
+		Assert.Equal(CharacterManager.STAGE.PRE, CharacterManager.gameStage);
+		Assert.Equal(0.6f, island.color.a);
+		CharacterManager.gameStage = CharacterManager.STAGE.I;
+		L.Hold(f, new Vector3(0f, 0f, 25f), new Vector3(60f, 0f, 25f), 15);
+		Assert.Equal(1f, island.color.a, 1);
+		NoErrors();
+	}
 }

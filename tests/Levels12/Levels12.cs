@@ -87,4 +87,13 @@ public static class Levels12 {
 			Host.Step();
 		}
 	}
+
+	// steps frames until the condition holds, for at most the seconds
+	public static bool Until (System.Func<bool> condition, float seconds) {
+		for (float t = 0f; t < seconds; t += 1f / 30f) {
+			if (condition()) return true;
+			Host.Step();
+		}
+		return condition();
+	}
 }

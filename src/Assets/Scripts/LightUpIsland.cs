@@ -43,8 +43,8 @@ public class LightUpIsland : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if (!beginlightup) {
-			if (Utility.Distance2D (playerTr [a].position, myTr.position) < LightRange || 
-			    Utility.Distance2D (playerTr [b].position, myTr.position) < LightRange
+			if ((Utility.Distance2D (playerTr [a].position, myTr.position) < LightRange || 
+			    Utility.Distance2D (playerTr [b].position, myTr.position) < LightRange)
 			    && CharacterManager.gameStage != CharacterManager.STAGE.PRE) {
 				beginlightup = true;
 			}
