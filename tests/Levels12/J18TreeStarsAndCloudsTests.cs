@@ -94,7 +94,7 @@ public class J18TreeStarsAndCloudsTests : GameTest {
 			gate = L.Star("GateStar", new Vector3(0f, 0f, 400f), true);
 			star.TargetGate = gate.transform;
 		});
-		L.Hold(f, new Vector3(0f, 0f, 130f), new Vector3(0f, 0f, 130f), 1);
+		L.Hold(f, new Vector3(-2f, 0f, 130f), new Vector3(2f, 0f, 130f), 1);
 		Host.Run(6f);
 		Assert.Equal(TreeActiveStar.MY_STATE.FINIHSED, star.myState);
 		Assert.Equal(LightStar.STATE.DARK, gate.myState);
