@@ -234,7 +234,6 @@ public class MeteorMovement : StarMovement {
 				GetComponent<Collider>().enabled = true;
 			}
 			myTr.Find("ParticleTrail").GetComponent<ParticleSystem>().enableEmission = true;
-			myTr.Find("ParticleTrail").GetComponent<ParticleSystem>().enableEmission = false;
 		}
 		
 		GetComponentInChildren<RandomSprite>().ReApearImediately();
