@@ -734,6 +734,7 @@ public class CharacterManager : MonoBehaviour {
 	}
 
 	IEnumerator DeathDisolve() {
+		DeathDissolveParticle.play = true;
 
 		while (deathBrightnessMod > 0) {
 			deathBrightnessMod -= Time.unscaledDeltaTime * 5;

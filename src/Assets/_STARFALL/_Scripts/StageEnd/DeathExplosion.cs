@@ -76,6 +76,19 @@ public class DeathExplosion : MonoBehaviour
 		Utility.SetAlpha(ref starRdr, starAlpha);
 	}
 
+	void Update()
+	{
+		if(!explosionStarted && CharacterManager.deathDisolveStarted)
+		{
+			explosionDelay -= Time.deltaTime;
+			if(explosionDelay <= 0f)
+			{
+				explosionStarted = true;
+				StartCoroutine(Explode());
+			}
+		}
+	}
+
 	IEnumerator Explode()
 	{
 		GameController.SetTimeScaleBase(0.5f, 0.5f);

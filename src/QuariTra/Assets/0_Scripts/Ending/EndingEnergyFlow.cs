@@ -157,7 +157,7 @@ public class EndingEnergyFlow : MonoBehaviour {
 			yield return null;
 		}
 
-		while (GetComponent<ParticleSystem> ().emissionRate > 0) {
+		while (GetComponent<ParticleSystem> ().particleCount > 0) {
 			yield return new WaitForSeconds(1);
 		}
 		yield return new WaitForSeconds(5);
