@@ -24,7 +24,7 @@ public class PillarMovingClose : MonoBehaviour
 			bottomZ = GameObject.Find("EndingTowerBottom").transform.position.z;
 			topZ = GameObject.Find("EndTowerTop").transform.position.z;
 			
-			bTr = Utility.GetATr();
+			bTr = Utility.GetBTr();
 			
 			height = topZ - bottomZ;
 			depth = closeY - farY;
