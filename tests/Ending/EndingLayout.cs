@@ -59,6 +59,17 @@ public static class EndingLayout {
 		return m;
 	}
 
+	// the pair placed in a stage, the camera put over it, as a run placed at a chapter starts
+	public static Flight Level (CharacterManager.STAGE stage, Vector3 a, Vector3 b, Action<Flight> extra) {
+		TitleScreenManager.twoPlayerMode = false;
+		TestManager._TestLevel = TestManager.TESTINGLEVEL.NONE;
+		Flight f = Flight.Build(a, b, extra);
+		CharacterManager.gameStage = stage;
+		CharacterManager.reachGround = true;
+		f.camera.SetUpCamera();
+		return f;
+	}
+
 	// the player keeps A under B with the arrow keys, for one frame
 	public static void Steer (Flight f) {
 		float dx = f.b.position.x - f.a.position.x;
@@ -70,5 +81,22 @@ public static class EndingLayout {
 
 	public static void Steer (Flight f, float seconds) {
 		for (float t = 0f; t < seconds - 1e-4f; t += 1f / 30f) Steer(f);
+	}
+
+	// frames (steered when a flight is given) until done, within maxSeconds
+	public static void Until (Func<bool> done, float maxSeconds, Flight steer = null) {
+		for (float t = 0f; !done() && t < maxSeconds; t += 1f / 30f) {
+			if (steer != null) Steer(steer); else Host.Step();
+		}
+		Xunit.Assert.True(done());
+	}
+}
+
+// The area's tests end with the in-game statics as the title finds them (not in game, stage PRE), so a test that
+// boots out of game does not inherit a run's stage.
+public abstract class EndingTest : GameTest, IDisposable {
+	public void Dispose () {
+		GameController.isInGame = false;
+		CharacterManager.gameStage = CharacterManager.STAGE.PRE;
 	}
 }

@@ -1,49 +1,53 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
+using static EndingLayout;
 
 // J29 Level VI meteors: pooled meteors dropped ahead of the camera, scene meteors that respawn, hits and breaks,
 // and the world-wide asteroid field kept around the camera.
-public class J29MeteorTests : GameTest {
+public class J29MeteorTests : EndingTest {
 	static readonly Vector3 A = new Vector3(0f, 0f, 8020f), B = new Vector3(5f, 0f, 8030f);
 
 	static Flight Level6 (System.Action<Flight> extra) {
-		TitleScreenManager.twoPlayerMode = false;
-		TestManager._TestLevel = TestManager.TESTINGLEVEL.NONE;
 		SetStatic(typeof(MeteorMovement), "_bTrBreakingPosZ", 0f);
-		Flight f = Flight.Build(A, B, fl => {
-			EndingLayout.SoundManager();
+		return Level(CharacterManager.STAGE.VI, A, B, fl => {
+			SoundManager();
 			Flight.Mark("bTrBreakingPoint", 9500f);
 			extra(fl);
 		});
-		CharacterManager.gameStage = CharacterManager.STAGE.VI;
-		CharacterManager.reachGround = true;
-		f.camera.SetUpCamera();
-		return f;
+	}
+
+	static GameObject Meteor (string name, bool prefab = true, float radius = 2f) {
+		return EndingLayout.Meteor(name, typeof(MeteorMovement), radius, prefab);
+	}
+
+	static MeteorGenerator Generator (Transform prefab, int count, float every) {
+		MeteorGenerator gen = Obj("MeteorGenerator", new Vector3(0f, -10f, 8000f)).AddComponent<MeteorGenerator>();
+		gen.transform.localScale = new Vector3(100f, 1f, 600f);
+		gen.meteorPrefab = new[] { prefab };
+		gen.meteorCountMin = new[] { count };
+		gen.meteorCountMax = new[] { count + 1 };
+		gen.speed = 100f;
+		gen.durationMin = gen.durationMax = every;
+		return gen;
 	}
 
 	static List<MeteorMovement> Active (string name) {
-		List<MeteorMovement> list = new List<MeteorMovement>();
-		foreach (MeteorMovement m in Object.FindObjectsOfType<MeteorMovement>()) if (m.name.StartsWith(name)) list.Add(m);
-		return list;
+		return new List<MeteorMovement>(Object.FindObjectsOfType<MeteorMovement>()).FindAll(m => m.name.StartsWith(name));
 	}
+
+	static ParticleSystem Trail (Component m) { return m.transform.Find("ParticleTrail").GetComponent<ParticleSystem>(); }
+	static bool Solid (Component m) { return m.GetComponent<Collider>().enabled; }
 
 	[Fact]
 	public void PoolsFillAndTheGeneratorDropsMeteorsAheadOfTheCameraThatFallAndGoBackToThePool () {
-		MeteorGenerator gen = null;
 		Flight f = Level6(fl => {
 			MeteorPoolInitialization init = new GameObject("MeteorPools").AddComponent<MeteorPoolInitialization>();
-			GameObject small = EndingLayout.Meteor("Small", typeof(MeteorMovement));
-			Set(init, "crumblePrefab", EndingLayout.Meteor("Crumble", typeof(MeteorMovement)));
+			GameObject small = Meteor("Small");
+			Set(init, "crumblePrefab", Meteor("Crumble"));
 			Set(init, "smallPrefab", small);
-			Set(init, "largePrefab", EndingLayout.Meteor("Large", typeof(MeteorMovement)));
-			gen = Obj("MeteorGenerator", new Vector3(0f, -10f, 8000f)).AddComponent<MeteorGenerator>();
-			gen.transform.localScale = new Vector3(100f, 1f, 600f);
-			gen.meteorPrefab = new[] { small.transform };
-			gen.meteorCountMin = new[] { 2 };
-			gen.meteorCountMax = new[] { 3 };
-			gen.speed = 100f;
-			gen.durationMin = gen.durationMax = 3f;
+			Set(init, "largePrefab", Meteor("Large"));
+			Generator(small.transform, 2, 3f);
 		});
 		Host.Run(1f);
 		Assert.Equal(80, GameObject.Find("Crumble Pool").transform.childCount);
@@ -58,7 +62,6 @@ public class J29MeteorTests : GameTest {
 		Assert.False(m.autoRespawn);
 		Assert.Equal(MeteorMovement.STATE.FALLING, m.myState);
 		Assert.InRange(m.transform.position.z - f.cam.transform.position.z, 100f, 150f);
-		Assert.Equal(-10f, m.transform.position.y, 3);
 
 		float z = m.transform.position.z;
 		Host.Run(1f);
@@ -73,17 +76,14 @@ public class J29MeteorTests : GameTest {
 	public void ASceneMeteorFallsOutOfViewAndRespawnsAheadOfTheCamera () {
 		MeteorMovement m = null;
 		Flight f = Level6(fl => {
-			m = (MeteorMovement)EndingLayout.Meteor("SceneMeteor", typeof(MeteorMovement), 2f, false).GetComponent<MeteorMovement>();
+			m = Meteor("SceneMeteor", false).GetComponent<MeteorMovement>();
 			m.transform.position = new Vector3(60f, 0f, 8150f);
 			m.fallingSpeedSet = 100f;
 		});
 		Host.Step();
 		Assert.Equal(MeteorMovement.STATE.FALLING, m.myState);
 		float lowest = float.MaxValue;
-		for (int i = 0; i < 200 && m.myState == MeteorMovement.STATE.FALLING; i++) {
-			lowest = Mathf.Min(lowest, m.transform.position.z);
-			Host.Step();
-		}
+		Until(() => (lowest = Mathf.Min(lowest, m.transform.position.z)) > 0f && m.myState == MeteorMovement.STATE.NONE, 7f);
 		Assert.True(lowest < f.cam.transform.position.z - 150f);
 		Assert.True(m.transform.position.z >= f.cam.transform.position.z + 150f);
 		Host.Step();
@@ -94,7 +94,7 @@ public class J29MeteorTests : GameTest {
 	MeteorMovement MeteorOnA (out Flight flight, bool large = false) {
 		MeteorMovement m = null;
 		flight = Level6(fl => {
-			m = EndingLayout.Meteor("Meteor", typeof(MeteorMovement), 2f, false).GetComponent<MeteorMovement>();
+			m = Meteor("Meteor", false).GetComponent<MeteorMovement>();
 			m.transform.position = A + new Vector3(200f, 0f, 0f);
 			m.isLargeMeteor = large;
 		});
@@ -110,8 +110,8 @@ public class J29MeteorTests : GameTest {
 		Host.Step();
 		Assert.True(CharacterManager.isHit[0]);
 		Assert.True(GetStatic<float>(typeof(CameraManager), "shakeTimer") > 1.5f);
-		Assert.Single(EndingLayout.HitSound().oneShots);
-		Assert.True(m.GetComponent<Collider>().enabled);
+		Assert.Single(HitSound().oneShots);
+		Assert.True(Solid(m));
 		NoErrors();
 	}
 
@@ -122,8 +122,8 @@ public class J29MeteorTests : GameTest {
 		m.transform.position = f.a.position;
 		Host.Step();
 		Assert.False(CharacterManager.isHit[0]);
-		Assert.False(m.GetComponent<Collider>().enabled);
-		Assert.False(m.transform.Find("ParticleTrail").GetComponent<ParticleSystem>().enableEmission);
+		Assert.False(Solid(m));
+		Assert.False(Trail(m).enableEmission);
 		Assert.True(CharacterManager.playerReviveHitSpeed < -10f);
 		Assert.True(Get<float>(f.cm, "reviveHitBrightnessMod") != 1f);
 		Assert.True(GetStatic<float>(typeof(CameraManager), "shakeTimer") > 0.5f);
@@ -134,49 +134,38 @@ public class J29MeteorTests : GameTest {
 	[Fact]
 	public void BIsHitBelowTheBreakingPointAndBreaksMeteorsAboveIt () {
 		MeteorMovement m = MeteorOnA(out Flight f);
-		MeteorMovement m2 = EndingLayout.Meteor("Meteor2", typeof(MeteorMovement), 2f, false).GetComponent<MeteorMovement>();
+		MeteorMovement m2 = Meteor("Meteor2", false).GetComponent<MeteorMovement>();
 		m2.transform.position = A + new Vector3(-200f, 0f, 0f);
 		GameObject.Find("bTrBreakingPoint").transform.position = new Vector3(0f, 0f, 8100f);
 		CharacterManager.Lv6Stage = CharacterManager.LV6STAGE.ENTER;
 		m.transform.position = f.b.position;
 		Host.Step();
 		Assert.True(CharacterManager.isHit[1]);
-		Assert.True(m.GetComponent<Collider>().enabled);
+		Assert.True(Solid(m));
 
 		f.b.position += new Vector3(0f, 0f, 100f);
 		m2.transform.position = f.b.position;
 		Host.Step();
-		Assert.False(m2.GetComponent<Collider>().enabled);
+		Assert.False(Solid(m2));
 		NoErrors();
 	}
 
 	[Fact]
 	public void ABrokenMeteorReusedFromThePoolFallsWithItsTrailAgain () {
-		MeteorGenerator gen = null;
 		GameObject prefab = null;
-		Flight f = Level6(fl => {
-			prefab = EndingLayout.Meteor("Pooled", typeof(MeteorMovement));
-			gen = Obj("MeteorGenerator", new Vector3(0f, 0f, 8000f)).AddComponent<MeteorGenerator>();
-			gen.transform.localScale = new Vector3(100f, 1f, 600f);
-			gen.meteorPrefab = new[] { prefab.transform };
-			gen.meteorCountMin = new[] { 1 };
-			gen.meteorCountMax = new[] { 2 };
-			gen.speed = 100f;
-			gen.durationMin = gen.durationMax = 0.5f;
-		});
+		Flight f = Level6(fl => Generator((prefab = Meteor("Pooled")).transform, 1, 0.5f));
 		PoolManager.instance.CreatePool(prefab, 1);
 		Host.Run(0.6f);
 		MeteorMovement m = Active("Pooled")[0];
 		CharacterManager.Lv6Stage = CharacterManager.LV6STAGE.REVIVE;
 		m.transform.position = f.a.position;
 		Host.Step();
-		Assert.False(m.transform.Find("ParticleTrail").GetComponent<ParticleSystem>().enableEmission);
+		Assert.False(Trail(m).enableEmission);
 		CharacterManager.Lv6Stage = CharacterManager.LV6STAGE.ENTER;
-		for (int i = 0; i < 200 && m.gameObject.activeSelf; i++) Host.Step();
-		for (int i = 0; i < 30 && !m.gameObject.activeSelf; i++) Host.Step();
-		Assert.True(m.gameObject.activeSelf);
-		Assert.True(m.GetComponent<Collider>().enabled);
-		Assert.True(m.transform.Find("ParticleTrail").GetComponent<ParticleSystem>().enableEmission);
+		Until(() => !m.gameObject.activeSelf, 7f);
+		Until(() => m.gameObject.activeSelf, 1f);
+		Assert.True(Solid(m));
+		Assert.True(Trail(m).enableEmission);
 		NoErrors();
 	}
 

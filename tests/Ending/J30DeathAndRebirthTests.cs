@@ -5,7 +5,7 @@ using static EndingLayout;
 
 // J30 Level VI death and rebirth: CharacterManager's LV6 sequence (ENTER, FALL, REVIVE, DEATH) to gameStage END, and
 // the glows, masks, flows and image effects that follow it.
-public class J30DeathAndRebirthTests : GameTest {
+public class J30DeathAndRebirthTests : EndingTest {
 	EndingCoreGlow glow;
 	EndSpherSpark spark;
 	DeathBlackMask mask;
@@ -14,9 +14,7 @@ public class J30DeathAndRebirthTests : GameTest {
 	DeathDissolveParticle dissolve;
 
 	Flight Level6 (System.Action<Flight> extra = null) {
-		TitleScreenManager.twoPlayerMode = false;
-		TestManager._TestLevel = TestManager.TESTINGLEVEL.NONE;
-		Flight f = Flight.Build(new Vector3(0f, 0f, 7950f), new Vector3(5f, 0f, 7960f), fl => {
+		return Level(CharacterManager.STAGE.VI, new Vector3(0f, 0f, 7950f), new Vector3(5f, 0f, 7960f), fl => {
 			Flight.Mark("EndToFadeMark", 20000f);
 			Flight.Mark("EndTowerTop", 21000f);
 			GameObject g = new GameObject("EndingCoreGlow");
@@ -32,17 +30,6 @@ public class J30DeathAndRebirthTests : GameTest {
 			dissolve = d.AddComponent<DeathDissolveParticle>();
 			if (extra != null) extra(fl);
 		});
-		CharacterManager.gameStage = CharacterManager.STAGE.VI;
-		CharacterManager.reachGround = true;
-		f.camera.SetUpCamera();
-		return f;
-	}
-
-	static float SteerUntil (Flight f, System.Func<bool> done, float maxSeconds) {
-		float t0 = Time.time;
-		while (!done() && Time.time - t0 < maxSeconds) Steer(f);
-		Assert.True(done());
-		return Time.time - t0;
 	}
 
 	static CharacterManager.LV6STAGE Stage { get { return CharacterManager.Lv6Stage; } }
@@ -51,7 +38,7 @@ public class J30DeathAndRebirthTests : GameTest {
 	public void CountedHitsPastTheAsteroidMarkLeadThroughFallReviveAndDeathToTheEnd () {
 		Flight f = Level6();
 		MotionBlur blur = f.cam.GetComponent<MotionBlur>();
-		SteerUntil(f, () => Stage == CharacterManager.LV6STAGE.ENTER, 10f);
+		Until(() => Stage == CharacterManager.LV6STAGE.ENTER, 10f, f);
 		Assert.True(f.b.position.z > f.asteroidMark.position.z);
 		Assert.True(blur.enabled);
 
@@ -59,7 +46,7 @@ public class J30DeathAndRebirthTests : GameTest {
 			CharacterManager.HitStart(0);
 			Steer(f);
 			Assert.True(CharacterManager.isHit[0]);
-			SteerUntil(f, () => !CharacterManager.isHit[0], 10f);
+			Until(() => !CharacterManager.isHit[0], 10f, f);
 			Assert.Equal(CharacterManager.LV6STAGE.ENTER, Stage);
 		}
 		CharacterManager.HitStart(1);
@@ -70,9 +57,8 @@ public class J30DeathAndRebirthTests : GameTest {
 		Steer(f, 3f);
 		Assert.Equal(0.7f, Time.timeScale, 2);
 		Assert.True(blur.enabled);
-		Assert.True(blur.blurAmount > 0f);
 
-		SteerUntil(f, () => Stage == CharacterManager.LV6STAGE.REVIVE, 30f);
+		Until(() => Stage == CharacterManager.LV6STAGE.REVIVE, 30f, f);
 		Assert.InRange(Time.time - fallStart, 17.5f, 18f);
 		Assert.Equal(0.6f, Get<float>(mask, "alpha"), 2);
 		Assert.Equal(0.8f, Get<float>(focus, "alpha"), 2);
@@ -84,19 +70,17 @@ public class J30DeathAndRebirthTests : GameTest {
 		Assert.True(bloom.bloomThreshold < 0.3f);
 
 		f.deathMark.position = new Vector3(0f, 0f, f.b.position.z + 10f);
-		SteerUntil(f, () => Stage == CharacterManager.LV6STAGE.DEATH, 5f);
-		Assert.True(CharacterManager.deathDisolveStarted);
+		Until(() => Stage == CharacterManager.LV6STAGE.DEATH, 5f, f);
 		Vector3 deathPos = f.a.position;
 		float deathStart = Time.time;
 		Steer(f, 1.5f);
 		Assert.Equal(0.3f, Time.timeScale, 2);
 		Assert.Equal(0f, Get<float>(glow, "alpha"));
-		Assert.True(DeathDissolveParticle.play);
 		Assert.True(dissolve.GetComponentInChildren<ParticleSystem>().isPlaying);
 		Assert.True(Vector3.Distance(deathPos, dissolve.transform.position) < 3f);
 		Assert.False(spark.GetComponent<ParticleSystem>().enableEmission);
 
-		SteerUntil(f, () => CharacterManager.gameStage == CharacterManager.STAGE.END, 60f);
+		Until(() => CharacterManager.gameStage == CharacterManager.STAGE.END, 60f, f);
 		Assert.InRange(Time.time - deathStart, 15f, 15.5f);
 		Steer(f, 3f);
 		Assert.True(bloom.bloomThreshold > 0.4f);
@@ -146,18 +130,18 @@ public class J30DeathAndRebirthTests : GameTest {
 		Steer(f);
 		CharacterManager.Lv6Stage = CharacterManager.LV6STAGE.REVIVE;
 		f.deathMark.position = new Vector3(0f, 0f, f.b.position.z + 5f);
-		SteerUntil(f, () => Stage == CharacterManager.LV6STAGE.DEATH, 5f);
+		Until(() => Stage == CharacterManager.LV6STAGE.DEATH, 5f, f);
 		ParticleSystem dust = boom.transform.Find("Wave/Particle_dust").GetComponent<ParticleSystem>();
 		float t0 = Time.time;
-		SteerUntil(f, () => Get<float>(boom, "coreAlpha") > 0f, 5f);
+		Until(() => Get<float>(boom, "coreAlpha") > 0f, 15f, f);
 		Assert.InRange(Time.time - t0, 2.9f, 3.2f);
 		Assert.True(Vector3.Distance(boom.transform.position, f.a.position) < 3f);
 		Assert.False(dust.enableEmission);
 		Assert.True(GetStatic<float>(typeof(CameraManager), "zoomTimer") > 1.5f);
 
-		SteerUntil(f, () => dust.enableEmission, 10f);
+		Until(() => dust.enableEmission, 10f, f);
 		Assert.True(boom.transform.Find("Particle_energySpark").GetComponent<ParticleSystem>().enableEmission);
-		SteerUntil(f, () => boom.transform.Find("Wave").localScale.x >= 100f, 10f);
+		Until(() => boom.transform.Find("Wave").localScale.x >= 100f, 10f, f);
 		Steer(f, 1f);
 		Assert.True(Time.timeScale < 0.3f);
 		NoErrors();

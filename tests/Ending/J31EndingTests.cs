@@ -5,31 +5,20 @@ using static EndingLayout;
 
 // J31 Ending: CharacterManager's EndState from MIRRORCROSS to END and the credits load, and the ending scene's
 // constellation, stations, pillars and tower.
-public class J31EndingTests : GameTest {
+public class J31EndingTests : EndingTest {
 	static readonly Vector3 Top = new Vector3(40f, 0f, 10200f);
 
 	static Flight Ending (System.Action<Flight> extra) {
-		TitleScreenManager.twoPlayerMode = false;
-		TestManager._TestLevel = TestManager.TESTINGLEVEL.NONE;
 		CreditPageManager.showThank = false;
-		Flight f = Flight.Build(new Vector3(0f, 0f, 10000f), new Vector3(5f, 0f, 10010f), fl => {
+		return Level(CharacterManager.STAGE.END, new Vector3(0f, 0f, 10000f), new Vector3(5f, 0f, 10010f), fl => {
 			Flight.Mark("EndToFadeMark", 10100f);
 			Flight.Mark("EndTowerTop", 0f).position = Top;
 			extra(fl);
 		});
-		CharacterManager.gameStage = CharacterManager.STAGE.END;
-		CharacterManager.reachGround = true;
-		f.camera.SetUpCamera();
-		return f;
 	}
 
 	static void Transition (Scene scene, LoadSceneMode mode) {
 		if (scene.buildIndex == LevelIndex.TRANSITION) new GameObject("LoadLevelTransition").AddComponent<LoadLevelTransition>();
-	}
-
-	static void RunUntil (System.Func<bool> done, float maxSeconds) {
-		for (float t = 0f; !done() && t < maxSeconds; t += 1f / 30f) Host.Step();
-		Assert.True(done());
 	}
 
 	static CharacterManager.EndState State { get { return CharacterManager.endState; } }
@@ -66,18 +55,18 @@ public class J31EndingTests : GameTest {
 		try {
 			Host.Step();
 			Assert.Equal(CharacterManager.EndState.MIRRORCROSS, State);
-			RunUntil(() => State == CharacterManager.EndState.STRAIGHTUP, 15f);
+			Until(() => State == CharacterManager.EndState.STRAIGHTUP, 15f);
 			Assert.True(f.b.position.z > 10100f);
 			Assert.Equal(Top.x, Get<float>(f.cm, "mirrorAxisX"), 1);
 
-			RunUntil(() => State == CharacterManager.EndState.LIGHTENED, 15f);
+			Until(() => State == CharacterManager.EndState.LIGHTENED, 15f);
 			Assert.Equal(10f, GetStatic<float>(typeof(CameraManager), "tiltXSet"));
 			Assert.False(button.activeSelf);
 			Assert.False(towerLight.enabled);
 			Host.Step();
 			Assert.True(anim.enabled);
 			float lit = Time.time;
-			RunUntil(() => CharacterManager.endZoomProcessRatio == 1f, 13f);
+			Until(() => CharacterManager.endZoomProcessRatio == 1f, 13f);
 			Assert.InRange(Time.time - lit, 11.8f, 12.2f);
 			Assert.True(Vector3.Distance(f.a.position, Top) < 0.5f && Vector3.Distance(f.b.position, Top) < 0.5f);
 			Host.Step();
@@ -90,7 +79,7 @@ public class J31EndingTests : GameTest {
 			Assert.False(starDust.enableEmission);
 			Assert.False(CreditPageManager.showThank);
 
-			RunUntil(() => State == CharacterManager.EndState.END, 21f);
+			Until(() => State == CharacterManager.EndState.END, 21f);
 			Assert.InRange(Time.time - lit, 31.8f, 32.3f);
 			Assert.True(CreditPageManager.showThank);
 			Assert.True(starDust.enableEmission);
@@ -143,7 +132,7 @@ public class J31EndingTests : GameTest {
 		Assert.Equal(EndStationManager.STATE.NONE, station.myState);
 		Assert.InRange(station.crystalTr.GetComponent<SpriteRenderer>().color.a, 0f, 0.1f);
 
-		RunUntil(() => station.myState == EndStationManager.STATE.LIT, 10f);
+		Until(() => station.myState == EndStationManager.STATE.LIT, 10f);
 		Assert.True(f.b.position.z > 10050f);
 		Assert.Equal(EndPillarLineBeamState.STATE.FULL, station.downBeamScript.myState);
 		Assert.Equal(EndPillarLineBeamState.STATE.NONE, station.upBeamScript.myState);
@@ -153,7 +142,7 @@ public class J31EndingTests : GameTest {
 		Assert.Equal(0.5f, station.crystalTr.GetComponent<SpriteRenderer>().color.a, 2);
 		Host.Run(3f);
 		Assert.Equal(10080f, moving.position.z, 0);
-		RunUntil(() => Get<bool>(towerTop.GetComponent<TowerTopGrow>(), "finish"), 10f);
+		Until(() => Get<bool>(towerTop.GetComponent<TowerTopGrow>(), "finish"), 10f);
 		Assert.Equal(10150f, towerTop.position.z);
 		Assert.True(f.b.position.z > 10100f);
 		NoErrors();
