@@ -18,6 +18,7 @@ public class constellationCheckpoint : MonoBehaviour
     void Start()
     {
         minZPos = -Mathf.Infinity;
+        maxZPos = Mathf.Infinity;
         myTr = transform;
         conScript = conTr.GetComponent<wholeConstellationIgnite>();
         if (isSoftGating)
