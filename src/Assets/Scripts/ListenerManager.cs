@@ -5,13 +5,13 @@ public class ListenerManager : MonoBehaviour {
 	public static bool musicPause;
 
 	static float volume = 1f;
+	bool wasPause = true; // an unpaused scene starts by clearing musicPause, as the write every frame did
 	
 	// Update is called once per frame
 	void Update () {
-		if (GameController.isPause && GameController.isInGame) {
-			musicPause = true;
-		} else {
-			musicPause = false;
+		if (wasPause != (GameController.isPause && GameController.isInGame)) {
+			wasPause = !wasPause;
+			musicPause = wasPause;
 		}
 		
 		if (!musicPause) {
