@@ -137,14 +137,17 @@ namespace UnityEngine {
 		}
 	}
 
-	// Android's Java bridge: a device stand-in. Calls are recorded; a call asking for a value answers the type's
-	// default (nothing granted); a static field answers a new bridge object.
+	// Android's Java bridge: a device stand-in. Calls are recorded; a call asking for a value answers what the host
+	// set in Host.AndroidAnswers, else the type's default (nothing granted); a static field answers a new bridge object.
 	public class AndroidJavaObject : IDisposable {
 		public static readonly List<string> calls = new List<string>();
 		public readonly string className;
 		public AndroidJavaObject (string className, params object[] args) { this.className = className; }
 		public void Call (string methodName, params object[] args) { calls.Add(className + "." + methodName); }
-		public T Call<T> (string methodName, params object[] args) { calls.Add(className + "." + methodName); return default(T); }
+		public T Call<T> (string methodName, params object[] args) {
+			calls.Add(className + "." + methodName);
+			return Host.AndroidAnswers.TryGetValue(className + "." + methodName, out object answer) ? (T)answer : default(T);
+		}
 		public T GetStatic<T> (string fieldName) {
 			calls.Add(className + "." + fieldName);
 			if (typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject(className + "." + fieldName);

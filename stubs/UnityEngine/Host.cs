@@ -46,6 +46,8 @@ namespace UnityEngine {
 		public static string DataPath;
 		public static string DeviceModel = "PC";
 		public static int ScreenWidth = 1024, ScreenHeight = 768;
+		/// <summary>What the device answers on Android's Java bridge, by "class.method" as AndroidJavaObject.calls records it.</summary>
+		public static readonly Dictionary<string, object> AndroidAnswers = new Dictionary<string, object>();
 
 		/// <summary>Empties the world: objects, scenes, time, input, logs, PlayerPrefs; new empty data folders.</summary>
 		public static void Reset () {
@@ -54,7 +56,7 @@ namespace UnityEngine {
 			pendingLoads.Clear(); pendingOps.Clear(); building = 0; loadingScene = -2; activeScene = 0; fixedTime = 0f;
 			SceneLoads.Clear(); SceneUnloads.Clear(); OpenedURLs.Clear(); Log.Clear(); Errors.Clear(); QuitRequested = false;
 			Platform = RuntimePlatform.WindowsPlayer; Language = SystemLanguage.English; BundleId = ""; DeviceModel = "PC";
-			ScreenWidth = 1024; ScreenHeight = 768;
+			ScreenWidth = 1024; ScreenHeight = 768; AndroidAnswers.Clear();
 			string root = Path.Combine(Path.GetTempPath(), "unity-host-" + Guid.NewGuid().ToString("N"));
 			PersistentDataPath = Path.Combine(root, "persistent");
 			DataPath = Path.Combine(root, "data");
