@@ -7,26 +7,6 @@ using Xunit;
 public class J16PauseRestartTests : GameTest {
 	static readonly int TRANSITION = LevelIndex.TRANSITION, TITLE = LevelIndex.TITLE_SCREEN;
 
-	// what GameController looks up: the main camera and B
-	static GameController Controller (System.Action extra = null, bool autoRestart = false) {
-		CharacterManager.gameStage = CharacterManager.STAGE.PRE;
-		FadeEffect.alphaFadeValue = 0f;
-		GameController gc = null;
-		Host.Build(() => {
-			GameObject cam = Obj("Main Camera", new Vector3(0f, 50f, 10f));
-			cam.tag = "MainCamera";
-			cam.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
-			cam.AddComponent<Camera>();
-			Obj("Char2");
-			gc = Obj("GameController").AddComponent<GameController>();
-			gc.dynamicLoadingOn = false;
-			gc.autoRestart = autoRestart;
-			if (extra != null) extra();
-		});
-		Host.Step();
-		return gc;
-	}
-
 	static void Touch (Vector2 position) {
 		Host.SetTouches(new Touch { position = position, phase = TouchPhase.Began });
 		Host.Step();
@@ -36,7 +16,7 @@ public class J16PauseRestartTests : GameTest {
 
 	[Fact]
 	public void EscPausesTheGameAndResumesIt () {
-		Controller();
+		GameLayout.Controller();
 		Tap(KeyCode.Escape);
 		Assert.True(GameController.isPause);
 		Host.Run(0.6f);
@@ -52,7 +32,7 @@ public class J16PauseRestartTests : GameTest {
 	[Fact]
 	public void RLoadsTheTitleThroughTheTransition () {
 		Transition.Follow(() => {
-			Controller();
+			GameLayout.Controller();
 			Tap(KeyCode.R);
 			Host.Frames(3);
 			Assert.Equal(new[] { TRANSITION, TITLE }, Host.SceneLoads);
@@ -62,7 +42,7 @@ public class J16PauseRestartTests : GameTest {
 
 	[Fact]
 	public void SlowMotionForATimeReturnsWhileTheBaseScaleHolds () {
-		Controller();
+		GameLayout.Controller();
 		GameController.SetTimeScaleForTime(0.4f, 2f, 1f);
 		Host.Run(1f);
 		Assert.Equal(0.4f, Time.timeScale, 3);
@@ -82,7 +62,7 @@ public class J16PauseRestartTests : GameTest {
 	[Fact]
 	public void AKioskLeftAloneFor90SecondsFadesAndRestartsAtSceneZeroInAttractMode () {
 		DemoEnds.AIDemoing = false;
-		Controller(() => Obj("FadeEffect").AddComponent<FadeEffect>(), true);
+		GameLayout.Controller(() => Obj("FadeEffect").AddComponent<FadeEffect>(), true);
 		Host.Run(88f, 0.25f);
 		Assert.True(FadeEffect.alphaFadeValue <= 0f);
 		Host.Run(3f, 0.25f);
@@ -95,7 +75,7 @@ public class J16PauseRestartTests : GameTest {
 
 	[Fact]
 	public void AKeyInTheKioskLiftsTheFadeAndStartsTheWaitAgain () {
-		Controller(() => Obj("FadeEffect").AddComponent<FadeEffect>(), true);
+		GameLayout.Controller(() => Obj("FadeEffect").AddComponent<FadeEffect>(), true);
 		Host.Run(95f, 0.25f);
 		Assert.True(FadeEffect.alphaFadeValue > 0.3f);
 		Tap(KeyCode.Space);
@@ -158,7 +138,7 @@ public class J16PauseRestartTests : GameTest {
 	[Fact]
 	public void TheTouchButtonsActOnATouchWithinTheirSize () {
 		Transition.Follow(() => {
-			Controller(() => {
+			GameLayout.Controller(() => {
 				Obj("PauseButton", new Vector3(0f, 0f, 10f)).AddComponent<iOS_PauseAndContinue>();
 				Obj("RestartButton", new Vector3(30f, 0f, 10f)).AddComponent<iOS_Restart>();
 			});
@@ -183,7 +163,7 @@ public class J16PauseRestartTests : GameTest {
 		ListenerManager.musicPause = false;
 		iOS_MusicButton button = null;
 		GameObject on = null, off = null;
-		Controller(() => {
+		GameLayout.Controller(() => {
 			Obj("Listener").AddComponent<ListenerManager>();
 			GameObject go = Obj("MusicButton");
 			on = Obj("MusicOn", go.transform);
