@@ -110,7 +110,7 @@ public class Tutorial : MonoBehaviour {
 				}
 			}
 	
-		if(myPlayer1.position.z<1600){
+		if(myPlayer1.position.z>1600){
 			alphaFadeValue += Mathf.Clamp01(Time.deltaTime / 6);
 		
 			GUI.color = new Vector4 (alphaFadeValue,alphaFadeValue,alphaFadeValue,alphaFadeValue);
