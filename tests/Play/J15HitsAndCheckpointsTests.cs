@@ -81,7 +81,8 @@ public class J15HitsAndCheckpointsTests : GameTest {
 			star.myState = LightStar.STATE.FULL;
 			star.isTop = true;
 		});
-		Host.Run(1.5f);
+		// a lit star looks for the screen every 20 frames
+		Host.Run(2f);
 		Assert.False(Get<bool>(f.cm, "isFaint"));
 		Assert.True(halo.localScale.x > 0.9f);
 		Host.Run(3f);
