@@ -110,31 +110,27 @@ public class J15HitsAndCheckpointsTests : GameTest {
 		NoErrors();
 	}
 
-	static constellationCheckpoint Constellation (Flight f, float z, out constellationPuzzleStar[] stars) {
-		GameObject thunder = Obj("Thunder");
-		thunder.tag = "Container_Thunder";
-		thunder.AddComponent<AudioContainer>();
-		GameObject con = Obj("Constellation");
-		con.AddComponent<wholeConstellationIgnite>();
-		stars = new[] { Child(con, "Star1").gameObject.AddComponent<constellationPuzzleStar>(), Child(con, "Star2").gameObject.AddComponent<constellationPuzzleStar>() };
-		GameObject gate = Obj("ConstellationCheckpoint", new Vector3(0f, 0f, z));
-		Child(gate, "FloatingCloud", typeof(ParticleSystem));
-		Child(gate, "StarSeaRising", typeof(ParticleSystem));
-		Transform cloud = Child(gate, "Cloud_dark_huge", typeof(ParticleSystem), typeof(SphereCollider), typeof(ClearDarkCloud));
-		Child(cloud.gameObject, "Rain", typeof(ParticleSystem), typeof(Rain));
-		constellationCheckpoint check = gate.AddComponent<constellationCheckpoint>();
-		check.bTr = f.b;
-		check.conTr = con.transform;
-		return check;
-	}
-
 	[Fact]
 	public void AConstellationGateHoldsTheCeilingUntilEveryStarIsLitThenLiftsIt () {
 		// a ceiling left by an earlier level's gate
 		SetStatic(typeof(constellationCheckpoint), "maxZPos", 40f);
-		constellationCheckpoint gate = null;
-		constellationPuzzleStar[] stars = null;
-		Flight f = Fly(new Vector3(-60f, 0f, 1f), new Vector3(60f, 0f, 1f), fl => gate = Constellation(fl, 150f, out stars));
+		GameObject gate = null, con = null;
+		Fly(new Vector3(-60f, 0f, 1f), new Vector3(60f, 0f, 1f), fl => {
+			Obj("Thunder").AddComponent<AudioContainer>().tag = "Container_Thunder";
+			con = Obj("Constellation");
+			con.AddComponent<wholeConstellationIgnite>();
+			Child(con, "Star1", typeof(constellationPuzzleStar));
+			Child(con, "Star2", typeof(constellationPuzzleStar));
+			gate = Obj("ConstellationCheckpoint", new Vector3(0f, 0f, 150f));
+			Child(gate, "FloatingCloud", typeof(ParticleSystem));
+			Child(gate, "StarSeaRising", typeof(ParticleSystem));
+			Transform cloud = Child(gate, "Cloud_dark_huge", typeof(ParticleSystem), typeof(SphereCollider), typeof(ClearDarkCloud));
+			Child(cloud.gameObject, "Rain", typeof(ParticleSystem), typeof(Rain));
+			constellationCheckpoint check = gate.AddComponent<constellationCheckpoint>();
+			check.bTr = fl.b;
+			check.conTr = con.transform;
+		});
+		constellationPuzzleStar[] stars = con.GetComponentsInChildren<constellationPuzzleStar>();
 		Assert.Equal(150f, constellationCheckpoint.maxZPos);
 
 		stars[0].isIgnited = true;
@@ -155,7 +151,7 @@ public class J15HitsAndCheckpointsTests : GameTest {
 	[Fact]
 	public void AFloatingCheckPointSetsTheFloorOnceBIsWithinItsReach () {
 		SetStatic(typeof(FloatingCheckPoint), "minZPos", 500f);
-		Flight f = Fly(new Vector3(-60f, 0f, 1f), new Vector3(60f, 0f, 1f), fl => {
+		Fly(new Vector3(-60f, 0f, 1f), new Vector3(60f, 0f, 1f), fl => {
 			foreach (float z in new[] { 20f, 100f }) {
 				GameObject check = Obj("FloatingCheckPoint" + z, new Vector3(0f, 0f, z));
 				Child(check, "FloatingCloud", typeof(ParticleSystem));

@@ -15,24 +15,20 @@ public class J16PauseRestartTests : GameTest {
 	}
 
 	[Fact]
-	public void EscPausesTheGameAndResumesIt () {
-		GameLayout.Controller();
-		Tap(KeyCode.Escape);
-		Assert.True(GameController.isPause);
-		Host.Run(0.6f);
-		Assert.Equal(0.000001f, Time.timeScale);
-
-		Tap(KeyCode.Escape);
-		Assert.False(GameController.isPause);
-		Host.Run(0.6f);
-		Assert.Equal(1f, Time.timeScale);
-		NoErrors();
-	}
-
-	[Fact]
-	public void RLoadsTheTitleThroughTheTransition () {
+	public void EscPausesTheGameAndResumesItAndRLoadsTheTitleThroughTheTransition () {
 		Transition.Follow(() => {
 			GameLayout.Controller();
+			Tap(KeyCode.Escape);
+			Assert.True(GameController.isPause);
+			Host.Run(0.6f);
+			Assert.Equal(0.000001f, Time.timeScale);
+
+			Tap(KeyCode.Escape);
+			Assert.False(GameController.isPause);
+			Host.Run(0.6f);
+			Assert.Equal(1f, Time.timeScale);
+			Assert.Empty(Host.SceneLoads);
+
 			Tap(KeyCode.R);
 			Host.Frames(3);
 			Assert.Equal(new[] { TRANSITION, TITLE }, Host.SceneLoads);
@@ -60,30 +56,23 @@ public class J16PauseRestartTests : GameTest {
 	}
 
 	[Fact]
-	public void AKioskLeftAloneFor90SecondsFadesAndRestartsAtSceneZeroInAttractMode () {
+	public void AKioskFadesAfter90SecondsAloneAKeyLiftsTheFadeAndTheNextWaitRestartsInAttractMode () {
 		DemoEnds.AIDemoing = false;
 		GameLayout.Controller(() => Obj("FadeEffect").AddComponent<FadeEffect>(), true);
 		Host.Run(88f, 0.25f);
 		Assert.True(FadeEffect.alphaFadeValue <= 0f);
-		Host.Run(3f, 0.25f);
-		Assert.InRange(FadeEffect.alphaFadeValue, 0.05f, 0.2f);
-		Assert.Empty(Host.SceneLoads);
-		Host.Run(10f, 0.25f);
-		Assert.Equal(new[] { 0 }, Host.SceneLoads);
-		Assert.True(DemoEnds.AIDemoing);
-	}
-
-	[Fact]
-	public void AKeyInTheKioskLiftsTheFadeAndStartsTheWaitAgain () {
-		GameLayout.Controller(() => Obj("FadeEffect").AddComponent<FadeEffect>(), true);
-		Host.Run(95f, 0.25f);
-		Assert.True(FadeEffect.alphaFadeValue > 0.3f);
+		Host.Run(7f, 0.25f);
+		Assert.InRange(FadeEffect.alphaFadeValue, 0.3f, 0.6f);
 		Tap(KeyCode.Space);
 		Host.Run(1f, 0.25f);
 		Assert.True(FadeEffect.alphaFadeValue <= 0f);
-		Host.Run(85f, 0.25f);
-		Assert.Empty(Host.SceneLoads);
+
+		Host.Run(88f, 0.25f);
 		Assert.True(FadeEffect.alphaFadeValue <= 0f);
+		Assert.Empty(Host.SceneLoads);
+		Host.Run(13f, 0.25f);
+		Assert.Equal(new[] { 0 }, Host.SceneLoads);
+		Assert.True(DemoEnds.AIDemoing);
 	}
 
 	[Fact]

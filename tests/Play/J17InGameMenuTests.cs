@@ -106,35 +106,23 @@ public class J17InGameMenuTests : GameTest {
 	}
 
 	[Fact]
-	public void TheScreenshotPageOpensOnlyWhenTheDeviceGrantsStorage () {
-		Menu();
-		Tap(KeyCode.Escape);
-		menu.ToScreenShot();
-		Host.Step();
-		Shows(inGameMenu, pausePage, dark);
-
-		Host.AndroidAnswers[ACTIVITY + "getPermissionsStateWrite"] = (int)AndroidPermissionCheck.PERMISSIONS_STATE.OK;
-		menu.ToScreenShot();
-		Host.Step();
-		Shows(inGameMenu, shotPage);
-		menu.LeaveScreenshotPage();
-		Host.Step();
-		Shows(inGameMenu, pausePage, dark);
-		NoErrors();
-	}
-
-	[Fact]
-	public void SaveScreenshotWritesAPngToTheDevicesImageFolderAndFlashes () {
+	public void OnceStorageIsGrantedSaveWritesAPngToTheImageFolderShareHandsItToTheShareSheetBothFlash () {
 		Host.ScreenWidth = 64;
 		Host.ScreenHeight = 48;
 		string folder = Path.Combine(Application.persistentDataPath, "Pictures");
-		Host.AndroidAnswers[ACTIVITY + "getPermissionsStateWrite"] = (int)AndroidPermissionCheck.PERMISSIONS_STATE.OK;
 		Host.AndroidAnswers[ACTIVITY + "getImageFolder"] = folder;
 		AndroidJavaObject.calls.Clear();
 		Menu();
 		Tap(KeyCode.Escape);
 		menu.ToScreenShot();
 		Host.Step();
+		Shows(inGameMenu, pausePage, dark);
+
+		// the device grants storage
+		Host.AndroidAnswers[ACTIVITY + "getPermissionsStateWrite"] = (int)AndroidPermissionCheck.PERMISSIONS_STATE.OK;
+		menu.ToScreenShot();
+		Host.Step();
+		Shows(inGameMenu, shotPage);
 		menu.SaveScreenshot();
 		Host.Frames(2);
 
@@ -148,21 +136,11 @@ public class J17InGameMenuTests : GameTest {
 		Assert.InRange(flash.color.a, 0.4f, 0.5f);
 		Host.Run(0.5f);
 		Assert.False(flash.enabled);
-		NoErrors();
-	}
 
-	[Fact]
-	public void ShareScreenshotHandsTheImageAndMessageToTheShareSheet () {
-		Host.ScreenWidth = 64;
-		Host.ScreenHeight = 48;
-		IOSSocialManager.instance.sharedMessages.Clear();
-		IOSSocialManager.instance.sharedImages.Clear();
-		Menu();
-		Tap(KeyCode.Escape);
 		menu.ShareScreenshot();
 		Host.Frames(2);
-		Assert.Equal(new[] { "A poetic journey of two stars. #GeminiTheGame http://poeticjourney.example" }, IOSSocialManager.instance.sharedMessages);
-		Assert.Equal(64, IOSSocialManager.instance.sharedImages[0].width);
+		Assert.Equal("A poetic journey of two stars. #GeminiTheGame http://poeticjourney.example", IOSSocialManager.instance.sharedMessages[^1]);
+		Assert.Equal(64, IOSSocialManager.instance.sharedImages[^1].width);
 		Assert.True(flash.enabled);
 		NoErrors();
 	}

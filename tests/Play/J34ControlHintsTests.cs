@@ -116,7 +116,8 @@ public class J34ControlHintsTests : GameTest {
 		Assert.True(icon.activeSelf);
 		Assert.True(area == null);
 		Assert.True(height != null);
-		Assert.InRange(f.cam.transform.position.z + 29f * 1.2f, 110f, 125f);
+		// the trigger's near edge (115) within the screen and its 20% margin
+		Assert.InRange(f.cam.transform.position.z, 74.5f, 77f);
 		Host.Run(2f, 0.1f);
 		Assert.True(iconImage.color.a > 0f);
 		Host.Run(20f, 0.1f);
