@@ -5,7 +5,7 @@ using Xunit;
 // CheckPointNew, FloatingCheckPoint and constellationCheckpoint with its wholeConstellationIgnite.
 public class J15HitsAndCheckpointsTests : GameTest {
 	static Flight Fly (Vector3 a, Vector3 b, System.Action<Flight> extra = null) {
-		TitleScreenManager.twoPlayerMode = false;
+		Flight.Fresh();
 		Flight f = Flight.Build(a, b, extra);
 		Host.Step();
 		return f;

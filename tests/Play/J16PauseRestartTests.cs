@@ -78,12 +78,12 @@ public class J16PauseRestartTests : GameTest {
 	[Fact]
 	public void TheDemoEndsAtStageThreeWithItsTextsAndReturnsToTheTitle () {
 		DemoEnds.AIDemoing = false;
-		Level3Finished.isFinished = false;
-		TitleScreenManager.twoPlayerMode = false;
+		Flight.Fresh();
 		DemoEnds demo = null;
 		HashSet<string> shown = new HashSet<string>();
 		Transition.Follow(() => {
-			Flight f = Flight.Build(new Vector3(0f, 0f, 700f), new Vector3(3f, 0f, 702f), fl => {
+			// A lifts off 12 above B, past the stage marks of levels I and II
+			Flight f = Flight.Build(new Vector3(0f, 0f, 712f), new Vector3(3f, 0f, 700f), fl => {
 				demo = Obj("DemoEnds").AddComponent<DemoEnds>();
 				demo.AIDemoMod = false;
 			});
@@ -110,7 +110,7 @@ public class J16PauseRestartTests : GameTest {
 	[Fact]
 	public void TheAttractModeFliesAUntilAKeyThenReloadsTheLevelForThePlayer () {
 		DemoEnds.AIDemoing = true;
-		TitleScreenManager.twoPlayerMode = false;
+		Flight.Fresh();
 		Flight f = Flight.Build(new Vector3(-20f, 0f, 1f), new Vector3(20f, 0f, 1f), fl => Obj("DemoEnds").AddComponent<DemoEnds>());
 		Host.Run(1f);
 		Assert.False(f.gc.autoRestart);

@@ -7,9 +7,7 @@ using Xunit;
 // MinimalismControl, CameraAppear with its area and height triggers, FlyHintManager, HintCollect and Tutorial.
 public class J34ControlHintsTests : GameTest {
 	static Flight Fly (Vector3 a, Vector3 b, System.Action<Flight> extra) {
-		TitleScreenManager.twoPlayerMode = false;
-		CharacterManager.iOSControlScheme = CharacterManager.iOS_CONTROL_SCHEME.HORIZONTAL_SPLIT;
-		GameController.isPause = false;
+		Flight.Fresh();
 		return Flight.Build(a, b, extra);
 	}
 
