@@ -51,7 +51,7 @@ public class SpeedingStar : MonoBehaviour
         if (CharacterManager.gameStage == CharacterManager.STAGE.IV)
         {
             theta += Time.deltaTime * spTheta;
-            spPhi += Time.deltaTime * spPhi;
+            phi += Time.deltaTime * spPhi;
             targetOffSet = new Vector3(r * Mathf.Sin(theta) * Mathf.Cos(phi),
                                                         r * Mathf.Sin(theta) * Mathf.Sin(phi) * 0.5f - 125f,
                                                         r * Mathf.Cos(theta));
