@@ -1,3 +1,4 @@
+using System.Reflection;
 using UnityEngine;
 
 // Pieces the speeding and snow levels add to the flight layout (tests/Helpers/Flight.cs), built inside its extra
@@ -46,5 +47,16 @@ public static class SnowLayout {
 		foreach (string s in new[] { "Lv2GatingSound", "Lv3GatingSound", "Lv3BuildingLightUpSound" }) Child(sm, s, typeof(AudioSource));
 		foreach (string m in new[] { "Lv2SoundStartMark", "Lv2SoundMark1", "Lv2SoundMark2", "Lv2SoundMark3", "SnowCircleFallingMark" }) Flight.Mark(m, 1e5f);
 		return sm.AddComponent<NewSoundManager>();
+	}
+
+	// stage V's blizzard: SnowLevelManager with its marks (the pillar centre at centreX, the falling mark far above)
+	public static SnowLevelManager Blizzard (float centreX) {
+		Flight.Mark("SnowPillarCenterMark", 0f).position = new Vector3(centreX, 0f, 0f);
+		Flight.Mark("StormEndMark", 1e4f);
+		Flight.Mark("Circle3FallingMark", 1e4f);
+		SnowLevelManager slm = new GameObject("SnowLevelManager").AddComponent<SnowLevelManager>();
+		typeof(SnowLevelManager).GetField("windTrailPrefab", BindingFlags.Instance | BindingFlags.NonPublic)
+			.SetValue(slm, Host.Prefab(new GameObject("WindTrail")).transform);
+		return slm;
 	}
 }

@@ -88,6 +88,7 @@ public class SnowLevelManager : MonoBehaviour {
 		windSpeed = 0;
 		windDirectionY = 0;
 		blowState = BLOW_STATE.NONE;
+		directionState = DIRECTION.RIGHT;
 		_blowingTime = 0;
 		SnowBlizzardFinished = false;
 		upDistMod = 1.0f;

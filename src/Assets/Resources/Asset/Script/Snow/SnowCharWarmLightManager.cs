@@ -150,7 +150,7 @@ public class SnowCharWarmLightManager : MonoBehaviour {
 
         flickeringSizeSet = flickeringAlphaSet / FLICKER_ALPHA_MAX * MAX_SIZE_SET;
         Utility.Approach(ref flickeringAlpha, flickeringAlphaSet, 5);
-        Utility.Approach(ref flickeringSize, flickeringAlphaSet, 5);
+        Utility.Approach(ref flickeringSize, flickeringSizeSet, 5);
     }
     
     

@@ -1,0 +1,62 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+// J25 Snow blizzard: SnowLevelManager's wind turns and gusts (WindZoneTrigger: PRE, then BLOW) and blows the pair
+// sideways; steering against it brakes A and A shields B; Circle3 unlocked ends the blizzard.
+public class J25BlizzardTests : GameTest {
+	SnowLevelManager slm;
+
+	Flight Snow (float bX, float centreX, Action<Flight> extra) {
+		Flight f = Flight.Build(new Vector3(0f, 0f, 100f), new Vector3(bX, 0f, 100f), fl => {
+			slm = SnowLayout.Blizzard(centreX);
+			extra(fl);
+		});
+		CharacterManager.gameStage = CharacterManager.STAGE.V;
+		CharacterManager.reachGround = true;
+		return f;
+	}
+
+	float[] BlowAway { get { return Get<float[]>(slm, "blowAwaySp"); } }
+
+	[Fact]
+	public void GustThroughPreAndBlowPushesThePairSideways () {
+		SnowLevelManager.directionState = SnowLevelManager.DIRECTION.LEFT; // as a previous play left it
+		BlizzardSnowParticle par = null;
+		SnowCharWarmLightManager warm = null;
+		Flight f = Snow(5f, 0f, fl => {
+			WindZoneTrigger zone = new GameObject("WindZone").AddComponent<WindZoneTrigger>();
+			zone.transform.localScale = new Vector3(100f, 1f, 4000f);
+			zone.intervalMin = zone.intervalMax = 1f;
+			zone.windDuration = 2f;
+			par = new GameObject("Blizzard", typeof(ParticleSystem)).AddComponent<BlizzardSnowParticle>();
+			warm = SnowLayout.Child(fl.a.gameObject, "WarmLight", typeof(SpriteRenderer)).AddComponent<SnowCharWarmLightManager>();
+			warm.Char1 = true;
+		});
+		UnityEngine.Random.seed = 3;
+		Host.Run(1f);
+		// the wind turns at once (its timer is out and the pair is past the centre mark less 200): from RIGHT to LEFT
+		Assert.Equal(SnowLevelManager.DIRECTION.LEFT, SnowLevelManager.directionState);
+		Assert.True(warm.transform.localScale.x > 2.2f); // the warm light grows round the close pair
+		float pre = 0f, flicker = 0f;
+		for (int i = 0; i < 300 && SnowLevelManager.blowState != SnowLevelManager.BLOW_STATE.BLOW; i++) {
+			if (SnowLevelManager.blowState == SnowLevelManager.BLOW_STATE.PRE) pre += Time.deltaTime;
+			flicker = Math.Max(flicker, Math.Abs(warm.transform.localScale.x - Get<float>(warm, "mySize")));
+			Host.Step();
+		}
+		Assert.InRange(pre, 4.9f, 5.1f);
+		Assert.True(flicker > 0.5f); // its size flickers in the gust
+		Assert.Equal(300f, SnowLevelManager.windSpeed);
+		Assert.Equal(3f, par.GetComponent<ParticleSystem>().playbackSpeed);
+		float ax = f.a.position.x, bx = f.b.position.x;
+		Host.Run(1f);
+		Assert.Equal(80f, SnowLevelManager.windDirectionY);
+		Assert.True(BlowAway[0] < -20f && BlowAway[1] < -20f);
+		Assert.True(f.a.position.x < ax - 15f && f.b.position.x < bx - 15f);
+		Host.Run(1.5f);
+		Assert.Equal(SnowLevelManager.BLOW_STATE.TO_NONE, SnowLevelManager.blowState);
+		Host.Run(7f);
+		Assert.Equal(SnowLevelManager.BLOW_STATE.NONE, SnowLevelManager.blowState);
+		NoErrors();
+	}
+}
