@@ -59,4 +59,59 @@ public class J25BlizzardTests : GameTest {
 		Assert.Equal(SnowLevelManager.BLOW_STATE.NONE, SnowLevelManager.blowState);
 		NoErrors();
 	}
+
+	// with the wind held rightward (the pair far left of the centre), holding Left against it keeps A unblown and
+	// its shield up, and A upwind shields B; let go, and A is blown
+	[Fact]
+	public void SteeringAgainstTheWindBrakesAAndAShieldsB () {
+		CharacterWindSheild shield = null;
+		Flight f = Snow(5f, 1000f, fl => {
+			GameObject go = SnowLayout.Child(fl.a.gameObject, "Shield");
+			shield = go.AddComponent<CharacterWindSheild>();
+			Set(shield, "parentTr", fl.a);
+			Set(shield, "movingDustRdr", SnowLayout.Child(go, "Dust", typeof(MeshRenderer)).GetComponent<MeshRenderer>());
+		});
+		Host.Step();
+		SnowLevelManager.Blow(3f, 0.5f);
+		Host.PressKey(KeyCode.LeftArrow);
+		Host.Run(1.5f);
+		Assert.Equal(SnowLevelManager.BLOW_STATE.BLOW, SnowLevelManager.blowState);
+		Assert.Equal(SnowLevelManager.DIRECTION.RIGHT, SnowLevelManager.directionState);
+		Assert.Equal(0f, BlowAway[0]);
+		Assert.Equal(0f, BlowAway[1]);
+		Assert.True(Get<float>(shield, "alpha") > 0.4f);
+		Host.ReleaseKey(KeyCode.LeftArrow);
+		Host.Run(1f);
+		Assert.True(BlowAway[0] > 20f);
+		Assert.True(Get<float>(shield, "alpha") < 0.4f);
+		NoErrors();
+	}
+
+	// the quiet snow waits out the wind; Circle3 unlocked ends the blizzard and stills the wind; the star light
+	// shines once B is 50 ahead of A
+	[Fact]
+	public void Circle3UnlockedEndsTheBlizzard () {
+		ParticleSystem quiet = null;
+		SpriteRenderer starLight = null;
+		Flight f = Snow(5f, 0f, fl => {
+			fl.stormStartMark.position = new Vector3(0f, 0f, 50f);
+			foreach (string m in new[] { "Lv3ToLv4Mark", "Lv4ToLv5Mark", "CheckPoint_2", "CheckPoint_3" }) Flight.Mark(m, 1e4f);
+			quiet = new GameObject("QuietSnow", typeof(ParticleSystem)).GetComponent<ParticleSystem>();
+			quiet.gameObject.AddComponent<SnowAppear>().QuietSnow = true;
+			starLight = new GameObject("StarLight", typeof(SpriteRenderer), typeof(SnowLvStarLight)).GetComponent<SpriteRenderer>();
+		});
+		Host.Run(1f);
+		Assert.False(SnowLevelManager.SnowBlizzardFinished);
+		Assert.Equal(50f, SnowLevelManager.windSpeed);
+		Assert.False(quiet.enableEmission);
+		Assert.False(starLight.enabled);
+		SnowLevelCircleManager.Circle3Unlocked = true;
+		f.b.position += new Vector3(0f, 0f, 60f);
+		Host.Run(0.5f);
+		Assert.True(SnowLevelManager.SnowBlizzardFinished);
+		Assert.Equal(0f, SnowLevelManager.windSpeed);
+		Assert.True(quiet.enableEmission);
+		Assert.True(starLight.enabled && starLight.color.a > 0.2f);
+		NoErrors();
+	}
 }
