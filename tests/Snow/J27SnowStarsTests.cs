@@ -53,4 +53,66 @@ public class J27SnowStarsTests : GameTest {
 		Assert.Equal(SnowStarAI.STATE.RISING, rising.myState);
 		NoErrors();
 	}
+
+	// a rising star by the pair takes it along (at least 2 s once it follows), and lets go when B is far from it
+	[Fact]
+	public void RisingStarLiftsThePairWhileBothAreNear () {
+		SnowStarAI star = null;
+		Flight f = Snow(fl => {
+			star = SnowStar("RisingStar").GetComponent<SnowStarAI>();
+			star.transform.position = new Vector3(2f, 0f, 80f);
+		});
+		Host.Run(1f);
+		Assert.Equal(SnowStarAI.STATE.RISING, star.myState);
+		Assert.True(Get<float>(star, "playerLiftSp") > 3f);
+		f.b.position += new Vector3(200f, 0f, 0f);
+		Host.Run(3f);
+		Assert.Equal(0f, Get<float>(star, "playerLiftSp"));
+		NoErrors();
+	}
+
+	// touched by A it charges for 1 s, then follows A, then B, boosting both while they are close, and rises to
+	// ignite its constellation star; a magic sound plays 0.5 s into the follow
+	[Theory]
+	[InlineData(typeof(InteractStar))]
+	[InlineData(typeof(FallingStarToSnow))]
+	public void ChargeableStarFollowsAThenBAndIgnitesItsStar (Type type) {
+		SetStatic(typeof(CharacterManager), "hitForceEnd", new bool[2]);
+		CharControl_upanddown2.myEndState = CharControl_upanddown2.EndState.NONE;
+		constellationCheckpoint.maxZPos = Mathf.Infinity;
+		Transform a = null, b = null, star = null;
+		constellationPuzzleStar target = null;
+		Host.Build(() => {
+			a = Obj("Char1", new Vector3(0f, 0f, 0f)).transform;
+			b = Obj("Char2", new Vector3(4f, 0f, 0f)).transform;
+			target = Obj("Target", new Vector3(0f, 0f, 80f)).AddComponent<constellationPuzzleStar>();
+			star = Obj("Star", new Vector3(0f, 0f, 5f)).transform;
+			star.gameObject.AddComponent<ParticleSystem>();
+			foreach (string c in new[] { "ShortTrail", "Spark", "Sphere_spark", "Core", "Snow", "SnowTrail" }) SnowLayout.Child(star.gameObject, c, typeof(ParticleSystem));
+			SnowLayout.Child(star.gameObject, "Circle", typeof(MeshRenderer));
+			GameObject magic = SnowLayout.Child(star.gameObject, "Container_Magic");
+			for (int i = 0; i < 3; i++) SnowLayout.Child(magic, "Magic" + i, typeof(AudioSource));
+			magic.AddComponent<AudioContainer>();
+			Component c2 = star.gameObject.AddComponent(type);
+			Set(c2, "playerTr", new[] { a, b });
+			Set(c2, "destinationTr", target.transform);
+		});
+		Component s = star.GetComponent(type);
+		Func<string> state = () => Get<object>(s, "myState").ToString();
+		Host.Step();
+		Assert.Equal("RECHARGING", state());
+		Host.Run(1.1f);
+		Assert.Equal("FOLLOWING_1", state());
+		Host.Run(0.6f);
+		Assert.Equal(1, Array.FindAll(star.GetComponentsInChildren<AudioSource>(), x => x.playCount == 1).Length);
+		bool followedB = false;
+		for (int i = 0; i < 600 && !target.isIgnited; i++) { Host.Step(); followedB |= state() == "FOLLOWING_2"; }
+		Assert.True(followedB);
+		Assert.True(target.isIgnited);
+		Assert.True(a.position.z > 5f && b.position.z > 5f);
+		Assert.False(star.Find("Core").GetComponent<ParticleSystem>().enableEmission);
+		Host.Run(5.1f);
+		Assert.True(star == null);
+		NoErrors();
+	}
 }
