@@ -75,6 +75,7 @@ public class SaveDataTests : GameTest {
 
 	[Fact]
 	public void InGameTheContinueLevelFollowsTheStageAndUnlocksNeverGoDown () {
+		GameController.isInGame = false; // a flight test before leaves it true: Boot would save that test's stage
 		SaveAndLoad save = Boot();
 		TitleScreenManager.twoPlayerMode = false;
 		TestManager._TestLevel = TestManager.TESTINGLEVEL.NONE;

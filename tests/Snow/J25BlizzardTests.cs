@@ -14,6 +14,7 @@ public class J25BlizzardTests : GameTest {
 		});
 		CharacterManager.gameStage = CharacterManager.STAGE.V;
 		CharacterManager.reachGround = true;
+		BoostLadderManager.boostTimer = 0f; // a boost left by a ladder would hold the gusts
 		return f;
 	}
 

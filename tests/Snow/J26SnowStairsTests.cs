@@ -5,7 +5,12 @@ using Xunit;
 // J26 Snow stairs and circle unlock: NewSnowStair lights stair by stair, each after the one before is FULL, with
 // its sound; the last activates SnowLevelActiveSymbol, which unlocks Circle3, stops time for 8 s and lets go of
 // the camera; the background floors, the checkpoint and the slow zones follow the unlock.
-public class J26SnowStairsTests : GameTest {
+public class J26SnowStairsTests : GameTest, IDisposable {
+	// the world is reset without OnDisable, so the symbol's attractor would stay registered and pull later cameras
+	public void Dispose () {
+		CameraAttractor.attractors.Clear();
+	}
+
 	NewSoundManager sound;
 	NewSnowStair[] stairs;
 	SnowLevelActiveSymbol symbol;
