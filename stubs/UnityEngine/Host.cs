@@ -66,6 +66,7 @@ namespace UnityEngine {
 			DataPath = Path.Combine(root, "data");
 			Directory.CreateDirectory(PersistentDataPath);
 			Directory.CreateDirectory(DataPath);
+			Random.seed = 0;
 			Time.Reset(); Input.Reset(); PlayerPrefs.Reset(); Physics.Reset(); GUI.Reset(); Gizmos.Reset(); Graphics.Reset();
 			AudioListener.volume = 1f; AudioListener.pause = false;
 		}
