@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
 
@@ -8,8 +10,31 @@ using Xunit;
 // Each test starts from an empty world; layouts are built as a scene load builds them (fields set as the
 // inspector would, then Awake), and the loop is stepped through the host.
 public abstract class GameTest {
+	// the game's static fields as a fresh launch has them; tests run in any order, so each starts from these
+	static readonly List<(FieldInfo field, object value)> launchStatics = new List<(FieldInfo, object)>();
+
+	static GameTest () {
+		foreach (Type t in typeof(CharacterManager).Assembly.GetTypes()) {
+			if (t.ContainsGenericParameters) continue;
+			try { RuntimeHelpers.RunClassConstructor(t.TypeHandle); } catch (TypeInitializationException) { continue; }
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
+				if (f.IsLiteral || f.IsInitOnly || f.IsDefined(typeof(CompilerGeneratedAttribute), false)) continue;
+				launchStatics.Add((f, Copy(f.GetValue(null))));
+			}
+		}
+	}
+
+	// arrays, lists and plain objects are copied, so that a test changing them in place leaves the launch values
+	static object Copy (object value) {
+		if (value == null || value is string || value.GetType().IsValueType || value is UnityEngine.Object || value is Delegate) return value;
+		if (value is Array a) return a.Clone();
+		if (value.GetType().Namespace == "System.Collections.Generic") return Activator.CreateInstance(value.GetType(), value);
+		return typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(value, null);
+	}
+
 	protected GameTest () {
 		Host.Reset();
+		foreach (var (field, value) in launchStatics) field.SetValue(null, Copy(value));
 	}
 
 	protected static GameObject Obj (string name, Transform parent = null) {

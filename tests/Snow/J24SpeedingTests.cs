@@ -73,7 +73,7 @@ public class J24SpeedingTests : GameTest {
 
 	[Fact]
 	public void TwoPlayersOnlyGeneratorGoesWithoutTwoPlayers () {
-		TitleScreenManager.twoPlayerMode = false;
+		TitleScreenManager.twoPlayerMode = CharacterManager.twoPlayerMod = false;
 		SpeedingLightGeneratorGenerator gg = null;
 		Fly(fl => {
 			gg = new GameObject("GG").AddComponent<SpeedingLightGeneratorGenerator>();
