@@ -16,10 +16,7 @@ namespace UnityEngine {
 		float playTime;
 		public AudioClip clip { get; set; }
 		public float volume { get; set; } = 1f;
-		public float pitch { get; set; } = 1f;
 		public bool loop { get; set; }
-		public bool mute { get; set; }
-		public bool playOnAwake { get; set; } = true;
 		public int playCount { get; private set; }
 		public readonly List<AudioClip> oneShots = new List<AudioClip>();
 		public bool isPlaying { get { return playing; } }
@@ -34,7 +31,7 @@ namespace UnityEngine {
 		// a clip that is not looping ends after its length
 		internal override void EngineUpdate (float dt) {
 			if (!playing || !enabled || AudioListener.pause) return;
-			playTime += dt * pitch;
+			playTime += dt;
 			if (clip != null && clip.length > 0f && playTime >= clip.length) {
 				if (loop) playTime %= clip.length; else { playing = false; playTime = 0f; }
 			}
@@ -73,22 +70,12 @@ namespace UnityEngine {
 		}
 	}
 
-	public class BoxCollider : Collider {
-		public Vector3 size { get; set; } = Vector3.one;
-		public Vector3 center { get; set; }
-	}
-
 	public class Rigidbody : Component {
 		public Vector3 velocity { get; set; }
-		public bool isKinematic { get; set; }
-		public bool useGravity { get; set; } = true;
 		public void AddForce (float x, float y, float z) { velocity += new Vector3(x, y, z); }
 	}
 
-	public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
-	public class CharacterController : Collider {
-		public CollisionFlags Move (Vector3 motion) { transform.position += motion; return CollisionFlags.None; }
-	}
+	public class CharacterController : Collider {}
 
 	public class Collision {
 		public Collider collider { get; internal set; }
@@ -159,7 +146,6 @@ namespace UnityEngine {
 		public AndroidJavaClass (string className) : base(className) {}
 	}
 	public class AndroidJavaProxy {
-		public readonly string javaInterface;
-		public AndroidJavaProxy (string javaInterface) { this.javaInterface = javaInterface; }
+		public AndroidJavaProxy (string javaInterface) {}
 	}
 }

@@ -12,23 +12,19 @@ namespace UnityEngine {
 	public static class Time {
 		static float scale = 1f;
 		internal static bool inFixed;
-		internal static float levelLoadTime;
-		static float dt, udt, t, ut;
+		static float dt, udt, t;
 		static int frames;
 
-		internal static void Reset () { scale = 1f; inFixed = false; dt = udt = t = ut = 0f; frames = 0; levelLoadTime = 0f; fixedDeltaTime = 0.02f; }
+		internal static void Reset () { scale = 1f; inFixed = false; dt = udt = t = 0f; frames = 0; fixedDeltaTime = 0.02f; }
 		internal static void BeginFrame (float unscaled) {
 			frames++;
-			udt = unscaled; ut += unscaled;
+			udt = unscaled;
 			dt = unscaled * scale; t += dt;
 		}
 
 		public static float deltaTime { get { return inFixed ? fixedDeltaTime : dt; } }
 		public static float unscaledDeltaTime { get { return udt; } }
 		public static float time { get { return t; } }
-		public static float unscaledTime { get { return ut; } }
-		public static float realtimeSinceStartup { get { return ut; } }
-		public static float timeSinceLevelLoad { get { return t - levelLoadTime; } }
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static int frameCount { get { return frames; } }
 		public static float timeScale {
@@ -46,13 +42,8 @@ namespace UnityEngine {
 		JoystickButton7, JoystickButton8, JoystickButton9, JoystickButton10, JoystickButton11, JoystickButton12
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-
 	public struct Touch {
-		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
-		public TouchPhase phase { get; set; }
 	}
 
 	public static class Input {
@@ -106,7 +97,6 @@ namespace UnityEngine {
 
 		public static Vector3 mousePosition { get { return mousePos; } }
 		public static bool GetMouseButton (int button) { return mouseHeld[button]; }
-		public static bool GetMouseButtonDown (int button) { return mouseDown[button]; }
 		public static bool GetMouseButtonUp (int button) { return mouseUp[button]; }
 		public static int touchCount { get { return touchList.Length; } }
 		public static Touch GetTouch (int index) { return touchList[index]; }
@@ -143,10 +133,9 @@ namespace UnityEngine {
 	public static class Screen {
 		public static int width { get { return Host.ScreenWidth; } }
 		public static int height { get { return Host.ScreenHeight; } }
-		public static bool fullScreen { get; set; } = true;
 		public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
 		public static void SetResolution (int width, int height, bool fullscreen) {
-			Host.ScreenWidth = width; Host.ScreenHeight = height; fullScreen = fullscreen;
+			Host.ScreenWidth = width; Host.ScreenHeight = height;
 			Host.WriteLog("Screen.SetResolution " + width + "x" + height);
 		}
 	}
@@ -159,7 +148,6 @@ namespace UnityEngine {
 
 	public static class SystemInfo {
 		public static string deviceName { get { return "host"; } }
-		public static string deviceModel { get { return Host.DeviceModel; } }
 		public static bool supportsImageEffects { get { return true; } }
 	}
 
@@ -188,9 +176,7 @@ namespace UnityEngine {
 		public static bool HasKey (string key) { return Values.ContainsKey(key); }
 		public static string GetString (string key, string defaultValue = "") { return Values.TryGetValue(key, out string v) ? v : defaultValue; }
 		public static void SetString (string key, string value) { Set(key, value); }
-		public static int GetInt (string key, int defaultValue = 0) { return Values.TryGetValue(key, out string v) && int.TryParse(v, out int i) ? i : defaultValue; }
 		public static void SetInt (string key, int value) { Set(key, value.ToString(CultureInfo.InvariantCulture)); }
-		public static void DeleteKey (string key) { Values.Remove(key); Save(); }
 		public static void Save () {
 			List<string> lines = new List<string>();
 			foreach (KeyValuePair<string, string> kv in Values) lines.Add(Uri.EscapeDataString(kv.Key) + "\t" + Uri.EscapeDataString(kv.Value));
@@ -226,7 +212,6 @@ namespace UnityEngine.SceneManagement {
 		internal Scene (int index) { this.index = index; }
 		public int buildIndex { get { return index; } }
 		public string name { get { return SceneManager.SceneName(index); } }
-		public bool isLoaded { get { return true; } }
 	}
 
 	public static class SceneManager {
@@ -245,7 +230,6 @@ namespace UnityEngine.SceneManagement {
 		public static void LoadScene (int sceneBuildIndex) { LoadScene(sceneBuildIndex, LoadSceneMode.Single); }
 		public static void LoadScene (int sceneBuildIndex, LoadSceneMode mode) { Host.QueueLoad(sceneBuildIndex, mode); }
 		public static void LoadScene (string sceneName) { LoadScene(IndexOf(sceneName)); }
-		public static void LoadScene (string sceneName, LoadSceneMode mode) { LoadScene(IndexOf(sceneName), mode); }
 		public static AsyncOperation LoadSceneAsync (int sceneBuildIndex) { return LoadSceneAsync(sceneBuildIndex, LoadSceneMode.Single); }
 		public static AsyncOperation LoadSceneAsync (int sceneBuildIndex, LoadSceneMode mode) { return Host.QueueLoad(sceneBuildIndex, mode); }
 		public static bool UnloadScene (int sceneBuildIndex) { Host.Unload(sceneBuildIndex); return true; }

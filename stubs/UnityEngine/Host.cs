@@ -20,7 +20,7 @@ namespace UnityEngine {
 		static readonly List<MonoBehaviour> pendingAwake = new List<MonoBehaviour>();
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static readonly List<InvokeCall> invokes = new List<InvokeCall>();
-		static readonly List<(Object obj, float due)> destroyQueue = new List<(Object, float)>();
+		static readonly List<Object> destroyQueue = new List<Object>();
 		static readonly List<(int index, LoadSceneMode mode, AsyncOperation op)> pendingLoads = new List<(int, LoadSceneMode, AsyncOperation)>();
 		static readonly List<AsyncOperation> pendingOps = new List<AsyncOperation>();
 		static int building;
@@ -44,7 +44,6 @@ namespace UnityEngine {
 		public static string BundleId = "";
 		public static string PersistentDataPath;
 		public static string DataPath;
-		public static string DeviceModel = "PC";
 		public static int ScreenWidth = 1024, ScreenHeight = 768;
 		/// <summary>What the device answers on Android's Java bridge, by "class.method" as AndroidJavaObject.calls records it.</summary>
 		public static readonly Dictionary<string, object> AndroidAnswers = new Dictionary<string, object>();
@@ -59,7 +58,7 @@ namespace UnityEngine {
 			objects.Clear(); pendingAwake.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear();
 			pendingLoads.Clear(); pendingOps.Clear(); building = 0; loadingScene = -2; activeScene = 0; fixedTime = 0f;
 			SceneLoads.Clear(); SceneUnloads.Clear(); OpenedURLs.Clear(); Log.Clear(); Errors.Clear(); QuitRequested = false;
-			Platform = RuntimePlatform.WindowsPlayer; Language = SystemLanguage.English; BundleId = ""; DeviceModel = "PC";
+			Platform = RuntimePlatform.WindowsPlayer; Language = SystemLanguage.English; BundleId = "";
 			ScreenWidth = 1024; ScreenHeight = 768; AndroidAnswers.Clear();
 			string root = Path.Combine(Path.GetTempPath(), "unity-host-" + Guid.NewGuid().ToString("N"));
 			PersistentDataPath = Path.Combine(root, "persistent");
@@ -114,9 +113,8 @@ namespace UnityEngine {
 			foreach (MonoBehaviour mb in Running()) Messages.Call(mb, "LateUpdate", null);
 			foreach (MonoBehaviour mb in Running()) Messages.Call(mb, "OnGUI", null);
 			RunCoroutines(true);
-			for (int i = 0; i < destroyQueue.Count; i++) {
-				if (destroyQueue[i].due <= Time.time) { Object o = destroyQueue[i].obj; destroyQueue.RemoveAt(i--); DestroyNow(o); }
-			}
+			foreach (Object o in destroyQueue.ToArray()) DestroyNow(o);
+			destroyQueue.Clear();
 			foreach (AsyncOperation op in pendingOps.ToArray()) { op.isDone = true; op.progress = 1f; pendingOps.Remove(op); }
 			RunSceneLoads();
 		}
@@ -221,9 +219,8 @@ namespace UnityEngine {
 			}
 		}
 
-		internal static void QueueDestroy (Object obj, float t) {
-			if (t <= 0f && building > 0) { DestroyNow(obj); return; }
-			destroyQueue.Add((obj, Time.time + t));
+		internal static void QueueDestroy (Object obj) {
+			if (building > 0) DestroyNow(obj); else destroyQueue.Add(obj);
 		}
 
 		internal static void DestroyNow (Object obj) {
@@ -298,11 +295,10 @@ namespace UnityEngine {
 			object w = c.wait;
 			if (w is WaitForEndOfFrame) return endOfFrame;
 			if (endOfFrame) return false;
-			if (w == null || w is WaitForFixedUpdate) return Time.frameCount > c.waitFrame;
+			if (w == null) return Time.frameCount > c.waitFrame;
 			if (w is WaitForSeconds) return Time.time >= c.resumeAt;
 			if (w is AsyncOperation op) return op.isDone;
 			if (w is Coroutine inner) return inner.done;
-			if (w is CustomYieldInstruction cy) return !cy.keepWaiting;
 			return Time.frameCount > c.waitFrame;
 		}
 
@@ -315,21 +311,15 @@ namespace UnityEngine {
 
 		// ---- Invoke ----
 
-		class InvokeCall { public MonoBehaviour owner; public string method; public float due; public float repeat; }
+		class InvokeCall { public MonoBehaviour owner; public string method; public float due; }
 
-		internal static void AddInvoke (MonoBehaviour owner, string method, float time, float repeat) {
-			invokes.Add(new InvokeCall { owner = owner, method = method, due = Time.time + time, repeat = repeat });
-		}
-		internal static void CancelInvoke (MonoBehaviour owner, string method) {
-			invokes.RemoveAll(i => i.owner == owner && (method == null || i.method == method));
-		}
-		internal static bool IsInvoking (MonoBehaviour owner, string method) {
-			return invokes.Exists(i => i.owner == owner && i.method == method);
+		internal static void AddInvoke (MonoBehaviour owner, string method, float time) {
+			invokes.Add(new InvokeCall { owner = owner, method = method, due = Time.time + time });
 		}
 		static void RunInvokes () {
 			foreach (InvokeCall call in invokes.ToArray()) {
 				if (call.due > Time.time || !invokes.Contains(call) || call.owner.destroyed) continue;
-				if (call.repeat > 0f) call.due += call.repeat; else invokes.Remove(call);
+				invokes.Remove(call);
 				MethodInfo m = Messages.Find(call.owner.GetType(), call.method, 0);
 				if (m != null && call.owner.gameObject.activeInHierarchy) Messages.Run(call.owner, m, null);
 			}
@@ -367,7 +357,6 @@ namespace UnityEngine {
 					}
 					coroutines.RemoveAll(c => c.owner.destroyed);
 					activeScene = load.index;
-					Time.levelLoadTime = Time.time;
 				}
 				SceneLoads.Add(load.index);
 				WriteLog("Scene load: " + load.index + (load.mode == LoadSceneMode.Additive ? " (additive)" : ""));
@@ -395,13 +384,6 @@ namespace UnityEngine {
 	public class YieldInstruction {}
 	public class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds (float seconds) { this.seconds = seconds; } }
 	public class WaitForEndOfFrame : YieldInstruction {}
-	public class WaitForFixedUpdate : YieldInstruction {}
-	public abstract class CustomYieldInstruction : IEnumerator {
-		public abstract bool keepWaiting { get; }
-		public object Current { get { return null; } }
-		public bool MoveNext () { return keepWaiting; }
-		public void Reset () {}
-	}
 	public sealed class Coroutine : YieldInstruction {
 		internal readonly MonoBehaviour owner;
 		internal readonly IEnumerator routine;

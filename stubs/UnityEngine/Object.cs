@@ -9,8 +9,6 @@ using System.Reflection;
 namespace UnityEngine {
 
 	public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
-	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-	public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
 
 	public class Object {
 		static int nextId = 1;
@@ -34,10 +32,9 @@ namespace UnityEngine {
 		public static bool operator != (Object a, Object b) { return !(a == b); }
 		public static implicit operator bool (Object o) { return !IsNull(o); }
 
-		public static void Destroy (Object obj) { Destroy(obj, 0f); }
-		public static void Destroy (Object obj, float t) {
+		public static void Destroy (Object obj) {
 			if (IsNull(obj)) return;
-			Host.QueueDestroy(obj, t);
+			Host.QueueDestroy(obj);
 		}
 		public static void DestroyImmediate (Object obj) {
 			if (IsNull(obj)) return;
@@ -58,18 +55,9 @@ namespace UnityEngine {
 			foreach (Object o in Host.LiveObjects(typeof(T))) list.Add((T)o);
 			return list.ToArray();
 		}
-		public static Object[] FindObjectsOfType (Type type) {
-			List<Object> list = new List<Object>();
-			foreach (Object o in Host.LiveObjects(type)) list.Add(o);
-			return list.ToArray();
-		}
 
-		public static T Instantiate<T> (T original) where T : Object { return (T)Cloner.Clone(original, null, null, null); }
-		public static T Instantiate<T> (T original, Transform parent) where T : Object { return (T)Cloner.Clone(original, null, null, parent); }
-		public static T Instantiate<T> (T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Cloner.Clone(original, position, rotation, null); }
-		public static T Instantiate<T> (T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Cloner.Clone(original, position, rotation, parent); }
-		public static Object Instantiate (Object original) { return Cloner.Clone(original, null, null, null); }
-		public static Object Instantiate (Object original, Vector3 position, Quaternion rotation) { return Cloner.Clone(original, position, rotation, null); }
+		public static T Instantiate<T> (T original) where T : Object { return (T)Cloner.Clone(original, null, null); }
+		public static T Instantiate<T> (T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Cloner.Clone(original, position, rotation); }
 
 		internal Object CloneShell () { return (Object)MemberwiseClone(); }
 	}
@@ -108,7 +96,6 @@ namespace UnityEngine {
 			}
 		}
 		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
-		public bool CompareTag (string t) { return tagValue == t; }
 
 		public void SetActive (bool value) {
 			if (activeSelfFlag == value) return;
@@ -138,7 +125,7 @@ namespace UnityEngine {
 		}
 
 		public T GetComponent<T> () { return (T)(object)GetComponent(typeof(T)); }
-		public Component GetComponent (Type type) {
+		internal Component GetComponent (Type type) {
 			foreach (Component c in components) if (!c.destroyed && type.IsInstanceOfType(c)) return c;
 			return null;
 		}
@@ -146,18 +133,12 @@ namespace UnityEngine {
 			foreach (Component c in components) if (!c.destroyed && c.GetType().Name == type) return c;
 			return null;
 		}
-		public T[] GetComponents<T> () {
-			List<T> list = new List<T>();
-			foreach (Component c in components) if (!c.destroyed && c is T) list.Add((T)(object)c);
-			return list.ToArray();
-		}
-		public T GetComponentInChildren<T> () { return GetComponentInChildren<T>(false); }
-		public T GetComponentInChildren<T> (bool includeInactive) {
-			T[] all = GetComponentsInChildren<T>(includeInactive);
+		public T GetComponentInChildren<T> () {
+			T[] all = GetComponentsInChildren<T>(false);
 			return all.Length > 0 ? all[0] : default(T);
 		}
 		public T[] GetComponentsInChildren<T> () { return GetComponentsInChildren<T>(false); }
-		public T[] GetComponentsInChildren<T> (bool includeInactive) {
+		internal T[] GetComponentsInChildren<T> (bool includeInactive) {
 			List<T> list = new List<T>();
 			Collect(this, includeInactive, list);
 			return list.ToArray();
@@ -174,17 +155,6 @@ namespace UnityEngine {
 				if (c != null && !c.Equals(null)) return c;
 			}
 			return default(T);
-		}
-
-		public void SendMessage (string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessage (string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void SendMessage (string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
-		public void SendMessage (string methodName, object value, SendMessageOptions options) {
-			bool received = false;
-			foreach (Component c in components.ToArray()) {
-				if (c is MonoBehaviour mb && !c.destroyed) received |= Messages.Call(mb, methodName, value);
-			}
-			if (!received && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
 
 		public static GameObject Find (string name) {
@@ -213,13 +183,6 @@ namespace UnityEngine {
 			foreach (GameObject go in Host.LiveGameObjects()) if (go.tagValue == tag) list.Add(go);
 			return list.ToArray();
 		}
-		public static GameObject CreatePrimitive (PrimitiveType type) {
-			GameObject go = new GameObject(type.ToString());
-			go.AddComponent<MeshRenderer>();
-			go.AddComponent<MeshFilter>();
-			if (type == PrimitiveType.Sphere) go.AddComponent<SphereCollider>();
-			return go;
-		}
 	}
 
 	public class Component : Object {
@@ -228,19 +191,11 @@ namespace UnityEngine {
 		public Transform transform { get { return go.transform; } }
 		public override string name { get { return go.name; } set { go.name = value; } }
 		public string tag { get { return go.tag; } set { go.tag = value; } }
-		public bool CompareTag (string t) { return go.CompareTag(t); }
 		public T GetComponent<T> () { return go.GetComponent<T>(); }
-		public Component GetComponent (Type type) { return go.GetComponent(type); }
 		public Component GetComponent (string type) { return go.GetComponent(type); }
-		public T[] GetComponents<T> () { return go.GetComponents<T>(); }
 		public T GetComponentInChildren<T> () { return go.GetComponentInChildren<T>(); }
-		public T GetComponentInChildren<T> (bool includeInactive) { return go.GetComponentInChildren<T>(includeInactive); }
 		public T[] GetComponentsInChildren<T> () { return go.GetComponentsInChildren<T>(); }
-		public T[] GetComponentsInChildren<T> (bool includeInactive) { return go.GetComponentsInChildren<T>(includeInactive); }
 		public T GetComponentInParent<T> () { return go.GetComponentInParent<T>(); }
-		public void SendMessage (string methodName) { go.SendMessage(methodName); }
-		public void SendMessage (string methodName, object value) { go.SendMessage(methodName, value); }
-		public void SendMessage (string methodName, object value, SendMessageOptions options) { go.SendMessage(methodName, value, options); }
 
 		// built-in components that the stand-in advances each frame (sounds, particles)
 		internal virtual void EngineUpdate (float dt) {}
@@ -261,7 +216,6 @@ namespace UnityEngine {
 
 	public class MonoBehaviour : Behaviour {
 		internal bool awoken, started;
-		public bool useGUILayout { get; set; }
 
 		public Coroutine StartCoroutine (IEnumerator routine) { return Host.StartCoroutine(this, routine); }
 		public Coroutine StartCoroutine (string methodName) { return StartCoroutine(methodName, null); }
@@ -276,15 +230,8 @@ namespace UnityEngine {
 		public void StopCoroutine (IEnumerator routine) { Host.StopCoroutines(this, c => c.routine == routine); }
 		public void StopCoroutine (Coroutine routine) { Host.StopCoroutines(this, c => c == routine); }
 		public void StopCoroutine (string methodName) { Host.StopCoroutines(this, c => c.methodName == methodName); }
-		public void StopAllCoroutines () { Host.StopCoroutines(this, c => true); }
 
-		public void Invoke (string methodName, float time) { Host.AddInvoke(this, methodName, time, -1f); }
-		public void InvokeRepeating (string methodName, float time, float repeatRate) { Host.AddInvoke(this, methodName, time, repeatRate); }
-		public void CancelInvoke () { Host.CancelInvoke(this, null); }
-		public void CancelInvoke (string methodName) { Host.CancelInvoke(this, methodName); }
-		public bool IsInvoking (string methodName) { return Host.IsInvoking(this, methodName); }
-
-		public static void print (object message) { Debug.Log(message); }
+		public void Invoke (string methodName, float time) { Host.AddInvoke(this, methodName, time); }
 	}
 
 	// Finds and calls the message methods (Awake, Update, OnTriggerEnter …) by name, as Unity does.
@@ -353,7 +300,7 @@ namespace UnityEngine {
 			}
 		}
 
-		internal static Object Clone (Object original, Vector3? position, Quaternion? rotation, Transform parent) {
+		internal static Object Clone (Object original, Vector3? position, Quaternion? rotation) {
 			if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject srcGo = original as GameObject ?? (original as Component)?.gameObject;
 			if (srcGo == null) {
@@ -364,7 +311,6 @@ namespace UnityEngine {
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
 			GameObject rootCopy = CopyTree(srcGo, null, map);
 			rootCopy.name = srcGo.name + "(Clone)";
-			if (parent != null) rootCopy.transform.SetParent(parent, false);
 			if (position.HasValue) rootCopy.transform.position = position.Value;
 			if (rotation.HasValue) rootCopy.transform.rotation = rotation.Value;
 			foreach (KeyValuePair<Object, Object> pair in map) {
@@ -425,13 +371,7 @@ namespace UnityEngine {
 
 	[AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute {}
 	[AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute {}
-	[AttributeUsage(AttributeTargets.Field)] public class RangeAttribute : Attribute { public RangeAttribute (float min, float max) {} }
-	[AttributeUsage(AttributeTargets.Field)] public class HeaderAttribute : Attribute { public HeaderAttribute (string header) {} }
-	[AttributeUsage(AttributeTargets.Field)] public class TooltipAttribute : Attribute { public TooltipAttribute (string tooltip) {} }
-	[AttributeUsage(AttributeTargets.Field)] public class SpaceAttribute : Attribute { public SpaceAttribute () {} public SpaceAttribute (float height) {} }
-	[AttributeUsage(AttributeTargets.Field)] public class TextAreaAttribute : Attribute {}
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public class RequireComponent : Attribute { internal readonly Type type; public RequireComponent (Type type) { this.type = type; } }
 	[AttributeUsage(AttributeTargets.Class)] public class ExecuteInEditMode : Attribute {}
 	[AttributeUsage(AttributeTargets.Class)] public class AddComponentMenu : Attribute { public AddComponentMenu (string menuName) {} }
-	[AttributeUsage(AttributeTargets.Class)] public class DisallowMultipleComponent : Attribute {}
 }

@@ -28,14 +28,11 @@ namespace UnityEngine {
 			pixels = new Color[width * height];
 		}
 		public void SetPixel (int x, int y, Color color) { if (x >= 0 && y >= 0 && x < width && y < height) pixels[y * width + x] = color; }
-		public Color GetPixel (int x, int y) { return pixels[Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1)]; }
 		public void Apply () {}
-		// copies from the screen: nothing is rendered, so the screen is the camera's background colour
+		// copies from the screen: nothing is rendered, so the screen is black
 		public void ReadPixels (Rect source, int destX, int destY) {
-			Camera cam = Camera.main;
-			Color bg = cam != null ? cam.backgroundColor : Color.black;
 			for (int y = 0; y < (int)source.height; y++)
-				for (int x = 0; x < (int)source.width; x++) SetPixel(destX + x, destY + y, bg);
+				for (int x = 0; x < (int)source.width; x++) SetPixel(destX + x, destY + y, Color.black);
 		}
 		public byte[] EncodeToPNG () {
 			using (MemoryStream raw = new MemoryStream()) {
@@ -130,13 +127,11 @@ namespace UnityEngine {
 		public void SetTexture (string name, Texture value) { textures[name] = value; }
 		public Texture GetTexture (string name) { return textures.TryGetValue(name, out Texture t) ? t : null; }
 		public void SetTextureOffset (string name, Vector2 offset) { offsets[name] = offset; }
-		public Vector2 GetTextureOffset (string name) { return offsets.TryGetValue(name, out Vector2 v) ? v : Vector2.zero; }
 	}
 
 	public struct Bounds {
 		public Vector3 center, size;
 		public Bounds (Vector3 center, Vector3 size) { this.center = center; this.size = size; }
-		public Vector3 extents { get { return size * 0.5f; } }
 	}
 
 	public class Renderer : Component {
@@ -148,7 +143,6 @@ namespace UnityEngine {
 			get { if (mat == null) mat = new Material((Shader)null); return mat; }
 			set { mat = value; }
 		}
-		public Material sharedMaterial { get { return material; } set { mat = value; } }
 		public Material[] materials {
 			get { if (mats == null) mats = new[] { material }; return mats; }
 			set { mats = value; if (value != null && value.Length > 0) mat = value[0]; }
@@ -156,13 +150,11 @@ namespace UnityEngine {
 		public string sortingLayerName { get; set; } = "Default";
 		public int sortingLayerID { get; set; }
 		public int sortingOrder { get; set; }
-		public bool isVisible { get { return enabledFlag && gameObject.activeInHierarchy; } }
 		public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
 	}
 
 	public class MeshRenderer : Renderer {}
 	public class ParticleSystemRenderer : Renderer {}
-	public class MeshFilter : Component {}
 
 	public class SpriteRenderer : Renderer {
 		public Sprite sprite { get; set; }
@@ -182,12 +174,10 @@ namespace UnityEngine {
 			while (positions.Count <= index) positions.Add(Vector3.zero);
 			positions[index] = position;
 		}
-		public Vector3 GetPosition (int index) { return positions[index]; }
 		public void SetColors (Color start, Color end) { startColor = start; endColor = end; }
 	}
 
 	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
 
 	public class TextMesh : Component {
 		public string text { get; set; } = "";
@@ -209,20 +199,15 @@ namespace UnityEngine {
 			get {
 				foreach (Object o in Host.LiveObjects(typeof(Camera))) {
 					Camera c = (Camera)o;
-					if (c.enabled && c.CompareTag("MainCamera")) return c;
+					if (c.enabled && c.tag == "MainCamera") return c;
 				}
 				return null;
 			}
 		}
 		public float fieldOfView { get; set; } = 60f;
-		public bool orthographic { get; set; }
 		public float orthographicSize { get; set; } = 5f;
-		public float nearClipPlane { get; set; } = 0.3f;
-		public float farClipPlane { get; set; } = 1000f;
 		public TransparencySortMode transparencySortMode { get; set; }
-		public Color backgroundColor { get; set; } = new Color(0.19f, 0.3f, 0.47f, 0f);
 		public int cullingMask { get; set; } = -1;
-		public float depth { get; set; }
 		public RenderTexture targetTexture { get; set; }
 		public int pixelWidth { get { return Screen.width; } }
 		public int pixelHeight { get { return Screen.height; } }
@@ -230,9 +215,9 @@ namespace UnityEngine {
 		public int renderCount { get; private set; }
 		public void Render () { renderCount++; }
 
-		// half extents of the view at distance 1 (perspective) or of the view (orthographic)
+		// half extents of the view at a depth
 		Vector2 HalfView (float depth) {
-			float h = orthographic ? orthographicSize : depth * Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+			float h = depth * Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
 			return new Vector2(h * aspect, h);
 		}
 		public Vector3 WorldToViewportPoint (Vector3 p) {
@@ -250,7 +235,6 @@ namespace UnityEngine {
 			return new Vector3(v.x * pixelWidth, v.y * pixelHeight, v.z);
 		}
 		public Vector3 ScreenToWorldPoint (Vector3 s) { return ViewportToWorldPoint(new Vector3(s.x / pixelWidth, s.y / pixelHeight, s.z)); }
-		public Vector3 ScreenToViewportPoint (Vector3 s) { return new Vector3(s.x / pixelWidth, s.y / pixelHeight, s.z); }
 	}
 
 	[RequireComponent(typeof(ParticleSystemRenderer))]
@@ -276,31 +260,21 @@ namespace UnityEngine {
 		public Color startColor { get; set; } = Color.white;
 		public float startLifetime { get; set; } = 5f;
 		public float startSpeed { get; set; } = 5f;
-		public float startSize { get; set; } = 1f;
 		public float playbackSpeed { get; set; } = 1f;
 		public bool loop { get; set; } = true;
 		public float duration { get; set; } = 5f;
-		public int maxParticles { get; set; } = 1000;
-		public int emittedCount { get; private set; }
+		const int maxParticles = 1000;
 		public bool isPlaying { get { return playing; } }
-		public bool isStopped { get { return !playing && particles.Count == 0; } }
 		public int particleCount { get { return particles.Count; } }
 
 		public void Play () { playing = true; }
-		public void Play (bool withChildren) { Play(); if (withChildren) foreach (ParticleSystem c in GetComponentsInChildren<ParticleSystem>()) c.playing = true; }
 		public void Stop () { playing = false; }
 		public void Pause () { playing = false; }
 		public void Clear () { particles.Clear(); }
-		public void Emit (int count) {
+		void Emit (int count) {
 			for (int i = 0; i < count && particles.Count < maxParticles; i++) {
-				particles.Add(new Particle { position = transform.position, velocity = Random.insideUnitSphere * startSpeed, lifetime = startLifetime, startLifetime = startLifetime, size = startSize, color = startColor });
-				emittedCount++;
+				particles.Add(new Particle { position = transform.position, velocity = Random.insideUnitSphere * startSpeed, lifetime = startLifetime, startLifetime = startLifetime, size = 1f, color = startColor });
 			}
-		}
-		public void Emit (Vector3 position, Vector3 velocity, float size, float lifetime, Color color) {
-			if (particles.Count >= maxParticles) return;
-			particles.Add(new Particle { position = position, velocity = velocity, lifetime = lifetime, startLifetime = lifetime, size = size, color = color });
-			emittedCount++;
 		}
 		public int GetParticles (Particle[] target) {
 			int n = Math.Min(target.Length, particles.Count);
@@ -330,19 +304,14 @@ namespace UnityEngine {
 		}
 	}
 
-	public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
-
 	public class GUIStyleState { public Color textColor { get; set; } = Color.white; }
 	public class GUIStyle {
 		public GUIStyleState normal { get; set; } = new GUIStyleState();
 		public TextAnchor alignment { get; set; }
 		public int fontSize { get; set; }
-		public FontStyle fontStyle { get; set; }
 	}
 	public class GUISkin : Object {
 		public GUIStyle label { get; set; } = new GUIStyle();
-		public GUIStyle box { get; set; } = new GUIStyle();
-		public GUIStyle button { get; set; } = new GUIStyle();
 	}
 
 	// OnGUI calls of the current frame, kept for reading back
@@ -355,7 +324,6 @@ namespace UnityEngine {
 		public static void Label (Rect position, string text) { labels.Add(text); }
 		public static void Label (Rect position, string text, GUIStyle style) { labels.Add(text); }
 		public static void DrawTexture (Rect position, Texture image) { textures.Add(image); }
-		public static void DrawTexture (Rect position, Texture image, ScaleMode scaleMode) { textures.Add(image); }
 	}
 
 	public static class Gizmos {

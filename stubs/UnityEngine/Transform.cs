@@ -5,8 +5,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine {
 
-	public enum Space { World, Self }
-
 	public class Transform : Component, IEnumerable {
 		internal Transform parentTr;
 		internal readonly List<Transform> children = new List<Transform>();
@@ -26,7 +24,6 @@ namespace UnityEngine {
 		}
 
 		public Vector3 localPosition { get { return localPos; } set { localPos = value; } }
-		public Quaternion localRotation { get { return localRot; } set { localRot = value; } }
 		public Vector3 localScale { get { return localScl; } set { localScl = value; } }
 		public Vector3 localEulerAngles { get { return localRot.eulerAngles; } set { localRot = Quaternion.Euler(value); } }
 
@@ -57,18 +54,11 @@ namespace UnityEngine {
 		}
 		static float Div (float a, float b) { return b == 0f ? 0f : a / b; }
 		public Vector3 TransformDirection (Vector3 d) { return rotation * d; }
-		public Vector3 InverseTransformDirection (Vector3 d) { return Quaternion.Inverse(rotation) * d; }
-		public Vector3 TransformVector (Vector3 v) { return TransformPoint(v) - TransformPoint(Vector3.zero); }
 
 		public Transform parent { get { return parentTr; } set { SetParent(value, true); } }
 		public Transform root { get { Transform t = this; while (t.parentTr != null) t = t.parentTr; return t; } }
 		public int childCount { get { return children.Count; } }
-		public Transform GetChild (int index) { return children[index]; }
 		public IEnumerator GetEnumerator () { return children.ToArray().GetEnumerator(); }
-		public int GetSiblingIndex () { return parentTr == null ? 0 : parentTr.children.IndexOf(this); }
-		public void SetAsFirstSibling () { if (parentTr != null) { parentTr.children.Remove(this); parentTr.children.Insert(0, this); } }
-		public void SetAsLastSibling () { if (parentTr != null) { parentTr.children.Remove(this); parentTr.children.Add(this); } }
-		public bool IsChildOf (Transform p) { for (Transform t = this; t != null; t = t.parentTr) if (t == p) return true; return false; }
 
 		public void SetParent (Transform p) { SetParent(p, true); }
 		public void SetParent (Transform p, bool worldPositionStays) {
@@ -88,7 +78,6 @@ namespace UnityEngine {
 			if (wasActive != nowActive) Host.ActivationChanged(gameObject, nowActive);
 		}
 		internal void AttachTo (Transform p) { parentTr = p; p.children.Add(this); }
-		public void DetachChildren () { foreach (Transform c in children.ToArray()) c.SetParent(null); }
 
 		public Transform Find (string n) {
 			Transform t = this;
@@ -100,49 +89,16 @@ namespace UnityEngine {
 			}
 			return t;
 		}
-		public Transform FindChild (string n) { return Find(n); }
 
-		public void Translate (Vector3 translation) { Translate(translation, Space.Self); }
-		public void Translate (Vector3 translation, Space relativeTo) {
-			position += relativeTo == Space.World ? translation : TransformDirection(translation);
-		}
+		// in the transform's own axes, as Unity's default Space.Self
+		public void Translate (Vector3 translation) { position += TransformDirection(translation); }
 		public void Translate (float x, float y, float z) { Translate(new Vector3(x, y, z)); }
-		public void Translate (float x, float y, float z, Space relativeTo) { Translate(new Vector3(x, y, z), relativeTo); }
-		public void Translate (Vector3 translation, Transform relativeTo) {
-			position += relativeTo == null ? translation : relativeTo.TransformDirection(translation);
-		}
-		public void Rotate (Vector3 eulers) { Rotate(eulers, Space.Self); }
-		public void Rotate (Vector3 eulers, Space relativeTo) {
-			Quaternion q = Quaternion.Euler(eulers);
-			if (relativeTo == Space.Self) localRot = localRot * q;
-			else rotation = q * rotation;
-		}
+		public void Rotate (Vector3 eulers) { localRot = localRot * Quaternion.Euler(eulers); }
 		public void Rotate (float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
-		public void Rotate (float x, float y, float z, Space relativeTo) { Rotate(new Vector3(x, y, z), relativeTo); }
-		public void Rotate (Vector3 axis, float angle) { Rotate(axis, angle, Space.Self); }
-		public void Rotate (Vector3 axis, float angle, Space relativeTo) {
-			if (relativeTo == Space.Self) localRot = localRot * Quaternion.AngleAxis(angle, axis);
-			else rotation = Quaternion.AngleAxis(angle, axis) * rotation;
-		}
-		public void RotateAround (Vector3 point, Vector3 axis, float angle) {
-			Quaternion q = Quaternion.AngleAxis(angle, axis);
-			position = point + q * (position - point);
-			rotation = q * rotation;
-		}
-		public void LookAt (Transform target) { LookAt(target.position, Vector3.up); }
-		public void LookAt (Transform target, Vector3 worldUp) { LookAt(target.position, worldUp); }
-		public void LookAt (Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
-		public void LookAt (Vector3 worldPosition, Vector3 worldUp) {
-			Vector3 d = worldPosition - position;
-			if (d != Vector3.zero) rotation = Quaternion.LookRotation(d, worldUp);
-		}
 	}
 
 	public class RectTransform : Transform {
-		public Vector2 anchoredPosition { get { return localPosition; } set { localPosition = new Vector3(value.x, value.y, localPosition.z); } }
 		public Vector2 sizeDelta { get; set; } = new Vector2(100f, 100f);
-		public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
-		public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
 		public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
 		public Rect rect { get { return new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y); } }
 	}

@@ -17,7 +17,6 @@ namespace UnityEngine.UI {
 	}
 	public class Image : Graphic {
 		public Sprite sprite { get; set; }
-		public float fillAmount { get; set; } = 1f;
 	}
 	public class Text : Graphic {
 		public string text { get; set; } = "";

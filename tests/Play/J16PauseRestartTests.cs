@@ -8,7 +8,7 @@ public class J16PauseRestartTests : GameTest {
 	static readonly int TRANSITION = LevelIndex.TRANSITION, TITLE = LevelIndex.TITLE_SCREEN;
 
 	static void Touch (Vector2 position) {
-		Host.SetTouches(new Touch { position = position, phase = TouchPhase.Began });
+		Host.SetTouches(new Touch { position = position });
 		Host.Step();
 		Host.SetTouches();
 		Host.Step();

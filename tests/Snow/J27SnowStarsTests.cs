@@ -97,7 +97,7 @@ public class J27SnowStarsTests : GameTest {
 			Set(c2, "playerTr", new[] { a, b });
 			Set(c2, "destinationTr", target.transform);
 		});
-		Component s = star.GetComponent(type);
+		Component s = star.GetComponent(type.Name);
 		Func<string> state = () => Get<object>(s, "myState").ToString();
 		Host.Step();
 		Assert.Equal("RECHARGING", state());
