@@ -177,7 +177,7 @@ namespace UnityEngine {
 		public static string GetString (string key, string defaultValue = "") { return Values.TryGetValue(key, out string v) ? v : defaultValue; }
 		public static void SetString (string key, string value) { Set(key, value); }
 		public static void SetInt (string key, int value) { Set(key, value.ToString(CultureInfo.InvariantCulture)); }
-		public static void Save () {
+		static void Save () {
 			List<string> lines = new List<string>();
 			foreach (KeyValuePair<string, string> kv in Values) lines.Add(Uri.EscapeDataString(kv.Key) + "\t" + Uri.EscapeDataString(kv.Value));
 			File.WriteAllLines(FilePath, lines);
@@ -192,10 +192,6 @@ namespace UnityEngine {
 		public static void LogError (object message) { Host.WriteError("Error: " + message); }
 		public static void LogError (object message, Object context) { LogError(message); }
 		public static void LogException (Exception exception) { Host.WriteError("Exception: " + exception); }
-		public static void DrawLine (Vector3 start, Vector3 end) {}
-		public static void DrawLine (Vector3 start, Vector3 end, Color color) {}
-		public static void DrawRay (Vector3 start, Vector3 dir) {}
-		public static void DrawRay (Vector3 start, Vector3 dir, Color color) {}
 	}
 
 	public static class Resources {

@@ -9,7 +9,6 @@ using System.IO.Compression;
 namespace UnityEngine {
 
 	public class Shader : Object {
-		public static Shader Find (string name) { return new Shader { name = name }; }
 		public bool isSupported { get { return true; } }
 	}
 
