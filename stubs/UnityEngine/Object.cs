@@ -279,7 +279,7 @@ namespace UnityEngine {
 	// Instantiate: clones a GameObject's hierarchy; references inside it point at the clone.
 	static class Cloner {
 		static bool Serialized (FieldInfo f) {
-			return !f.IsStatic && !f.IsInitOnly && !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField), true));
+			return !f.IsStatic && !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) && (f.IsPublic || f.IsDefined(typeof(SerializeField), true));
 		}
 
 		// as Unity's serializer leaves a new script: serialized strings, arrays, lists and [Serializable] classes are never null
@@ -291,7 +291,7 @@ namespace UnityEngine {
 					if (ft == typeof(string)) f.SetValue(target, "");
 					else if (ft.IsArray && ft.GetArrayRank() == 1) f.SetValue(target, Array.CreateInstance(ft.GetElementType(), 0));
 					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(target, Activator.CreateInstance(ft));
-					else if (depth < 7 && ft.IsClass && ft.IsSerializable && !typeof(Object).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null) {
+					else if (depth < 7 && ft.IsClass && ft.IsDefined(typeof(SerializableAttribute), false) && !typeof(Object).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null) {
 						object value = Activator.CreateInstance(ft);
 						InitSerialized(value, depth + 1);
 						f.SetValue(target, value);
