@@ -5,13 +5,12 @@ using static EndingLayout;
 
 // J29 Level VI meteors: pooled meteors dropped ahead of the camera, scene meteors that respawn, hits and breaks,
 // and the world-wide asteroid field kept around the camera.
-public class J29MeteorTests : EndingTest {
+public class J29MeteorTests : GameTest {
 	static readonly Vector3 A = new Vector3(0f, 0f, 8020f), B = new Vector3(5f, 0f, 8030f);
 
 	static Flight Level6 (System.Action<Flight> extra) {
-		SetStatic(typeof(MeteorMovement), "_bTrBreakingPosZ", 0f);
 		return Level(CharacterManager.STAGE.VI, A, B, fl => {
-			SoundManager();
+			Sounds.Build();
 			Flight.Mark("bTrBreakingPoint", 9500f);
 			extra(fl);
 		});
@@ -110,7 +109,7 @@ public class J29MeteorTests : EndingTest {
 		Host.Step();
 		Assert.True(CharacterManager.isHit[0]);
 		Assert.True(GetStatic<float>(typeof(CameraManager), "shakeTimer") > 1.5f);
-		Assert.Single(HitSound().oneShots);
+		Assert.Single(NewSoundManager.instance.Lv5Sounds[0].oneShots);
 		Assert.True(Solid(m));
 		NoErrors();
 	}

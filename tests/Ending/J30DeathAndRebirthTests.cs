@@ -5,7 +5,7 @@ using static EndingLayout;
 
 // J30 Level VI death and rebirth: CharacterManager's LV6 sequence (ENTER, FALL, REVIVE, DEATH) to gameStage END, and
 // the glows, masks, flows and image effects that follow it.
-public class J30DeathAndRebirthTests : EndingTest {
+public class J30DeathAndRebirthTests : GameTest {
 	EndingCoreGlow glow;
 	EndSpherSpark spark;
 	DeathBlackMask mask;
@@ -18,7 +18,7 @@ public class J30DeathAndRebirthTests : EndingTest {
 			Flight.Mark("EndToFadeMark", 20000f);
 			Flight.Mark("EndTowerTop", 21000f);
 			GameObject g = new GameObject("EndingCoreGlow");
-			Kid(g, "Glow", typeof(SpriteRenderer));
+			Child(g, "Glow", typeof(SpriteRenderer));
 			glow = g.AddComponent<EndingCoreGlow>();
 			spark = new GameObject("EndSpherSpark", typeof(ParticleSystem)).AddComponent<EndSpherSpark>();
 			mask = new GameObject("DeathBlackMask", typeof(SpriteRenderer)).AddComponent<DeathBlackMask>();
@@ -26,7 +26,7 @@ public class J30DeathAndRebirthTests : EndingTest {
 			bloom = fl.cam.gameObject.AddComponent<Bloom>();
 			fl.cam.gameObject.AddComponent<BloomManager>();
 			GameObject d = new GameObject("DeathDissolveParticle");
-			Kid(d, "Dust", typeof(ParticleSystem)).GetComponent<ParticleSystem>().Stop();
+			Child(d, "Dust", typeof(ParticleSystem)).GetComponent<ParticleSystem>().Stop();
 			dissolve = d.AddComponent<DeathDissolveParticle>();
 			if (extra != null) extra(fl);
 		});
@@ -38,7 +38,7 @@ public class J30DeathAndRebirthTests : EndingTest {
 	public void CountedHitsPastTheAsteroidMarkLeadThroughFallReviveAndDeathToTheEnd () {
 		Flight f = Level6();
 		MotionBlur blur = f.cam.GetComponent<MotionBlur>();
-		Until(() => Stage == CharacterManager.LV6STAGE.ENTER, 10f, f);
+		Until(() => Stage == CharacterManager.LV6STAGE.ENTER, 10f, () => Steer(f));
 		Assert.True(f.b.position.z > f.asteroidMark.position.z);
 		Assert.True(blur.enabled);
 
@@ -46,7 +46,7 @@ public class J30DeathAndRebirthTests : EndingTest {
 			CharacterManager.HitStart(0);
 			Steer(f);
 			Assert.True(CharacterManager.isHit[0]);
-			Until(() => !CharacterManager.isHit[0], 10f, f);
+			Until(() => !CharacterManager.isHit[0], 10f, () => Steer(f));
 			Assert.Equal(CharacterManager.LV6STAGE.ENTER, Stage);
 		}
 		CharacterManager.HitStart(1);
@@ -58,7 +58,7 @@ public class J30DeathAndRebirthTests : EndingTest {
 		Assert.Equal(0.7f, Time.timeScale, 2);
 		Assert.True(blur.enabled);
 
-		Until(() => Stage == CharacterManager.LV6STAGE.REVIVE, 30f, f);
+		Until(() => Stage == CharacterManager.LV6STAGE.REVIVE, 30f, () => Steer(f));
 		Assert.InRange(Time.time - fallStart, 17.5f, 18f);
 		Assert.Equal(0.6f, Get<float>(mask, "alpha"), 2);
 		Assert.Equal(0.8f, Get<float>(focus, "alpha"), 2);
@@ -70,7 +70,7 @@ public class J30DeathAndRebirthTests : EndingTest {
 		Assert.True(bloom.bloomThreshold < 0.3f);
 
 		f.deathMark.position = new Vector3(0f, 0f, f.b.position.z + 10f);
-		Until(() => Stage == CharacterManager.LV6STAGE.DEATH, 5f, f);
+		Until(() => Stage == CharacterManager.LV6STAGE.DEATH, 5f, () => Steer(f));
 		Vector3 deathPos = f.a.position;
 		float deathStart = Time.time;
 		Steer(f, 1.5f);
@@ -80,7 +80,7 @@ public class J30DeathAndRebirthTests : EndingTest {
 		Assert.True(Vector3.Distance(deathPos, dissolve.transform.position) < 3f);
 		Assert.False(spark.GetComponent<ParticleSystem>().enableEmission);
 
-		Until(() => CharacterManager.gameStage == CharacterManager.STAGE.END, 60f, f);
+		Until(() => CharacterManager.gameStage == CharacterManager.STAGE.END, 60f, () => Steer(f));
 		Assert.InRange(Time.time - deathStart, 15f, 15.5f);
 		Steer(f, 3f);
 		Assert.True(bloom.bloomThreshold > 0.4f);
@@ -93,7 +93,7 @@ public class J30DeathAndRebirthTests : EndingTest {
 	public void TheEndingFlowsLeaveADeadAToBeAbsorbedByBAndAreThenDestroyed () {
 		Flight f = Level6(fl => {
 			GameObject flow = Host.Prefab(new GameObject("EndFlow", typeof(ParticleSystem), typeof(ParticleSystemRenderer), typeof(TrailRenderer)));
-			Kid(flow, "Head", typeof(SpriteRenderer)).GetComponent<SpriteRenderer>().enabled = false;
+			Child(flow, "Head", typeof(SpriteRenderer)).GetComponent<SpriteRenderer>().enabled = false;
 			flow.GetComponent<ParticleSystem>().enableEmission = false;
 			flow.AddComponent<EndingEnergyFlow>();
 			new GameObject("EndEnergyFlowManager").AddComponent<EndEnergyFlowManager>().endFlowPrefab = flow.transform;
@@ -119,29 +119,29 @@ public class J30DeathAndRebirthTests : EndingTest {
 		DeathExplosion boom = null;
 		Flight f = Level6(fl => {
 			GameObject x = new GameObject("DeathExplosion");
-			GameObject wave = Kid(x, "Wave");
-			Kid(wave, "Particle_dust", typeof(ParticleSystem), typeof(ParticleSystemRenderer));
-			Kid(wave, "WaveCircle", typeof(SpriteRenderer));
-			Kid(Kid(x, "CoreSprites"), "Core", typeof(SpriteRenderer));
-			Kid(x, "star", typeof(SpriteRenderer));
-			Kid(x, "Particle_energySpark", typeof(ParticleSystem));
+			GameObject wave = Child(x, "Wave");
+			Child(wave, "Particle_dust", typeof(ParticleSystem), typeof(ParticleSystemRenderer));
+			Child(wave, "WaveCircle", typeof(SpriteRenderer));
+			Child(Child(x, "CoreSprites"), "Core", typeof(SpriteRenderer));
+			Child(x, "star", typeof(SpriteRenderer));
+			Child(x, "Particle_energySpark", typeof(ParticleSystem));
 			boom = x.AddComponent<DeathExplosion>();
 		});
 		Steer(f);
 		CharacterManager.Lv6Stage = CharacterManager.LV6STAGE.REVIVE;
 		f.deathMark.position = new Vector3(0f, 0f, f.b.position.z + 5f);
-		Until(() => Stage == CharacterManager.LV6STAGE.DEATH, 5f, f);
+		Until(() => Stage == CharacterManager.LV6STAGE.DEATH, 5f, () => Steer(f));
 		ParticleSystem dust = boom.transform.Find("Wave/Particle_dust").GetComponent<ParticleSystem>();
 		float t0 = Time.time;
-		Until(() => Get<float>(boom, "coreAlpha") > 0f, 15f, f);
+		Until(() => Get<float>(boom, "coreAlpha") > 0f, 15f, () => Steer(f));
 		Assert.InRange(Time.time - t0, 2.9f, 3.2f);
 		Assert.True(Vector3.Distance(boom.transform.position, f.a.position) < 3f);
 		Assert.False(dust.enableEmission);
 		Assert.True(GetStatic<float>(typeof(CameraManager), "zoomTimer") > 1.5f);
 
-		Until(() => dust.enableEmission, 10f, f);
+		Until(() => dust.enableEmission, 10f, () => Steer(f));
 		Assert.True(boom.transform.Find("Particle_energySpark").GetComponent<ParticleSystem>().enableEmission);
-		Until(() => boom.transform.Find("Wave").localScale.x >= 100f, 10f, f);
+		Until(() => boom.transform.Find("Wave").localScale.x >= 100f, 10f, () => Steer(f));
 		Steer(f, 1f);
 		Assert.True(Time.timeScale < 0.3f);
 		NoErrors();

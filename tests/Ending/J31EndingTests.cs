@@ -1,24 +1,18 @@
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 using static EndingLayout;
 
 // J31 Ending: CharacterManager's EndState from MIRRORCROSS to END and the credits load, and the ending scene's
 // constellation, stations, pillars and tower.
-public class J31EndingTests : EndingTest {
+public class J31EndingTests : GameTest {
 	static readonly Vector3 Top = new Vector3(40f, 0f, 10200f);
 
 	static Flight Ending (System.Action<Flight> extra) {
-		CreditPageManager.showThank = false;
 		return Level(CharacterManager.STAGE.END, new Vector3(0f, 0f, 10000f), new Vector3(5f, 0f, 10010f), fl => {
 			Flight.Mark("EndToFadeMark", 10100f);
 			Flight.Mark("EndTowerTop", 0f).position = Top;
 			extra(fl);
 		});
-	}
-
-	static void Transition (Scene scene, LoadSceneMode mode) {
-		if (scene.buildIndex == LevelIndex.TRANSITION) new GameObject("LoadLevelTransition").AddComponent<LoadLevelTransition>();
 	}
 
 	static CharacterManager.EndState State { get { return CharacterManager.endState; } }
@@ -33,16 +27,16 @@ public class J31EndingTests : EndingTest {
 		Flight f = Ending(fl => {
 			new GameObject("FadeEffect").AddComponent<FadeEffect>();
 			GameObject toCredits = new GameObject("EndToCredits");
-			button = Kid(toCredits, "Button");
+			button = Child(toCredits, "Button");
 			Set(toCredits.AddComponent<EndToCredits>(), "buttonGO", button);
 			GameObject tr = Obj("Transformer", Top + new Vector3(0f, 0f, 250f));
-			foreach (string part in new[] { "TransSymbol", "Middle1", "Middle2", "Middle3" }) Kid(tr, part, typeof(SpriteRenderer));
+			foreach (string part in new[] { "TransSymbol", "Middle1", "Middle2", "Middle3" }) Child(tr, part, typeof(SpriteRenderer));
 			transformer = tr.AddComponent<ActiveTransformer>();
-			GameObject s = Kid(tr, "EndStar", typeof(SpriteRenderer));
+			GameObject s = Child(tr, "EndStar", typeof(SpriteRenderer));
 			star = s.GetComponent<SpriteRenderer>();
 			s.AddComponent<EndStarLighted>();
 			GameObject tower = new GameObject("EndTower");
-			towerLight = Kid(tower, "Light", typeof(SpriteRenderer)).GetComponent<SpriteRenderer>();
+			towerLight = Child(tower, "Light", typeof(SpriteRenderer)).GetComponent<SpriteRenderer>();
 			Set(tower.AddComponent<EndTowerLightUp>(), "centerStarRdr", star);
 			starDust = new GameObject("EndStarParticle", typeof(ParticleSystem)).GetComponent<ParticleSystem>();
 			starDust.enableEmission = false;
@@ -51,8 +45,7 @@ public class J31EndingTests : EndingTest {
 			anim.enabled = false;
 			anim.gameObject.AddComponent<EndingAnimationStart>();
 		});
-		SceneManager.sceneLoaded += Transition;
-		try {
+		Transition.Follow(() => {
 			Host.Step();
 			Assert.Equal(CharacterManager.EndState.MIRRORCROSS, State);
 			Until(() => State == CharacterManager.EndState.STRAIGHTUP, 15f);
@@ -88,9 +81,7 @@ public class J31EndingTests : EndingTest {
 			Assert.Empty(Host.SceneLoads);
 			Host.Run(1.2f);
 			Assert.Equal(new[] { LevelIndex.TRANSITION, LevelIndex.CREDITS }, Host.SceneLoads);
-		} finally {
-			SceneManager.sceneLoaded -= Transition;
-		}
+		});
 		NoErrors();
 	}
 
@@ -98,7 +89,7 @@ public class J31EndingTests : EndingTest {
 		GameObject beam = new GameObject(name, typeof(SpriteRenderer), typeof(ParticleSystem));
 		EndPillarLineBeamState state = beam.AddComponent<EndPillarLineBeamState>();
 		state.energyPar = beam.GetComponent<ParticleSystem>();
-		state.beamRdrs = new[] { Kid(beam, "Beam", typeof(SpriteRenderer)).GetComponent<SpriteRenderer>() };
+		state.beamRdrs = new[] { Child(beam, "Beam", typeof(SpriteRenderer)).GetComponent<SpriteRenderer>() };
 		return state;
 	}
 
@@ -110,12 +101,12 @@ public class J31EndingTests : EndingTest {
 			Flight.Mark("EndingTowerBottom", 10020f);
 			GameObject st = Obj("Station", new Vector3(0f, 0f, 10060f));
 			station = st.AddComponent<EndStationManager>();
-			station.crystalTr = Kid(st, "Crystal", typeof(SpriteRenderer)).transform;
+			station.crystalTr = Child(st, "Crystal", typeof(SpriteRenderer)).transform;
 			station.zAhead = 10f;
 			station.upBeamDelay = 1f;
 			station.downBeamScript = Beam("DownBeam");
 			station.upBeamScript = Beam("UpBeam");
-			moving = Kid(st, "Platform").transform;
+			moving = Child(st, "Platform").transform;
 			TransformEndStation move = moving.gameObject.AddComponent<TransformEndStation>();
 			move.moveDist = new Vector3(0f, 0f, 20f);
 			move.delay = 0.5f;

@@ -2,24 +2,23 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
-using static EndingLayout;
 
 // J32 Credits: the credits scene and its pages (each page's Animator plays its fade and, at its end, calls the page's
 // NextPage as an animation event), the skip button, and ToCredits.
-public class J32CreditsTests : EndingTest {
+public class J32CreditsTests : GameTest {
 	CreditPageManager manager;
 	Animator thanks, title;
 	CreditPage[] pages;
 
 	void CreditsScene () {
 		GameObject go = new GameObject("CreditPageManager");
-		thanks = Kid(go, "Thanks", typeof(Animator)).GetComponent<Animator>();
-		title = Kid(go, "Title", typeof(Animator)).GetComponent<Animator>();
+		thanks = Child(go, "Thanks", typeof(Animator)).GetComponent<Animator>();
+		title = Child(go, "Title", typeof(Animator)).GetComponent<Animator>();
 		pages = new CreditPage[3];
 		for (int i = 0; i < 3; i++) {
-			GameObject page = Kid(go, "Page" + i, typeof(Animator));
-			Kid(page, "Logo", typeof(SpriteRenderer));
-			Kid(page, "Names", typeof(TextMesh));
+			GameObject page = Child(go, "Page" + i, typeof(Animator));
+			Child(page, "Logo", typeof(SpriteRenderer));
+			Child(page, "Names", typeof(TextMesh));
 			pages[i] = page.AddComponent<CreditPage>();
 		}
 		thanks.gameObject.AddComponent<CreditPage>();
@@ -38,7 +37,6 @@ public class J32CreditsTests : EndingTest {
 
 	[Fact]
 	public void TheCreditsSceneLoadsTheEndingBehindAndShowsTheTitleThenEachPageInTurn () {
-		CreditPageManager.showThank = false;
 		GameController.isInGame = true;
 		Time.timeScale = 0.5f;
 		Host.Build(CreditsScene);
@@ -116,7 +114,6 @@ public class J32CreditsTests : EndingTest {
 
 	[Fact]
 	public void ASkipButtonNamingTheCreditsLoadsThemWithTheThanksItAsks () {
-		CreditPageManager.showThank = false;
 		SkipButton skip = Skip(false, true, true);
 		skip.OnClick();
 		Assert.True(CreditPageManager.showThank);
@@ -126,7 +123,6 @@ public class J32CreditsTests : EndingTest {
 
 	[Fact]
 	public void ToCreditsFadesAndLoadsTheCreditsOpeningOnTheThanksPage () {
-		CreditPageManager.showThank = false;
 		ToCredits to = null;
 		Host.Build(() => {
 			new GameObject("FadeEffect").AddComponent<FadeEffect>();

@@ -18,7 +18,6 @@ public class J09PlaceRunTests : GameTest {
 	}
 
 	Flight Chapter (TestManager.TESTINGLEVEL level) {
-		Flight.Fresh();
 		SnowLevelManager.StaticValueInitialization();
 		TestManager._TestLevel = level;
 		return Flight.Build(new Vector3(0f, 0f, 30f), new Vector3(25f, 0f, 0f), fl => {

@@ -14,7 +14,6 @@ public class J10StartAndSteerTests : GameTest {
 
 	[Fact]
 	public void AFallsLandsWithASplashThenKeysAndTouchesSteerIt () {
-		Flight.Fresh();
 		SpriteRenderer left = null, right = null;
 		Flight f = Flight.Build(new Vector3(-60f, 0f, 20f), Vector3.zero, fl => {
 			GameObject core = fl.a.Find("StarCoreWhite").gameObject;
@@ -62,7 +61,6 @@ public class J10StartAndSteerTests : GameTest {
 
 	[Fact]
 	public void NothingSteersBeforeTheLandingWhichAFingerOnTheScreenHoldsOff () {
-		Flight.Fresh();
 		Flight f = Flight.Build(new Vector3(-60f, 0f, 6f), Vector3.zero);
 		Host.PressKey(KeyCode.LeftArrow);
 		Host.SetTouches(new Touch { position = new Vector2(100f, 300f) });
@@ -79,7 +77,6 @@ public class J10StartAndSteerTests : GameTest {
 
 	[Fact]
 	public void BeforeTheAttemptAGlidesOnButStopsPastTheLakesLeftEdge () {
-		Flight.Fresh();
 		Flight f = Flight.Build(new Vector3(-300f, 0f, 2f), Vector3.zero);
 		Host.PressKey(KeyCode.LeftArrow);
 		Host.Run(1.5f);
@@ -94,7 +91,6 @@ public class J10StartAndSteerTests : GameTest {
 
 	[Fact]
 	public void TheLeftTriggerOverTheRightSteersLeftAndTheRightOverTheLeftSteersRight () {
-		Flight.Fresh();
 		Flight.Build(new Vector3(-60f, 0f, 2f), Vector3.zero);
 		Host.Run(0.2f);
 		Host.SetAxis("XboxLT", 0.8f);

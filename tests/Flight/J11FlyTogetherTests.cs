@@ -12,7 +12,6 @@ public class J11FlyTogetherTests : GameTest {
 
 	[Fact]
 	public void CloseTogetherBothRiseAnEnergyFlowGoesFromAToBAndBHeadsForAnIntendedTarget () {
-		Flight.Fresh();
 		Flight f = Flight.Build(new Vector3(0f, 0f, 30f), new Vector3(25f, 0f, 0f));
 		Host.Run(3f);
 		Assert.Equal(0, FlowTo(f.b));
@@ -49,7 +48,6 @@ public class J11FlyTogetherTests : GameTest {
 
 	[Fact]
 	public void InTwoPlayerModeBIsAPlayerAndNoScriptSetsItsTarget () {
-		Flight.Fresh();
 		TitleScreenManager.twoPlayerMode = true;
 		Flight f = Flight.Build(new Vector3(0f, 0f, 2f), new Vector3(25f, 0f, 0f));
 		Host.Step();
@@ -61,7 +59,6 @@ public class J11FlyTogetherTests : GameTest {
 
 	[Fact]
 	public void AnIntentionTargetDrawsBOnlyWhileEnabledAndWithinItsRange () {
-		Flight.Fresh();
 		IntentionTarget near = null, far = null;
 		Flight f = Flight.Build(new Vector3(-60f, 0f, 2f), new Vector3(20f, 0f, 0f), fl => {
 			near = Obj("LightStar", new Vector3(40f, 0f, 30f)).AddComponent<IntentionTarget>();
@@ -81,7 +78,6 @@ public class J11FlyTogetherTests : GameTest {
 
 	[Fact]
 	public void IntentionWorldtoScreenKeepsItsPointerOnTheTargetWithinTheScreenEdgesAndHidesItWhenDisabled () {
-		Flight.Fresh();
 		IntentionWorldtoScreen marker = null;
 		Transform pointer = null;
 		Flight f = Flight.Build(new Vector3(-20f, 0f, 2f), new Vector3(10f, 0f, 0f), fl => {

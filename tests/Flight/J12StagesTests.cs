@@ -10,7 +10,6 @@ public class J12StagesTests : GameTest {
 
 	[Fact]
 	public void TheFirstLiftOffAndBPassingTheMarksMoveTheStageWithItsColoursAndLevelIIIsEndLeadsToIV () {
-		Flight.Fresh();
 		Flight f = Flight.Build(new Vector3(0f, 0f, 30f), new Vector3(25f, 0f, 0f), fl => {
 			fl.stageMark[0].position = new Vector3(0f, 0f, 15f);
 			fl.stageMark[1].position = new Vector3(0f, 0f, 30f);
@@ -56,7 +55,6 @@ public class J12StagesTests : GameTest {
 
 	[Fact]
 	public void GameControllerLoadsSpeedingAtOnceAndTheLaterLevelsInLevelsIVAndVPastTheirMark () {
-		Flight.Fresh();
 		Transform whites = null;
 		Flight f = Flight.Build(new Vector3(-20f, 0f, 2f), new Vector3(10f, 0f, 0f), fl => {
 			fl.gc.dynamicLoadingOn = true;

@@ -9,7 +9,6 @@ public class J13TwoPlayersTests : GameTest {
 	}
 
 	static Flight TwoPlayers (System.Action<Flight> extra = null) {
-		Flight.Fresh();
 		TitleScreenManager.twoPlayerMode = true;
 		Flight f = Flight.Build(new Vector3(-10f, 0f, 1f), new Vector3(20f, 0f, 0f), extra);
 		Host.Run(0.5f);
@@ -92,7 +91,6 @@ public class J13TwoPlayersTests : GameTest {
 				Set(set, "myChildren", new[] { pads[i] });
 			}
 		});
-		GameController.isPause = false;
 		CharacterManager.twoPlayerMod = true;
 		CharacterManager.iOSControlScheme = CharacterManager.iOS_CONTROL_SCHEME.JOYSTICK;
 		Host.Step();
@@ -103,6 +101,5 @@ public class J13TwoPlayersTests : GameTest {
 		GameController.isPause = true;
 		Host.Step();
 		Assert.Equal(new[] { false, false, false }, System.Array.ConvertAll(pads, p => p.activeSelf));
-		GameController.isPause = false;
 	}
 }

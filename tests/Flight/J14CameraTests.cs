@@ -14,7 +14,6 @@ public class J14CameraTests : GameTest {
 
 	// A lies on the lake 30 left of B, who waits at the tree: the camera settles 57.5 high
 	static Flight Still (System.Action<Flight> extra = null) {
-		Flight.Fresh();
 		Flight f = Flight.Build(new Vector3(-20f, 0f, 2f), new Vector3(10f, 0f, 0f), extra);
 		Host.Run(5f);
 		return f;

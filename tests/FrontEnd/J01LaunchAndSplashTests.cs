@@ -12,7 +12,6 @@ public class J01LaunchAndSplashTests : GameTest {
 	SaveAndLoad save;
 
 	void BuildSplash () {
-		GameController.isInGame = false;
 		Host.Build(() => {
 			Obj("GameLaunch").AddComponent<GameLaunch>();
 			save = Obj("SaveAndLoad").AddComponent<SaveAndLoad>();
@@ -111,7 +110,6 @@ public class J01LaunchAndSplashTests : GameTest {
 
 	[Fact]
 	public void OtherBuildsTellTapDBNothingAndTheAndroidBridgeIsAskedWithoutError () {
-		SetStatic(typeof(AndroidPermissionCheck), "activity", null);
 		AndroidJavaObject.calls.Clear();
 		Launch("com.xd.gemini");
 		Assert.Empty(TapDB.calls);
@@ -161,20 +159,16 @@ public class J01LaunchAndSplashTests : GameTest {
 	[Fact]
 	public void AnUnsupportedDeviceShowsTheWarningAndNoSplash () {
 		ResolutionManager.supportDevice = false;
-		try {
-			Host.ScreenHeight = 1080;
-			Host.Language = SystemLanguage.Chinese;
-			BuildSplash();
-			Host.Run(1.5f);
-			Assert.Equal(1f, warning.color.a);
-			Assert.Equal(SplashPage.STATE.NONE, logo.myState);
-			Assert.Equal(0f, SpriteAlpha(logo));
-			Assert.False(caution.activeSelf);
-			Assert.Equal(1080, Screen.height);
-			Assert.Equal(Vector3.one, splash.localScale);
-			Assert.Empty(Host.SceneLoads);
-		} finally {
-			ResolutionManager.supportDevice = true;
-		}
+		Host.ScreenHeight = 1080;
+		Host.Language = SystemLanguage.Chinese;
+		BuildSplash();
+		Host.Run(1.5f);
+		Assert.Equal(1f, warning.color.a);
+		Assert.Equal(SplashPage.STATE.NONE, logo.myState);
+		Assert.Equal(0f, SpriteAlpha(logo));
+		Assert.False(caution.activeSelf);
+		Assert.Equal(1080, Screen.height);
+		Assert.Equal(Vector3.one, splash.localScale);
+		Assert.Empty(Host.SceneLoads);
 	}
 }

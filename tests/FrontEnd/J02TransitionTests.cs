@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 // J02 Scene transition: LoadLevel(i) loads TRANSITION, whose LoadLevelTransition loads i once unused assets are unloaded.
@@ -12,11 +11,7 @@ public class J02TransitionTests : GameTest {
 			save = Obj("SaveAndLoad").AddComponent<SaveAndLoad>();
 			title = Obj("TitleScreenManager");
 		});
-		System.Action<Scene, LoadSceneMode> buildTransition = (scene, mode) => {
-			if (scene.buildIndex == LevelIndex.TRANSITION) Obj("LoadLevelTransition").AddComponent<LoadLevelTransition>();
-		};
-		SceneManager.sceneLoaded += buildTransition;
-		try {
+		Transition.Follow(() => {
 			LoadLevelTransition.LoadLevel(LevelIndex.MAIN_GAME);
 			Host.Step();
 			Assert.Equal(new[] { LevelIndex.TRANSITION }, Host.SceneLoads);
@@ -29,8 +24,6 @@ public class J02TransitionTests : GameTest {
 			Assert.Equal(new[] { LevelIndex.TRANSITION, LevelIndex.MAIN_GAME }, Host.SceneLoads);
 			Assert.True(save != null);
 			NoErrors();
-		} finally {
-			SceneManager.sceneLoaded -= buildTransition;
-		}
+		});
 	}
 }

@@ -14,7 +14,6 @@ public class J04LanguageTests : GameTest {
 	Image ui;
 
 	void BuildSelectors (SystemLanguage system) {
-		GameController.isInGame = false;
 		Host.Language = system;
 		Host.Build(() => {
 			save = Obj("SaveAndLoad").AddComponent<SaveAndLoad>();
@@ -124,7 +123,6 @@ public class J04LanguageTests : GameTest {
 
 	[Fact]
 	public void LanguageButtonSavesItsLanguageAndPlaysItsSound () {
-		GameController.isInGame = false;
 		Host.Language = SystemLanguage.English;
 		MenuAudioManager audio = null;
 		iOSLanguageSelect cn = null, en = null, cnt = null;

@@ -22,7 +22,6 @@ public class SaveDataTests : GameTest {
 
 	[Fact]
 	public void MissingFileIsCreatedWithSystemLanguageAndLanguageKeyCyclesAndSaves () {
-		GameController.isInGame = false;
 		Host.Language = SystemLanguage.ChineseTraditional;
 		Assert.False(File.Exists(SavePath));
 		SaveAndLoad save = Boot();
@@ -41,7 +40,6 @@ public class SaveDataTests : GameTest {
 
 	[Fact]
 	public void SavedBytesReloadIntoTheSameData () {
-		GameController.isInGame = false;
 		SaveAndLoad save = Boot();
 		save.gameData.twoPlayersUnlocked = true;
 		save.gameData.levelToContinue = TestManager.TESTINGLEVEL.IV;
@@ -75,43 +73,32 @@ public class SaveDataTests : GameTest {
 
 	[Fact]
 	public void InGameTheContinueLevelFollowsTheStageAndUnlocksNeverGoDown () {
-		GameController.isInGame = false;
 		SaveAndLoad save = Boot();
-		TitleScreenManager.twoPlayerMode = false;
-		TestManager._TestLevel = TestManager.TESTINGLEVEL.NONE;
-		CharacterManager.endState = CharacterManager.EndState.PRE;
 		GameController.isInGame = true;
-		try {
-			CharacterManager.gameStage = CharacterManager.STAGE.IV;
-			Host.Step();
-			Assert.True(save.gameData.beginningSceneSkippable);
-			Assert.Equal(TestManager.TESTINGLEVEL.IV, save.gameData.levelToContinue);
-			Assert.Equal(TestManager.TESTINGLEVEL.IV, save.gameData.singlePlayerLevelUnlocked);
+		CharacterManager.gameStage = CharacterManager.STAGE.IV;
+		Host.Step();
+		Assert.True(save.gameData.beginningSceneSkippable);
+		Assert.Equal(TestManager.TESTINGLEVEL.IV, save.gameData.levelToContinue);
+		Assert.Equal(TestManager.TESTINGLEVEL.IV, save.gameData.singlePlayerLevelUnlocked);
 
-			CharacterManager.gameStage = CharacterManager.STAGE.V;
-			SnowLevelManager.SnowBlizzardFinished = true;
-			Host.Step();
-			Assert.Equal(TestManager.TESTINGLEVEL.QUIET_SNOW, Reload().levelToContinue);
+		CharacterManager.gameStage = CharacterManager.STAGE.V;
+		SnowLevelManager.SnowBlizzardFinished = true;
+		Host.Step();
+		Assert.Equal(TestManager.TESTINGLEVEL.QUIET_SNOW, Reload().levelToContinue);
 
-			CharacterManager.gameStage = CharacterManager.STAGE.I;
-			Host.Step();
-			Assert.Equal(TestManager.TESTINGLEVEL.NONE, save.gameData.levelToContinue);
-			Assert.Equal(TestManager.TESTINGLEVEL.QUIET_SNOW, save.gameData.singlePlayerLevelUnlocked);
+		CharacterManager.gameStage = CharacterManager.STAGE.I;
+		Host.Step();
+		Assert.Equal(TestManager.TESTINGLEVEL.NONE, save.gameData.levelToContinue);
+		Assert.Equal(TestManager.TESTINGLEVEL.QUIET_SNOW, save.gameData.singlePlayerLevelUnlocked);
 
-			CharacterManager.endState = CharacterManager.EndState.LIGHTENED;
-			Host.Step();
-			Assert.True(save.gameData.twoPlayersUnlocked);
-			Assert.Equal(TestManager.TESTINGLEVEL.NONE, Reload().levelToContinue);
-		} finally {
-			GameController.isInGame = false;
-			SnowLevelManager.SnowBlizzardFinished = false;
-			CharacterManager.endState = CharacterManager.EndState.PRE;
-		}
+		CharacterManager.endState = CharacterManager.EndState.LIGHTENED;
+		Host.Step();
+		Assert.True(save.gameData.twoPlayersUnlocked);
+		Assert.Equal(TestManager.TESTINGLEVEL.NONE, Reload().levelToContinue);
 	}
 
 	[Fact]
 	public void SpaceTogglesTheTestingUnlock () {
-		GameController.isInGame = false;
 		SaveAndLoad save = Boot();
 		Tap(KeyCode.Space);
 		Assert.True(save.gameData.twoPlayersUnlocked);

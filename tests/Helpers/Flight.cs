@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using Xunit;
 
 // The flight layout: the main game scene's objects that CharacterManager, GameController and the managers they
 // call look up (shared/JOBS.md J10-J15). A is "Char1" (layer 8), B is "Char2" (layer 9); the mirrored stars are
@@ -59,25 +60,52 @@ public class Flight {
 		return f;
 	}
 
-	// the statics a fresh launch of the main game has (they outlive a scene, as in Unity): one player, no test
-	// level, B free, the default touch scheme, not paused, level III unfinished, no wind, no camera attractor
-	public static void Fresh () {
-		TitleScreenManager.twoPlayerMode = false;
-		TestManager._TestLevel = TestManager.TESTINGLEVEL.NONE;
-		CharacterManager.AIState = CharacterManager.AISTATE.REACT;
-		CharacterManager.iOSControlScheme = CharacterManager.iOS_CONTROL_SCHEME.HORIZONTAL_SPLIT;
-		GameController.isPause = false;
-		Level3Finished.isFinished = false;
-		SnowLevelManager.blowState = SnowLevelManager.BLOW_STATE.NONE;
-		CameraAttractor.attractors.Clear();
-	}
-
 	// the player holds a key until the pair is close enough to elevate (at most the given seconds), then lets go
 	public bool Join (KeyCode key, float seconds = 3f) {
 		Host.PressKey(key);
 		for (float t = 0f; t < seconds && !cm.Elevating(); t += 1f / 30f) Host.Step();
 		Host.ReleaseKey(key);
 		return cm.Elevating();
+	}
+
+	// A and B held at these places (their flight would carry them on) while the seconds pass
+	public void Hold (Vector3 aAt, Vector3 bAt, float seconds) {
+		for (float t = 0f; t < seconds - 1e-4f; t += 1f / 30f) {
+			a.position = aAt;
+			b.position = bAt;
+			Host.Step();
+		}
+	}
+
+	// as Hold, until done() holds (at most maxSeconds); the seconds it took
+	public float HoldUntil (Vector3 aAt, Vector3 bAt, Func<bool> done, float maxSeconds, float dt = 1f / 30f) {
+		float t = 0f;
+		while (!done()) {
+			Assert.True(t < maxSeconds, "not reached in " + maxSeconds + " s");
+			a.position = aAt;
+			b.position = bAt;
+			Host.Step(dt);
+			t += dt;
+		}
+		return t;
+	}
+
+	// the player steers A toward B with the arrow keys while B is more than slack to a side, for a frame
+	public void Steer (float slack = 1f, float dt = 1f / 30f) {
+		float dx = b.position.x - a.position.x;
+		if (dx < -slack) Host.PressKey(KeyCode.LeftArrow); else Host.ReleaseKey(KeyCode.LeftArrow);
+		if (dx > slack) Host.PressKey(KeyCode.RightArrow); else Host.ReleaseKey(KeyCode.RightArrow);
+		Host.Step(dt);
+	}
+
+	// steered so, the pair keeps flying together until the time is up or the condition holds; then the keys are let
+	// go. Returns the seconds flown.
+	public float FlyTogether (float seconds, Func<bool> until = null, float dt = 1f / 30f) {
+		float t = 0f;
+		for (; t < seconds && (until == null || !until()); t += dt) Steer(1f, dt);
+		Host.ReleaseKey(KeyCode.LeftArrow);
+		Host.ReleaseKey(KeyCode.RightArrow);
+		return t;
 	}
 
 	public static Transform Mark (string name, float z) {
@@ -92,16 +120,10 @@ public class Flight {
 		star.layer = layer;
 		star.tag = "Player";
 		star.transform.position = pos;
-		foreach (string p in new[] { "Spark", "ShortTrail", "HitSpark" }) Child(star, p).AddComponent<ParticleSystem>();
-		foreach (string s in new[] { "StarCoreWhite", "StarSkeleton", "StarShape", "StarshapeLit", "CloudTexture" }) Child(star, s).AddComponent<SpriteRenderer>();
-		Child(star, "Halo").AddComponent<Halo>();
-		if (ring) Child(Child(star, "ring"), "pTorus1").AddComponent<MeshRenderer>();
+		foreach (string p in new[] { "Spark", "ShortTrail", "HitSpark" }) GameTest.Child(star, p).AddComponent<ParticleSystem>();
+		foreach (string s in new[] { "StarCoreWhite", "StarSkeleton", "StarShape", "StarshapeLit", "CloudTexture" }) GameTest.Child(star, s).AddComponent<SpriteRenderer>();
+		GameTest.Child(star, "Halo").AddComponent<Halo>();
+		if (ring) GameTest.Child(GameTest.Child(star, "ring"), "pTorus1").AddComponent<MeshRenderer>();
 		return star.transform;
-	}
-
-	static GameObject Child (GameObject parent, string name) {
-		GameObject go = new GameObject(name);
-		go.transform.SetParent(parent.transform, false);
-		return go;
 	}
 }

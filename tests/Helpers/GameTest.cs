@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -49,6 +50,13 @@ public abstract class GameTest {
 		return go;
 	}
 
+	// a child of parent with the components
+	public static GameObject Child (GameObject parent, string name, params Type[] components) {
+		GameObject go = new GameObject(name, components);
+		go.transform.SetParent(parent.transform, false);
+		return go;
+	}
+
 	protected static FieldInfo Field (Type type, string field) {
 		for (Type t = type; t != null; t = t.BaseType) {
 			FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
@@ -80,6 +88,19 @@ public abstract class GameTest {
 		Host.Step();
 		Host.ReleaseKey(key);
 		Host.Step();
+	}
+
+	// frames (each one frame() does, a plain step if none) until done holds, within maxSeconds
+	protected static void Until (Func<bool> done, float maxSeconds, Action frame = null) {
+		for (float t = 0f; !done() && t < maxSeconds; t += 1f / 30f) {
+			if (frame != null) frame(); else Host.Step();
+		}
+		Assert.True(done());
+	}
+
+	// the screen flash: CameraFlash on its Image
+	protected static Image Flash () {
+		return new GameObject("CameraFlash", typeof(Image), typeof(CameraFlash)).GetComponent<Image>();
 	}
 
 	protected static void NoErrors () {

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 // The sound objects of the main game scene: "SoundManager" (NewSoundManager with its groups of AudioSources, each
-// with a clip) and the z marks it finds. Build inside a Host.Build.
+// with a clip) and the z marks it and the light stars find, those not yet there standing markStep apart from markZ.
+// Build inside a Host.Build.
 public static class Sounds {
 	static readonly string[] GROUPS = {
 		"Lv1Lv2Sounds", "Lv2SoundsPart1_1", "Lv2SoundsPart1_2", "Lv2SoundsPart1_3", "Lv2SoundsPart2_1", "Lv2SoundsPart2_2",
@@ -9,15 +10,16 @@ public static class Sounds {
 		"NebulaSounds", "SpeedingSounds"
 	};
 
-	public static NewSoundManager Build (int perGroup = 12) {
+	public static NewSoundManager Build (int perGroup = 12, float markZ = 0f, float markStep = 0f) {
 		GameObject manager = new GameObject("SoundManager", typeof(AudioSource));
 		foreach (string g in GROUPS) Group(g, manager.transform, perGroup);
 		Transform lasers = new GameObject("Lv2LaserSounds").transform;
 		lasers.SetParent(manager.transform, false);
 		foreach (string g in new[] { "1Lines", "2Lines", "3Lines", "4Lines", "5+Lines" }) Group(g, lasers, 9);
 		foreach (string s in new[] { "Lv2GatingSound", "Lv3GatingSound", "Lv3BuildingLightUpSound" }) Source(s, manager.transform);
-		foreach (string m in new[] { "Lv2SoundStartMark", "Lv2SoundMark1", "Lv2SoundMark2", "Lv2SoundMark3", "SnowCircleFallingMark" }) {
-			if (GameObject.Find(m) == null) new GameObject(m);
+		string[] marks = { "Lv2SoundStartMark", "Lv2SoundMark1", "Lv2SoundMark2", "Lv2SoundMark3", "Lv2SoundMark4", "SnowCircleFallingMark" };
+		for (int i = 0; i < marks.Length; i++) {
+			if (GameObject.Find(marks[i]) == null) new GameObject(marks[i]).transform.position = new Vector3(0f, 0f, markZ + markStep * i);
 		}
 		return manager.AddComponent<NewSoundManager>();
 	}

@@ -17,7 +17,7 @@ public class J21BuildingsTests : Level3Test {
 	// a building at z 1000 revealed by the sublevel before it (finished or not), with the lights the test adds
 	void Build (bool previousFinished, Action<Transform> addLights) {
 		f = Fly(FarA, FarB, fl => {
-			sounds = SoundManager();
+			sounds = Sounds.Build(5, 100000f);
 			music = BuildingMusics(1);
 			GameObject sub = Obj("SubLevel0", new Vector3(0, 0, 900));
 			sub.AddComponent<Level3SublevelManager>();
@@ -61,30 +61,30 @@ public class J21BuildingsTests : Level3Test {
 			both = Light(ls, new Vector3(6, 0, 0), Lights.TRIGGER.BOTH);
 		});
 		Vector3 atA = new Vector3(0, 0, 1000), atB = new Vector3(12, 0, 1000);
-		Hold(f, FarA, FarB, 0.3f);
+		f.Hold(FarA, FarB, 0.3f);
 		Assert.Equal(LightUpBuilding.STATE.DARK, building.myState);
 		Assert.Equal(Lights.STATE.DARK, la.myState);
 		Assert.True(attractor.active);
 		Assert.Equal(0.2f, Alpha(map), 3);
 
-		Hold(f, atA, FarB, 1f);
+		f.Hold(atA, FarB, 1f);
 		Assert.Equal(Lights.STATE.FULL, la.myState);
 		Assert.Equal(Lights.STATE.DARK, both.myState);
 		Assert.Equal(LightUpBuilding.STATE.DARK, building.myState);
 		Assert.Equal(1, Lv3SoundsPlayed());
 		Assert.InRange(music[0].volume, 0.5f / 9f, 0.5f / 9f + 0.004f); // one light of three: (1/3)² of half volume
 
-		Hold(f, FarA, FarB, 0.4f);
+		f.Hold(FarA, FarB, 0.4f);
 		Assert.Equal(Lights.STATE.FULL, la.myState);
-		Hold(f, FarA, FarB, 0.2f);
+		f.Hold(FarA, FarB, 0.2f);
 		Assert.Equal(Lights.STATE.DARK, la.myState);
 
-		Hold(f, atA, atB, 2f / 30f);
+		f.Hold(atA, atB, 2f / 30f);
 		Assert.Equal(LightUpBuilding.STATE.FULL, building.myState);
 		Assert.InRange(CameraTimer("zoomOutTimer"), 4.9f, 5f);
 		Assert.False(attractor.active);
 
-		Hold(f, atA, atB, 5f);
+		f.Hold(atA, atB, 5f);
 		Assert.InRange(music[0].volume, 0.5f, 0.504f);
 		AudioClip lightUp = sounds.transform.Find("Lv3BuildingLightUpSound").GetComponent<AudioSource>().clip;
 		Assert.Equal(new[] { lightUp }, sounds.GetComponent<AudioSource>().oneShots);
@@ -103,11 +103,11 @@ public class J21BuildingsTests : Level3Test {
 			onlyB = Light(ls, new Vector3(4, 0, 0), Lights.TRIGGER.B);
 		});
 		Vector3 a = new Vector3(0, 0, 1002), b = new Vector3(3, 0, 1002);
-		Hold(f, a, FarB, 0.3f);
+		f.Hold(a, FarB, 0.3f);
 		Assert.Equal(Lights.STATE.DARK, both.myState);
 		Assert.Equal(Lights.STATE.FULL, either.myState);
 		Assert.Equal(Lights.STATE.DARK, onlyB.myState);
-		Hold(f, a, b, 0.1f);
+		f.Hold(a, b, 0.1f);
 		Assert.Equal(Lights.STATE.FULL, both.myState);
 		Assert.Equal(Lights.STATE.FULL, onlyB.myState);
 		Assert.Equal(LightUpBuilding.STATE.FULL, building.myState);
@@ -118,7 +118,7 @@ public class J21BuildingsTests : Level3Test {
 		Lights la = null;
 		Build(false, ls => la = Light(ls, Vector3.zero, Lights.TRIGGER.A));
 		Vector3 atA = new Vector3(0, 0, 1000);
-		Hold(f, atA, FarB, 1f);
+		f.Hold(atA, FarB, 1f);
 		Assert.Equal(LightUpBuilding.STATE.NONE, building.myState);
 		Assert.Equal(Lights.STATE.NONE, la.myState);
 		Assert.False(attractor.active);
@@ -126,7 +126,7 @@ public class J21BuildingsTests : Level3Test {
 		Assert.Equal(0, Lv3SoundsPlayed());
 
 		previous.InteractionFinished = true;
-		Hold(f, atA, FarB, 0.2f);
+		f.Hold(atA, FarB, 0.2f);
 		Assert.Equal(Lights.STATE.FULL, la.myState);
 		Assert.Equal(LightUpBuilding.STATE.FULL, building.myState);
 	}
@@ -144,15 +144,15 @@ public class J21BuildingsTests : Level3Test {
 			two.isConjugated = true;
 		});
 		Vector3 atA = new Vector3(0, 0, 1000), atB = new Vector3(20, 0, 1000);
-		Hold(f, atA, FarB, 0.3f);
+		f.Hold(atA, FarB, 0.3f);
 		Assert.Equal(Lights.STATE.FULL, la.myState);
 		Assert.Equal(Lights.STATE.DARK, pair.myState);
-		Hold(f, FarA, FarB, 2f / 30f);
+		f.Hold(FarA, FarB, 2f / 30f);
 		Assert.Equal(Lights.STATE.DARK, la.myState);
 
-		Hold(f, atA, atB, 0.2f);
+		f.Hold(atA, atB, 0.2f);
 		Assert.Equal(Lights.STATE.FULL, pair.myState);
-		Hold(f, FarA, FarB, 1f);
+		f.Hold(FarA, FarB, 1f);
 		Assert.Equal(Lights.STATE.FULL, la.myState);
 		Assert.Equal(Lights.STATE.FULL, lb.myState);
 		Assert.Equal(LightUpBuilding.STATE.FULL, building.myState);

@@ -22,7 +22,7 @@ public class J22SublevelsTests : Level3Test {
 		FallenStarAuto arch = null;
 		constellationPuzzleStar destination = null;
 		Flight f = Fly(FarA, FarB, fl => {
-			SoundManager();
+			Sounds.Build(5, 100000f);
 			new GameObject("Level3Manager", typeof(Level3Manager));
 			level = Obj("Level3").transform;
 			SubLevel3DiveIn dive = level.gameObject.AddComponent<SubLevel3DiveIn>();
@@ -75,35 +75,35 @@ public class J22SublevelsTests : Level3Test {
 			trees = Obj("Trees", new Vector3(0, -500, 0)).transform;
 			trees.gameObject.AddComponent<Lv3TreeMove>().SubLevel1Y = 6f;
 		});
-		Hold(f, FarA, FarB, 0.5f);
+		f.Hold(FarA, FarB, 0.5f);
 		Assert.Equal(Level3Manager.Level3Stage.Sublevel0, Level3Manager.myLv3Stage);
 		Assert.False(pattern.gameObject.activeInHierarchy);
 		Assert.False(nextTop.enabled);
 
 		Vector3 p0 = new Vector3(0, 0, 1000), p1 = new Vector3(0, 0, 1020);
-		Hold(f, p0, FarB, 1f);
+		f.Hold(p0, FarB, 1f);
 		Assert.InRange(Vector3.Distance(p1, drawing.position), 0f, 1f); // its last step before the point
 		Assert.Equal(0f, lightUp.color.a);
-		HoldUntil(f, p1, FarB, () => Level3Manager.myLv3Stage == Level3Manager.Level3Stage.Sublevel1, 3f);
+		f.HoldUntil(p1, FarB, () => Level3Manager.myLv3Stage == Level3Manager.Level3Stage.Sublevel1, 3f);
 		Assert.InRange(Vector3.Distance(new Vector3(20, 0, 1020), drawing.position), 0f, 1f);
 		Assert.True(lightUp.color.a >= 1f);
 		Assert.True(sub0.SublevelActivated);
 		Assert.InRange(CameraTimer("zoomOutTimer"), 4f, 5.5f);
 
 		// the pyramid's pattern lights and fades again; the level waits for the camera before diving
-		Hold(f, FarA, FarB, 0.5f);
+		f.Hold(FarA, FarB, 0.5f);
 		Assert.InRange(ulight.color.a, 0.3f, 0.8f);
-		Hold(f, FarA, FarB, 2.5f);
+		f.Hold(FarA, FarB, 2.5f);
 		Assert.True(ulight.color.a <= 0f);
 		Assert.Same(lit, ulight.sprite);
 		Assert.Equal(0f, level.position.y);
-		Hold(f, FarA, FarB, 10f);
+		f.Hold(FarA, FarB, 10f);
 		Assert.Equal(20f, level.position.y, 3);
 		Assert.Equal(-6f, sun.position.z, 0);
 		Assert.Equal(6f - 500f, trees.position.y, 0);
 		Assert.False(sub1.SublevelActivated);
 
-		Hold(f, new Vector3(-10, 0, 1030), new Vector3(10, 0, 1030), 0.2f);
+		f.Hold(new Vector3(-10, 0, 1030), new Vector3(10, 0, 1030), 0.2f);
 		Assert.Equal(Level3Manager.Level3Stage.Sublevel2, Level3Manager.myLv3Stage);
 		Assert.True(CameraTimer("zoomOutTimer") > 5.5f);
 		Assert.True(arch.Archactivated);
@@ -111,11 +111,11 @@ public class J22SublevelsTests : Level3Test {
 		Assert.True(pattern.gameObject.activeInHierarchy);
 		Assert.InRange(pattern.color.a, 0.01f, 0.4f);
 		Assert.True(nextTop.enabled);
-		Hold(f, FarA, FarB, 1f);
+		f.Hold(FarA, FarB, 1f);
 		Assert.Equal(FallenStarAuto.STATE.RISING, arch.myState);
 		Assert.Equal(1f, arch.brightness, 1);
 		Assert.False(destination.isIgnited);
-		HoldUntil(f, FarA, FarB, () => destination.isIgnited, 5f);
+		f.HoldUntil(FarA, FarB, () => destination.isIgnited, 5f);
 		Assert.True(Vector3.Distance(arch.transform.position, destination.transform.position) < 10f);
 		NoErrors();
 	}
@@ -157,7 +157,7 @@ public class J22SublevelsTests : Level3Test {
 			line.Mycheckpoint = checkPoint.gameObject;
 			line.mystTr = myst;
 		});
-		Hold(f, FarA, FarB, 0.5f);
+		f.Hold(FarA, FarB, 0.5f);
 		Assert.Equal(points[0].position, line.transform.position);
 		Assert.False(Lv3LineMoveStar.Levelunlocked);
 
@@ -171,7 +171,7 @@ public class J22SublevelsTests : Level3Test {
 		Assert.True(checkPoint.isActivated);
 		Assert.True(gate.isUnlocked);
 		Assert.True(trail.enableEmission);
-		Hold(f, FarA, FarB, 1f);
+		f.Hold(FarA, FarB, 1f);
 		foreach (SpriteRenderer p in patterns) Assert.Same(lit, p.sprite);
 		NoErrors();
 	}

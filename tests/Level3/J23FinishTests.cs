@@ -28,8 +28,7 @@ public class J23FinishTests : Level3Test {
 			finished.mystTr = g.transform;
 			finished.particleTr = par.transform;
 			finished.finalSubLevel = sub.transform;
-			flash = Obj("CameraFlash").AddComponent<Image>();
-			flash.gameObject.AddComponent<CameraFlash>();
+			flash = Flash();
 			GameObject speeding = Obj("SpeedingLights", new Vector3(0, 0, 5000));
 			speeding.transform.localScale = new Vector3(20, 1, 100);
 			SpeedingLightGenerator lights = speeding.AddComponent<SpeedingLightGenerator>();
@@ -69,31 +68,31 @@ public class J23FinishTests : Level3Test {
 		});
 		Vector3 aBelow = new Vector3(-3, 0, 1070), bBelow = new Vector3(3, 0, 1080);
 		Vector3 aAt = new Vector3(-3, 0, 1098), bPast = new Vector3(3, 0, 1101);
-		Hold(f, aBelow, bBelow, 0.5f);
+		f.Hold(aBelow, bBelow, 0.5f);
 		Assert.False(CharacterManager.isHit[1]);
 		Assert.False(flash.enabled);
 
-		Hold(f, aAt, bPast, 2f / 30f);
+		f.Hold(aAt, bPast, 2f / 30f);
 		Assert.True(CharacterManager.isHit[1]);
 		Assert.True(flash.enabled);
 		Assert.InRange(flash.color.a, 0.35f, 0.5f);
 		Assert.InRange(CameraTimer("zoomTimer"), 2.4f, 2.5f);
 		Assert.Equal(10f, CameraTimer("zoomAmount"));
 		// B recovers beside A and is struck again; after the second strike it is sent back from the gate
-		HoldUntil(f, aAt, bPast, () => Get<float>(gate, "hitCount") == 2f, 6f);
-		HoldUntil(f, aBelow, bBelow, () => CharacterManager.AIState != CharacterManager.AISTATE.REACT, 10f);
+		f.HoldUntil(aAt, bPast, () => Get<float>(gate, "hitCount") == 2f, 6f);
+		f.HoldUntil(aBelow, bBelow, () => CharacterManager.AIState != CharacterManager.AISTATE.REACT, 10f);
 		Assert.True(GetStatic<Vector3>(typeof(CharacterManager), "intendedTargetPos").z < f.b.position.z);
 
 		finalStatus.InteractionFinished = true;
-		Hold(f, aAt, bPast, 9.5f);
+		f.Hold(aAt, bPast, 9.5f);
 		Assert.False(Level3Finished.isFinished);
 		Assert.False(gate.isUnlocked);
-		HoldUntil(f, aAt, bPast, () => Level3Finished.isFinished, 1f);
+		f.HoldUntil(aAt, bPast, () => Level3Finished.isFinished, 1f);
 		Assert.True(gate.isUnlocked);
 		Assert.True(GameObject.Find("CheckPoint_2").GetComponent<CheckPointNew>().isActivated);
 		Assert.True(GameObject.Find("FinishedParticle").GetComponent<ParticleSystem>().enableEmission);
 		float hits = Get<float>(gate, "hitCount");
-		Hold(f, aAt, bPast, 4f);
+		f.Hold(aAt, bPast, 4f);
 		Assert.True(gate == null);
 		Assert.Equal(1f, Alpha(pillarLight));
 		Assert.Equal(1f, Alpha(glow));
@@ -104,12 +103,12 @@ public class J23FinishTests : Level3Test {
 
 		Assert.Equal(CharacterManager.STAGE.III, CharacterManager.gameStage);
 		Assert.Equal(1f, Alpha(background));
-		float wait = HoldUntil(f, aAt, bPast, () => CharacterManager.gameStage == CharacterManager.STAGE.IV, 30f, 0.1f);
+		float wait = f.HoldUntil(aAt, bPast, () => CharacterManager.gameStage == CharacterManager.STAGE.IV, 30f, 0.1f);
 		Assert.InRange(wait, 26.5f, 27.5f); // 31 s after the finish
-		Hold(f, aAt, bPast, 1f);
+		f.Hold(aAt, bPast, 1f);
 		Assert.InRange(Alpha(background), 0.75f, 0.85f);
 		f.stageMark[3].position = new Vector3(0, 0, 1090);
-		Hold(f, aAt, bPast, 0.5f);
+		f.Hold(aAt, bPast, 0.5f);
 		Assert.Equal(CharacterManager.STAGE.V, CharacterManager.gameStage);
 		Assert.False(pillarLight.GetComponent<Lv3FinishedLightUp>().enabled);
 		Assert.InRange(Alpha(pillarLight), 0.4f, 0.6f);
@@ -119,9 +118,9 @@ public class J23FinishTests : Level3Test {
 	[Fact]
 	public void APassingTheGateFlashesButOnlyBIsStruck () {
 		Build();
-		Hold(f, new Vector3(-3, 0, 1103), new Vector3(3, 0, 1090), 0.9f);
+		f.Hold(new Vector3(-3, 0, 1103), new Vector3(3, 0, 1090), 0.9f);
 		Assert.False(flash.enabled);
-		HoldUntil(f, new Vector3(-3, 0, 1103), new Vector3(3, 0, 1090), () => flash.enabled, 0.2f);
+		f.HoldUntil(new Vector3(-3, 0, 1103), new Vector3(3, 0, 1090), () => flash.enabled, 0.2f);
 		Assert.False(CharacterManager.isHit[0]);
 		Assert.False(CharacterManager.isHit[1]);
 		Assert.Equal(0f, Get<float>(gate, "hitCount"));
@@ -137,14 +136,14 @@ public class J23FinishTests : Level3Test {
 			tower = t.AddComponent<ActiveTransformer>();
 			tower.RiseHeight = 20f;
 		});
-		Hold(f, new Vector3(-3, 0, 1000), new Vector3(3, 0, 1040), 1.1f);
+		f.Hold(new Vector3(-3, 0, 1000), new Vector3(3, 0, 1040), 1.1f);
 		Assert.True(tower.TransActivated);
 		Assert.Equal(1150f, tower.transform.position.z, 0);
-		Hold(f, new Vector3(-3, 0, 1000), new Vector3(3, 0, 1040), 4.1f);
+		f.Hold(new Vector3(-3, 0, 1000), new Vector3(3, 0, 1040), 4.1f);
 		Assert.InRange(tower.transform.position.z, 1170f, 1170.2f);
 		Assert.True(tower.transform.Find("Middle1").GetComponent<SpriteRenderer>().enabled);
 		Assert.False(tower.transform.Find("Middle2").GetComponent<SpriteRenderer>().enabled);
-		Hold(f, new Vector3(-3, 0, 1000), new Vector3(3, 0, 1040), 6f);
+		f.Hold(new Vector3(-3, 0, 1000), new Vector3(3, 0, 1040), 6f);
 		Assert.Equal(8.2f, tower.transform.Find("Middle3").localPosition.z, 0);
 		Assert.True(tower.transform.Find("Middle3").GetComponent<SpriteRenderer>().enabled);
 	}

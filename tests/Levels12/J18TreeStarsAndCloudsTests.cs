@@ -12,18 +12,10 @@ public class J18TreeStarsAndCloudsTests : GameTest {
 	NewSoundManager sound;
 	Image flash;
 
-	public J18TreeStarsAndCloudsTests () {
-		CC.myEndState = CC.EndState.NONE;
-		CC.isHit = false;
-		CC.hittingInitial = false;
-		constellationCheckpoint.minZPos = float.NegativeInfinity;
-		TitleScreenManager.twoPlayerMode = false;
-	}
-
 	void Build (System.Action<Flight> extra, bool withSound = true) {
 		f = Flight.Build(new Vector3(-3f, 0f, 100f), new Vector3(3f, 0f, 100f), fl => {
-			if (withSound) sound = L.SoundManager();
-			flash = L.Flash();
+			if (withSound) sound = Sounds.Build(6, 0f, 1000f);
+			flash = Flash();
 			extra(fl);
 		});
 		CharacterManager.gameStage = CharacterManager.STAGE.I;
@@ -59,7 +51,7 @@ public class J18TreeStarsAndCloudsTests : GameTest {
 		Host.Frames(3);
 		Assert.Equal(TreeActiveStar.MY_STATE.DARK, leaf.myState);
 
-		L.Hold(f, new Vector3(0f, 0f, 120f), new Vector3(0f, 0f, 125f), 1);
+		f.Hold(new Vector3(0f, 0f, 120f), new Vector3(0f, 0f, 125f), 1f / 30f);
 		Assert.Equal(TreeActiveStar.MY_STATE.TRANSMITTINT_ENERGY, leaf.myState);
 		Host.Run(2.1f);
 		Assert.Equal(TreeActiveStar.MY_STATE.WAIT_TO_LIGHT, leaf.myState);
@@ -94,7 +86,7 @@ public class J18TreeStarsAndCloudsTests : GameTest {
 			gate = L.Star("GateStar", new Vector3(0f, 0f, 400f), true);
 			star.TargetGate = gate.transform;
 		});
-		L.Hold(f, new Vector3(-2f, 0f, 130f), new Vector3(2f, 0f, 130f), 1);
+		f.Hold(new Vector3(-2f, 0f, 130f), new Vector3(2f, 0f, 130f), 1f / 30f);
 		Host.Run(6f);
 		Assert.Equal(TreeActiveStar.MY_STATE.FINIHSED, star.myState);
 		Assert.Equal(LightStar.STATE.DARK, gate.myState);
@@ -115,7 +107,7 @@ public class J18TreeStarsAndCloudsTests : GameTest {
 		for (int i = 0; i < clouds.Length; i++) {
 			CC.hittingInitial = false;
 			int before = thunder[0].playCount;
-			L.Hold(f, new Vector3(30f, 0f, 150f), clouds[i].transform.position, 2);
+			f.Hold(new Vector3(30f, 0f, 150f), clouds[i].transform.position, 2f / 30f);
 			Assert.True(CC.hittingInitial);
 			Assert.True(flash.enabled);
 			Assert.True(flash.color.a > 0f);
@@ -148,14 +140,14 @@ public class J18TreeStarsAndCloudsTests : GameTest {
 			cloud.myCircle = circle;
 			cloud.darkcloudTime = 2f;
 		});
-		L.Hold(f, new Vector3(-1f, 0f, 150f), new Vector3(1f, 0f, 150f), 3);
+		f.Hold(new Vector3(-1f, 0f, 150f), new Vector3(1f, 0f, 150f), 0.1f);
 		Assert.False(circle.GetComponent<Renderer>().enabled);
-		L.Hold(f, new Vector3(-1f, 0f, 196f), new Vector3(1f, 0f, 200f), 30);
+		f.Hold(new Vector3(-1f, 0f, 196f), new Vector3(1f, 0f, 200f), 1f);
 		Assert.True(circle.GetComponent<Renderer>().enabled);
 		Assert.True(circle.localScale.x < 1f);
 		Assert.False(CC.hittingInitial);
 		// A flies on out of the cloud while B stays in it past its time
-		L.Hold(f, new Vector3(-1f, 0f, 220f), new Vector3(1f, 0f, 200f), 36);
+		f.Hold(new Vector3(-1f, 0f, 220f), new Vector3(1f, 0f, 200f), 1.2f);
 		Assert.True(CC.hittingInitial);
 		NoErrors();
 	}
@@ -168,13 +160,12 @@ public class J18TreeStarsAndCloudsTests : GameTest {
 			L.Child(nebula.transform, "SafeNet").position = new Vector3(0f, 0f, 240f);
 			nebula.bTr = fl.b;
 		}, false);
-		Random.seed = 7;
 		CC.isHit = true;
-		L.Hold(f, new Vector3(-1f, 0f, 195f), new Vector3(1f, 0f, 200f), 300);
+		f.Hold(new Vector3(-1f, 0f, 195f), new Vector3(1f, 0f, 200f), 10f);
 		Assert.Equal(0, Get<int>(nebula, "hitTimes"));
 		Assert.True(CC.hittingInitial);
 		CC.isHit = false;
-		for (int i = 0; i < 60 && CC.myEndState == CC.EndState.NONE; i++) L.Hold(f, new Vector3(-1f, 0f, 195f), new Vector3(1f, 0f, 200f), 30);
+		for (int i = 0; i < 60 && CC.myEndState == CC.EndState.NONE; i++) f.Hold(new Vector3(-1f, 0f, 195f), new Vector3(1f, 0f, 200f), 1f);
 		Assert.Equal(CC.EndState.FALL, CC.myEndState);
 		Assert.Equal(3, Get<int>(nebula, "hitTimes"));
 		NoErrors();
@@ -189,11 +180,11 @@ public class J18TreeStarsAndCloudsTests : GameTest {
 			island.gameObject.AddComponent<LightUpIsland>();
 		}, false);
 		CharacterManager.gameStage = CharacterManager.STAGE.PRE;
-		L.Hold(f, new Vector3(0f, 0f, 25f), new Vector3(60f, 0f, 25f), 15);
+		f.Hold(new Vector3(0f, 0f, 25f), new Vector3(60f, 0f, 25f), 0.5f);
 		Assert.Equal(CharacterManager.STAGE.PRE, CharacterManager.gameStage);
 		Assert.Equal(0.6f, island.color.a);
 		CharacterManager.gameStage = CharacterManager.STAGE.I;
-		L.Hold(f, new Vector3(0f, 0f, 25f), new Vector3(60f, 0f, 25f), 15);
+		f.Hold(new Vector3(0f, 0f, 25f), new Vector3(60f, 0f, 25f), 0.5f);
 		Assert.Equal(1f, island.color.a, 1);
 		NoErrors();
 	}

@@ -8,18 +8,10 @@ using CC = CharControl_upanddown2;
 public class J19LighthousesAndBoostsTests : GameTest {
 	Flight f;
 
-	public J19LighthousesAndBoostsTests () {
-		CC.myEndState = CC.EndState.NONE;
-		CC.isHit = false;
-		CC.hittingForcedEnd = false;
-		constellationCheckpoint.minZPos = float.NegativeInfinity;
-		TitleScreenManager.twoPlayerMode = false;
-	}
-
 	void Build (System.Action<Flight> extra) {
 		f = Flight.Build(new Vector3(-3f, 0f, 100f), new Vector3(3f, 0f, 100f), fl => {
-			L.SoundManager();
-			L.Flash();
+			Sounds.Build(6, 0f, 1000f);
+			Flash();
 			extra(fl);
 		});
 		CharacterManager.gameStage = CharacterManager.STAGE.I;
@@ -61,16 +53,16 @@ public class J19LighthousesAndBoostsTests : GameTest {
 			cloud = L.Cloud(new Vector3(40f, 0f, 260f), house.myCloud.transform);
 		});
 		Renderer beam = house.GetComponent<Renderer>();
-		L.Hold(f, new Vector3(30f, 0f, 195f), new Vector3(36f, 0f, 195f), 15);
+		f.Hold(new Vector3(30f, 0f, 195f), new Vector3(36f, 0f, 195f), 0.5f);
 		Assert.Equal(0f, house.transform.localScale.z);
 		Assert.False(beam.enabled);
 
-		L.Hold(f, new Vector3(2f, 0f, 195f), new Vector3(36f, 0f, 195f), 30);
+		f.Hold(new Vector3(2f, 0f, 195f), new Vector3(36f, 0f, 195f), 1f);
 		Assert.InRange(house.transform.localScale.z, 18f, 22f);
 		Assert.True(beam.enabled);
 		Assert.False(house.chargeDone);
 
-		L.Hold(f, new Vector3(2f, 0f, 195f), new Vector3(36f, 0f, 195f), 40);
+		f.Hold(new Vector3(2f, 0f, 195f), new Vector3(36f, 0f, 195f), 40f / 30f);
 		Assert.True(house.chargeDone);
 		Assert.True(house.myParticle.GetComponent<ParticleSystem>().enableEmission);
 		Assert.Equal(220f, house.TopPosition.z, 1);
@@ -78,7 +70,7 @@ public class J19LighthousesAndBoostsTests : GameTest {
 		Assert.Equal(200f, cloud.transform.Find("Rain").GetComponent<ParticleSystem>().emissionRate);
 
 		Assert.True(Lift() < 0.01f);
-		L.Hold(f, new Vector3(-2f, 0f, 230f), new Vector3(2f, 0f, 230f), 45);
+		f.Hold(new Vector3(-2f, 0f, 230f), new Vector3(2f, 0f, 230f), 1.5f);
 		Assert.True(CC.hittingForcedEnd);
 		Assert.Equal(10f / 30f, Lift(), 2);
 		NoErrors();
@@ -88,12 +80,12 @@ public class J19LighthousesAndBoostsTests : GameTest {
 	public void LighthouseForTwoChargesOnlyWhileBothStarsStandAtIt () {
 		LightHouseForTwo house = null;
 		Build(fl => house = House<LightHouseForTwo>(fl, null));
-		L.Hold(f, new Vector3(2f, 0f, 195f), new Vector3(36f, 0f, 195f), 30);
+		f.Hold(new Vector3(2f, 0f, 195f), new Vector3(36f, 0f, 195f), 1f);
 		Assert.Equal(0f, house.transform.localScale.z);
-		L.Hold(f, new Vector3(2f, 0f, 195f), new Vector3(-2f, 0f, 205f), 30);
+		f.Hold(new Vector3(2f, 0f, 195f), new Vector3(-2f, 0f, 205f), 1f);
 		Assert.True(house.GetComponent<Renderer>().enabled);
 		Assert.False(LightHouseForTwo.chargeDone);
-		L.Hold(f, new Vector3(2f, 0f, 195f), new Vector3(-2f, 0f, 205f), 40);
+		f.Hold(new Vector3(2f, 0f, 195f), new Vector3(-2f, 0f, 205f), 40f / 30f);
 		Assert.True(LightHouseForTwo.chargeDone);
 		Assert.True(house.GetComponent<ParticleSystem>().enableEmission);
 		Assert.True(CC.hittingForcedEnd);
@@ -120,14 +112,14 @@ public class J19LighthousesAndBoostsTests : GameTest {
 			small = (IgniteStar_small)Ignite<IgniteStar_small>(new Vector3(0f, 0f, 210f), fl);
 			small.bigStars = new[] { left.transform, right.transform };
 		});
-		L.Hold(f, new Vector3(-20f, 0f, 193f), new Vector3(20f, 0f, 180f), 10);
+		f.Hold(new Vector3(-20f, 0f, 193f), new Vector3(20f, 0f, 180f), 10f / 30f);
 		Assert.False(left.isIgnited);
-		L.Hold(f, new Vector3(-20f, 0f, 195f), new Vector3(20f, 0f, 180f), 10);
+		f.Hold(new Vector3(-20f, 0f, 195f), new Vector3(20f, 0f, 180f), 10f / 30f);
 		Assert.True(left.isIgnited);
 		Assert.True(left.transform.Find("Spark").GetComponent<ParticleSystem>().enableEmission);
 		Assert.False(right.isIgnited);
 		Assert.False(small.isIgnited);
-		L.Hold(f, new Vector3(-20f, 0f, 195f), new Vector3(20f, 0f, 195f), 60);
+		f.Hold(new Vector3(-20f, 0f, 195f), new Vector3(20f, 0f, 195f), 2f);
 		Assert.True(small.isIgnited);
 		Assert.True(left.brightness > 0.4f);
 		Assert.Equal(left.brightness, left.transform.Find("Circle").GetComponent<Renderer>().material.GetColor("_TintColor").a, 2);
@@ -158,7 +150,7 @@ public class J19LighthousesAndBoostsTests : GameTest {
 			line.LineStar2 = two.gameObject;
 		});
 		NewSoundManager sound = NewSoundManager.instance;
-		L.Hold(f, new Vector3(-10f, 0f, 195f), new Vector3(0f, 0f, 190f), 30);
+		f.Hold(new Vector3(-10f, 0f, 195f), new Vector3(0f, 0f, 190f), 1f);
 		Assert.True(one.Constellationcharged);
 		Assert.False(two.Constellationcharged);
 		Assert.Equal(1, sound.Lv3Sounds[0].oneShots.Count);
@@ -166,7 +158,7 @@ public class J19LighthousesAndBoostsTests : GameTest {
 		Assert.False(line.GetComponent<SpriteRenderer>().enabled);
 		Assert.True(Lift() < 0.01f);
 
-		L.Hold(f, new Vector3(-10f, 0f, 210f), new Vector3(10f, 0f, 235f), 45);
+		f.Hold(new Vector3(-10f, 0f, 210f), new Vector3(10f, 0f, 235f), 1.5f);
 		Assert.True(two.Constellationcharged);
 		Assert.Equal(1, sound.Lv3Sounds[1].oneShots.Count);
 		Assert.InRange(boost.GetComponent<SpriteRenderer>().color.a, 0.6f, 0.8f);

@@ -8,15 +8,9 @@ public class J20LightStarChainTests : GameTest {
 	Flight f;
 	NewSoundManager sound;
 
-	public J20LightStarChainTests () {
-		TitleScreenManager.twoPlayerMode = false;
-		LightStar.Level2Unlocked = false;
-		CharacterManager.isInMyst = false;
-	}
-
 	void Build (System.Action<Flight> extra) {
 		f = Flight.Build(new Vector3(-3f, 0f, 100f), new Vector3(3f, 0f, 100f), fl => {
-			sound = L.SoundManager();
+			sound = Sounds.Build(6, 0f, 1000f);
 			extra(fl);
 		});
 		CharacterManager.gameStage = CharacterManager.STAGE.II;
@@ -48,37 +42,37 @@ public class J20LightStarChainTests : GameTest {
 		Assert.Null(GameObject.Find("GroundLine(Clone)"));
 
 		bottom.myState = LightStar.STATE.DARK;
-		Assert.True(L.Until(() => CharacterManager.AIState == CharacterManager.AISTATE.INTENT, 2f));
+		Until(() => CharacterManager.AIState == CharacterManager.AISTATE.INTENT, 2f);
 		Assert.True(bottom.GetComponent<IntentionTarget>().enabled);
 		Transform ground = GameObject.Find("GroundLine(Clone)").transform;
 		Assert.Equal(296f, ground.localScale.z);
 		Assert.True(ground.GetComponent<LineRenderer>().startColor.a > 0f);
 
 		// B flies to the dark star it is drawn to and lights it
-		Assert.True(L.Until(() => bottom.myState == LightStar.STATE.TO_FULL, 5f));
+		Until(() => bottom.myState == LightStar.STATE.TO_FULL, 5f);
 		Assert.True(Utility.Distance2D(f.b, bottom.transform) < 31f);
 		Host.Step();
 		Assert.False(bottom.GetComponent<IntentionTarget>().enabled);
 		Host.Run(2.2f);
 		Assert.False(LightStar.Level2Unlocked);
 		Assert.Equal(LightStar.STATE.NONE, mid.myState);
-		Assert.True(L.Until(() => bottom.myState == LightStar.STATE.FULL, 2f));
+		Until(() => bottom.myState == LightStar.STATE.FULL, 2f);
 		Assert.True(LightStar.Level2Unlocked);
 		Assert.Equal(LightStar.STATE.DARK, mid.myState);
 		Assert.Equal(LightStar.STATE.NONE, top.myState);
 		Assert.Contains(sound.Lv2GatingSound.clip, sound.GetComponent<AudioSource>().oneShots);
 		Assert.True(GetStatic<float>(typeof(CameraManager), "zoomOutTimer") > 8f);
 
-		Assert.True(L.Until(() => mid.myState == LightStar.STATE.TO_FULL, 6f));
+		Until(() => mid.myState == LightStar.STATE.TO_FULL, 6f);
 		Assert.True(Utility.Distance2D(f.b, mid.transform) < 11f);
-		Assert.True(L.Until(() => top.myState == LightStar.STATE.DARK, 3f));
-		Assert.True(L.Until(() => mid.myState == LightStar.STATE.FULL, 1f));
+		Until(() => top.myState == LightStar.STATE.DARK, 3f);
+		Until(() => mid.myState == LightStar.STATE.FULL, 1f);
 
 		// inside the locked gate, B is in the myst
-		Assert.True(L.Until(() => f.b.position.z > 235f, 6f));
+		Until(() => f.b.position.z > 235f, 6f);
 		Host.Step();
 		Assert.True(CharacterManager.isInMyst);
-		Assert.True(L.Until(() => top.myState == LightStar.STATE.FULL, 6f));
+		Until(() => top.myState == LightStar.STATE.FULL, 6f);
 		Host.Run(0.8f);
 		Assert.False(checkPoint.isActivated);
 		Assert.False(gate.isUnlocked);
@@ -86,7 +80,7 @@ public class J20LightStarChainTests : GameTest {
 		Assert.True(checkPoint.isActivated);
 		Assert.True(gate.isUnlocked);
 		Assert.Equal(260f, CharacterManager.checkPointZPos);
-		L.Hold(f, new Vector3(-3f, 0f, 240f), new Vector3(3f, 0f, 240f), 10);
+		f.Hold(new Vector3(-3f, 0f, 240f), new Vector3(3f, 0f, 240f), 10f / 30f);
 		Assert.False(CharacterManager.isInMyst);
 
 		// near a full star the pair is in its light; below it they rise faster
@@ -103,9 +97,9 @@ public class J20LightStarChainTests : GameTest {
 			bottom = L.Star("Bottom", new Vector3(20f, 0f, 100f), true);
 			star.transform.localScale = bottom.transform.localScale = 2f * Vector3.one;
 		});
-		L.Hold(f, new Vector3(-3f, 0f, 110f), new Vector3(3f, 0f, 340f), 90);
+		f.Hold(new Vector3(-3f, 0f, 110f), new Vector3(3f, 0f, 340f), 3f);
 		Assert.Equal(LightStar.STATE.NONE, star.myState);
-		L.Hold(f, new Vector3(-3f, 0f, 110f), new Vector3(3f, 0f, 360f), 30);
+		f.Hold(new Vector3(-3f, 0f, 110f), new Vector3(3f, 0f, 360f), 1f);
 		Assert.Equal(LightStar.STATE.DARK, star.myState);
 		Assert.Equal(LightStar.STATE.NONE, bottom.myState);
 		NoErrors();
@@ -118,9 +112,9 @@ public class J20LightStarChainTests : GameTest {
 		TitleScreenManager.twoPlayerMode = true;
 		Host.Step();
 		star.myState = LightStar.STATE.DARK;
-		L.Hold(f, new Vector3(0f, 0f, 195f), new Vector3(40f, 0f, 195f), 30);
+		f.Hold(new Vector3(0f, 0f, 195f), new Vector3(40f, 0f, 195f), 1f);
 		Assert.Equal(LightStar.STATE.DARK, star.myState);
-		L.Hold(f, new Vector3(-40f, 0f, 195f), new Vector3(0f, 0f, 195f), 30);
+		f.Hold(new Vector3(-40f, 0f, 195f), new Vector3(0f, 0f, 195f), 1f);
 		Assert.Equal(LightStar.STATE.TO_FULL, star.myState);
 		NoErrors();
 	}

@@ -1,37 +1,12 @@
 using UnityEngine;
-using UnityEngine.UI;
 
-// What the Level I and II scripts (J18-J20) look up beside the flight layout: the "SoundManager" with its groups
-// and the Lv2 sound marks, the screen flash, an audio container, trigger spheres and light stars. Built inside
-// Flight.Build's extra callback.
+// What the Level I and II scripts (J18-J20) look up beside the flight layout and the sounds (tests/Helpers): an audio
+// container, trigger spheres, dark clouds and light stars. Built inside Flight.Build's extra callback.
 public static class Levels12 {
-	static readonly string[] groups = { "Lv1Lv2Sounds", "Lv2SoundsPart1_1", "Lv2SoundsPart1_2", "Lv2SoundsPart1_3",
-		"Lv2SoundsPart2_1", "Lv2SoundsPart2_2", "Lv2SoundsSeries1", "Lv3Sounds", "Lv4Sounds", "SnowStairSounds", "Lv5Sounds",
-		"SnowBubbleSounds", "SnowWindSounds", "NebulaSounds", "SpeedingSounds",
-		"Lv2LaserSounds/1Lines", "Lv2LaserSounds/2Lines", "Lv2LaserSounds/3Lines", "Lv2LaserSounds/4Lines", "Lv2LaserSounds/5+Lines" };
-
-	public static NewSoundManager SoundManager () {
-		GameObject sm = new GameObject("SoundManager", typeof(AudioSource));
-		foreach (string path in groups) {
-			Transform parent = sm.transform;
-			foreach (string part in path.Split('/')) parent = parent.Find(part) ?? Child(parent, part);
-			for (int i = 0; i < (path.EndsWith("4Lines") ? 9 : 6); i++) Sound(Child(parent, "s" + i));
-		}
-		foreach (string s in new[] { "Lv2GatingSound", "Lv3GatingSound", "Lv3BuildingLightUpSound" }) Sound(Child(sm.transform, s));
-		string[] marks = { "Lv2SoundStartMark", "Lv2SoundMark1", "Lv2SoundMark2", "Lv2SoundMark3", "Lv2SoundMark4", "SnowCircleFallingMark" };
-		for (int i = 0; i < marks.Length; i++) Flight.Mark(marks[i], 1000f * i);
-		return sm.AddComponent<NewSoundManager>();
-	}
-
 	public static AudioSource Sound (Transform t) {
 		AudioSource s = t.gameObject.AddComponent<AudioSource>();
 		s.clip = AudioClip.Create(t.name, 1f);
 		return s;
-	}
-
-	public static Image Flash () {
-		GameObject go = new GameObject("CameraFlash", typeof(Image), typeof(CameraFlash));
-		return go.GetComponent<Image>();
 	}
 
 	public static AudioSource[] Container (string tag, int count) {
@@ -77,23 +52,5 @@ public static class Levels12 {
 		Transform t = new GameObject(name).transform;
 		t.SetParent(parent, false);
 		return t;
-	}
-
-	// A and B hover at the given places (their flight would carry them on) for the frames
-	public static void Hold (Flight f, Vector3 a, Vector3 b, int frames) {
-		for (int i = 0; i < frames; i++) {
-			f.a.position = a;
-			f.b.position = b;
-			Host.Step();
-		}
-	}
-
-	// steps frames until the condition holds, for at most the seconds
-	public static bool Until (System.Func<bool> condition, float seconds) {
-		for (float t = 0f; t < seconds; t += 1f / 30f) {
-			if (condition()) return true;
-			Host.Step();
-		}
-		return condition();
 	}
 }

@@ -23,9 +23,6 @@ public class J33MusicAndSoundTests : GameTest {
 	AudioSource Src (string name) { return music.transform.Find(name).GetComponent<AudioSource>(); }
 
 	void BuildMusic () {
-		Level3Finished.isFinished = false;
-		Level3Manager.myLv3Stage = Level3Manager.Level3Stage.Sublevel0;
-		SnowLevelManager.SnowBlizzardFinished = false;
 		flight = Flight.Build(new Vector3(0, 0, 0), new Vector3(3, 0, 0), f => {
 			foreach (var m in MARKS) Flight.Mark(m.name, m.z);
 			for (int lv = 1; lv <= 6; lv++) {
@@ -52,62 +49,52 @@ public class J33MusicAndSoundTests : GameTest {
 	[Fact]
 	public void TheMusicStageFollowsBsHeightAndTheStage () {
 		BuildMusic();
-		try {
-			Hold(50, CharacterManager.STAGE.II);
-			Assert.Equal(NewMusicManager.MusicStage.Begin, NewMusicManager.myMusicStage);
-			Assert.True(Src("NightPiano").isPlaying);
+		Hold(50, CharacterManager.STAGE.II);
+		Assert.Equal(NewMusicManager.MusicStage.Begin, NewMusicManager.myMusicStage);
+		Assert.True(Src("NightPiano").isPlaying);
 
-			Hold(200, CharacterManager.STAGE.II, 1f);
-			Assert.Equal(NewMusicManager.MusicStage.Lv2, NewMusicManager.myMusicStage);
-			Assert.True(Src("Lv2Pad").isPlaying && Src("Lv2BGMPart1").isPlaying);
-			Assert.True(Src("NightPiano").volume < 0.7f);
+		Hold(200, CharacterManager.STAGE.II, 1f);
+		Assert.Equal(NewMusicManager.MusicStage.Lv2, NewMusicManager.myMusicStage);
+		Assert.True(Src("Lv2Pad").isPlaying && Src("Lv2BGMPart1").isPlaying);
+		Assert.True(Src("NightPiano").volume < 0.7f);
 
-			NewMusicManager.myMusicStage = NewMusicManager.MusicStage.Lv2ToLv3;
-			Hold(350, CharacterManager.STAGE.III);
-			Assert.True(Src("Lv2To3Part1").isPlaying);
+		NewMusicManager.myMusicStage = NewMusicManager.MusicStage.Lv2ToLv3;
+		Hold(350, CharacterManager.STAGE.III);
+		Assert.True(Src("Lv2To3Part1").isPlaying);
 
-			Level3Finished.isFinished = true;
-			Hold(500, CharacterManager.STAGE.III, 1f);
-			Assert.Equal(NewMusicManager.MusicStage.Speeding, NewMusicManager.myMusicStage);
-			Assert.Single(Src("SpeedingDemo").oneShots);
-			Level3Finished.isFinished = false;
+		Level3Finished.isFinished = true;
+		Hold(500, CharacterManager.STAGE.III, 1f);
+		Assert.Equal(NewMusicManager.MusicStage.Speeding, NewMusicManager.myMusicStage);
+		Assert.Single(Src("SpeedingDemo").oneShots);
+		Level3Finished.isFinished = false;
 
-			SnowLevelManager.windSpeed = 100;
-			Hold(800, CharacterManager.STAGE.III, 3f);
-			Assert.Equal(NewMusicManager.MusicStage.Lv4, NewMusicManager.myMusicStage);
-			Assert.True(Src("Wind").isPlaying);
-			Assert.Equal(0.25f, Src("Wind").volume, 2);
+		SnowLevelManager.windSpeed = 100;
+		Hold(800, CharacterManager.STAGE.III, 3f);
+		Assert.Equal(NewMusicManager.MusicStage.Lv4, NewMusicManager.myMusicStage);
+		Assert.True(Src("Wind").isPlaying);
+		Assert.Equal(0.25f, Src("Wind").volume, 2);
 
-			Hold(1100, CharacterManager.STAGE.III, 6f);
-			Assert.Equal(NewMusicManager.MusicStage.Lv5, NewMusicManager.myMusicStage);
-			Assert.True(Src("Meteor1").isPlaying);
+		Hold(1100, CharacterManager.STAGE.III, 6f);
+		Assert.Equal(NewMusicManager.MusicStage.Lv5, NewMusicManager.myMusicStage);
+		Assert.True(Src("Meteor1").isPlaying);
 
-			CharacterManager.Lv6Stage = CharacterManager.LV6STAGE.FALL;
-			Hold(1100, CharacterManager.STAGE.III);
-			Assert.Equal(NewMusicManager.MusicStage.END, NewMusicManager.myMusicStage);
-			NoErrors();
-		} finally {
-			Level3Finished.isFinished = false;
-			SnowLevelManager.windSpeed = 0;
-			CharacterManager.Lv6Stage = CharacterManager.LV6STAGE.PRE;
-		}
+		CharacterManager.Lv6Stage = CharacterManager.LV6STAGE.FALL;
+		Hold(1100, CharacterManager.STAGE.III);
+		Assert.Equal(NewMusicManager.MusicStage.END, NewMusicManager.myMusicStage);
+		NoErrors();
 	}
 
 	[Fact]
 	public void TheBuildingMusicsFadeOutAtTheLastSublevel () {
 		BuildMusic();
-		try {
-			foreach (AudioSource s in music.Lv3BuildingMusics) s.Play();
-			Level3Manager.myLv3Stage = Level3Manager.Level3Stage.Sublevel4;
-			Hold(450, CharacterManager.STAGE.III);
-			Assert.All(music.Lv3BuildingMusics, s => Assert.Equal(1f, s.volume));
+		foreach (AudioSource s in music.Lv3BuildingMusics) s.Play();
+		Level3Manager.myLv3Stage = Level3Manager.Level3Stage.Sublevel4;
+		Hold(450, CharacterManager.STAGE.III);
+		Assert.All(music.Lv3BuildingMusics, s => Assert.Equal(1f, s.volume));
 
-			Level3Manager.myLv3Stage = Level3Manager.Level3Stage.Sublevel5;
-			Hold(450, CharacterManager.STAGE.III, 11f);
-			Assert.All(music.Lv3BuildingMusics, s => Assert.False(s.isPlaying));
-		} finally {
-			Level3Manager.myLv3Stage = Level3Manager.Level3Stage.Sublevel0;
-		}
+		Level3Manager.myLv3Stage = Level3Manager.Level3Stage.Sublevel5;
+		Hold(450, CharacterManager.STAGE.III, 11f);
+		Assert.All(music.Lv3BuildingMusics, s => Assert.False(s.isPlaying));
 	}
 
 	[Fact]

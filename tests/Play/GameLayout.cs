@@ -5,7 +5,6 @@ using UnityEngine;
 // and menu jobs; the extra callback adds a test's objects inside the same build.
 public static class GameLayout {
 	public static GameController Controller (Action extra = null, bool autoRestart = false) {
-		CharacterManager.gameStage = CharacterManager.STAGE.PRE;
 		FadeEffect.alphaFadeValue = 0f;
 		GameController gc = null;
 		Host.Build(() => {

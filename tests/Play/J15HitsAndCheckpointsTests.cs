@@ -5,16 +5,9 @@ using Xunit;
 // CheckPointNew, FloatingCheckPoint and constellationCheckpoint with its wholeConstellationIgnite.
 public class J15HitsAndCheckpointsTests : GameTest {
 	static Flight Fly (Vector3 a, Vector3 b, System.Action<Flight> extra = null) {
-		Flight.Fresh();
 		Flight f = Flight.Build(a, b, extra);
 		Host.Step();
 		return f;
-	}
-
-	static Transform Child (GameObject parent, string name, params System.Type[] components) {
-		GameObject go = Obj(name, parent.transform);
-		foreach (System.Type t in components) go.AddComponent(t);
-		return go.transform;
 	}
 
 	[Fact]
@@ -61,8 +54,8 @@ public class J15HitsAndCheckpointsTests : GameTest {
 		Flight f = Fly(new Vector3(-30f, 0f, 1f), new Vector3(30f, 0f, 1f), fl => {
 			GameObject myst = Obj("BlackGating");
 			myst.AddComponent<BlackGating>();
-			Child(myst, "Bottom").position = new Vector3(0f, 0f, -50f);
-			Child(Child(myst, "BlackMask").gameObject, "Black", typeof(SpriteRenderer));
+			Child(myst, "Bottom").transform.position = new Vector3(0f, 0f, -50f);
+			Child(Child(myst, "BlackMask"), "Black", typeof(SpriteRenderer));
 		});
 		Transform halo = f.a.Find("Halo");
 		Host.Step();
@@ -97,13 +90,13 @@ public class J15HitsAndCheckpointsTests : GameTest {
 			Obj("FarCheckPoint", new Vector3(0f, 0f, 400f)).AddComponent<CheckPointNew>().selfActivating = true;
 		});
 		// both stars must be within 90 of it: flying together at about 12.5 a second
-		Pilot.FlyTogether(f, 10f, () => CharacterManager.checkPointZPos > 0f);
+		f.FlyTogether(10f, () => CharacterManager.checkPointZPos > 0f);
 		Assert.Equal(150f, CharacterManager.checkPointZPos);
 		Assert.InRange(f.b.position.z, 59f, 62f);
 		Assert.InRange(GetStatic<float>(typeof(CameraManager), "zoomOutTimer"), 19.9f, 20f);
 
 		// unpushed, B would take over 7 s to climb the 90 to it
-		float seconds = Pilot.FlyTogether(f, 10f, () => f.b.position.z > 150f);
+		float seconds = f.FlyTogether(10f, () => f.b.position.z > 150f);
 		Assert.InRange(seconds, 3f, 5f);
 		Assert.Equal(150f, CharacterManager.checkPointZPos);
 		Assert.InRange(GetStatic<float>(typeof(CameraManager), "zoomOutTimer"), 19.9f - seconds, 20.1f - seconds);
@@ -124,8 +117,8 @@ public class J15HitsAndCheckpointsTests : GameTest {
 			gate = Obj("ConstellationCheckpoint", new Vector3(0f, 0f, 150f));
 			Child(gate, "FloatingCloud", typeof(ParticleSystem));
 			Child(gate, "StarSeaRising", typeof(ParticleSystem));
-			Transform cloud = Child(gate, "Cloud_dark_huge", typeof(ParticleSystem), typeof(SphereCollider), typeof(ClearDarkCloud));
-			Child(cloud.gameObject, "Rain", typeof(ParticleSystem), typeof(Rain));
+			GameObject cloud = Child(gate, "Cloud_dark_huge", typeof(ParticleSystem), typeof(SphereCollider), typeof(ClearDarkCloud));
+			Child(cloud, "Rain", typeof(ParticleSystem), typeof(Rain));
 			constellationCheckpoint check = gate.AddComponent<constellationCheckpoint>();
 			check.bTr = fl.b;
 			check.conTr = con.transform;

@@ -78,7 +78,6 @@ public class J16PauseRestartTests : GameTest {
 	[Fact]
 	public void TheDemoEndsAtStageThreeWithItsTextsAndReturnsToTheTitle () {
 		DemoEnds.AIDemoing = false;
-		Flight.Fresh();
 		DemoEnds demo = null;
 		HashSet<string> shown = new HashSet<string>();
 		Transition.Follow(() => {
@@ -109,8 +108,6 @@ public class J16PauseRestartTests : GameTest {
 
 	[Fact]
 	public void TheAttractModeFliesAUntilAKeyThenReloadsTheLevelForThePlayer () {
-		DemoEnds.AIDemoing = true;
-		Flight.Fresh();
 		Flight f = Flight.Build(new Vector3(-20f, 0f, 1f), new Vector3(20f, 0f, 1f), fl => Obj("DemoEnds").AddComponent<DemoEnds>());
 		Host.Run(1f);
 		Assert.False(f.gc.autoRestart);
@@ -149,7 +146,6 @@ public class J16PauseRestartTests : GameTest {
 
 	[Fact]
 	public void WhilePausedTheListenerFadesOutAndPausesUnlessTheMusicButtonTurnsItOn () {
-		ListenerManager.musicPause = false;
 		iOS_MusicButton button = null;
 		GameObject on = null, off = null;
 		GameLayout.Controller(() => {

@@ -13,13 +13,10 @@ public class J17InGameMenuTests : GameTest {
 
 	void Menu (bool twoPlayers = false) {
 		CharacterManager.twoPlayerMod = twoPlayers;
-		CharacterManager.iOSControlScheme = CharacterManager.iOS_CONTROL_SCHEME.HORIZONTAL_SPLIT;
-		ListenerManager.musicPause = false;
 		GameLayout.Controller(() => {
 			Obj("SaveAndLoad").AddComponent<SaveAndLoad>();
 			Obj("Listener").AddComponent<ListenerManager>();
-			flash = Obj("CameraFlash").AddComponent<Image>();
-			flash.gameObject.AddComponent<CameraFlash>();
+			flash = Flash();
 			GameObject canvas = Obj("InGameMenuCanvas");
 			pauseButton = Obj("PauseButton", canvas.transform);
 			inGameMenu = Obj("InGameMenu", canvas.transform);

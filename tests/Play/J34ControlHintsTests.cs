@@ -6,11 +6,6 @@ using Xunit;
 // J34 Control hints and tutorials: the iOS hints (iOS_FollowingButton on iOS_ControlUIParent), KeyBoardUI, PS4UI,
 // MinimalismControl, CameraAppear with its area and height triggers, FlyHintManager, HintCollect and Tutorial.
 public class J34ControlHintsTests : GameTest {
-	static Flight Fly (Vector3 a, Vector3 b, System.Action<Flight> extra) {
-		Flight.Fresh();
-		return Flight.Build(a, b, extra);
-	}
-
 	static void Hold (KeyCode key, float seconds) {
 		Host.PressKey(key);
 		Host.Run(seconds);
@@ -27,7 +22,7 @@ public class J34ControlHintsTests : GameTest {
 	[Fact]
 	public void TheTouchHintsAppearOnLandingFollowTheInputHideAboveTheirHeightOnceBothSidesWereUsedAndRefresh () {
 		Image left = null, right = null;
-		Flight f = Fly(new Vector3(0f, 0f, 20f), new Vector3(60f, 0f, 1f), fl => {
+		Flight f = Flight.Build(new Vector3(0f, 0f, 20f), new Vector3(60f, 0f, 1f), fl => {
 			left = Hint("LeftHint", true);
 			right = Hint("RightHint", false);
 		});
@@ -46,9 +41,9 @@ public class J34ControlHintsTests : GameTest {
 		Assert.Equal(0.5f, left.color.a, 3);
 		Assert.Equal(1f, right.color.a, 3);
 
-		Pilot.FlyTogether(f, 40f, () => f.b.position.z > 170f, 0.1f);
+		f.FlyTogether(40f, () => f.b.position.z > 170f, 0.1f);
 		Assert.Equal(0.5f, left.color.a, 2);
-		Pilot.FlyTogether(f, 4f, null, 0.1f);
+		f.FlyTogether(4f, null, 0.1f);
 		Assert.True(f.b.position.z > 180f);
 		Assert.InRange(left.color.a, 0.3f, 0.45f);
 
@@ -63,7 +58,7 @@ public class J34ControlHintsTests : GameTest {
 	public void KeyboardAndPadHintsShowWhileALandedNearThemAndTheMinimalHintUntilAnArrow () {
 		SpriteRenderer keyboard = null, pad = null;
 		MinimalismControl minimal = null;
-		Flight f = Fly(new Vector3(0f, 0f, 10f), new Vector3(-150f, 0f, 1f), fl => {
+		Flight f = Flight.Build(new Vector3(0f, 0f, 10f), new Vector3(-150f, 0f, 1f), fl => {
 			GameObject k = Obj("KeyBoardUI");
 			keyboard = Obj("KeyboardArrow", k.transform).AddComponent<SpriteRenderer>();
 			k.AddComponent<KeyBoardUI>();
@@ -96,7 +91,7 @@ public class J34ControlHintsTests : GameTest {
 	public void TheCameraIconShowsWhenTheCameraReachesAnAreaTriggerAndNotForAnotherStagesHeightTrigger () {
 		GameObject icon = null, area = null, height = null;
 		Image iconImage = null;
-		Flight f = Fly(new Vector3(0f, 0f, 2f), new Vector3(3f, 0f, 4f), fl => {
+		Flight f = Flight.Build(new Vector3(0f, 0f, 2f), new Vector3(3f, 0f, 4f), fl => {
 			icon = Obj("CamIcon");
 			iconImage = icon.AddComponent<Image>();
 			CameraAppear appear = Obj("CameraAppear").AddComponent<CameraAppear>();
@@ -110,7 +105,7 @@ public class J34ControlHintsTests : GameTest {
 		});
 		Host.Step();
 		Assert.False(icon.activeSelf);
-		Pilot.FlyTogether(f, 20f, () => icon.activeSelf, 0.1f);
+		f.FlyTogether(20f, () => icon.activeSelf, 0.1f);
 		Assert.True(icon.activeSelf);
 		Assert.True(area == null);
 		Assert.True(height != null);
@@ -128,7 +123,7 @@ public class J34ControlHintsTests : GameTest {
 		GameObject hint = null;
 		Image icon = null, touchArea = null;
 		CanvasGroup text = null;
-		Flight f = Fly(new Vector3(-60f, 0f, 1f), new Vector3(60f, 0f, 1f), fl => {
+		Flight f = Flight.Build(new Vector3(-60f, 0f, 1f), new Vector3(60f, 0f, 1f), fl => {
 			hint = Obj("FlyHint");
 			FlyHintManager manager = hint.AddComponent<FlyHintManager>();
 			icon = Obj("Icon", hint.transform).AddComponent<Image>();
@@ -153,7 +148,7 @@ public class J34ControlHintsTests : GameTest {
 		hint.GetComponent<FlyHintManager>().ClickToText();
 		Host.Run(1f, 0.1f);
 		Assert.True(text.alpha > 0f);
-		Pilot.FlyTogether(f, 40f, () => hint == null, 0.1f);
+		f.FlyTogether(40f, () => hint == null, 0.1f);
 		Assert.True(hint == null);
 		Assert.True(f.cm.Elevating());
 		NoErrors();
@@ -201,7 +196,6 @@ public class J34ControlHintsTests : GameTest {
 	public void TheTutorialLevelFadesToTheNextSceneOnlyOnceAClimbsPast1600 () {
 		SceneManager.sceneNames[0] = "TutorialTest";
 		try {
-			CharControl_upanddown2.myEndState = CharControl_upanddown2.EndState.NONE;
 			Transform a = null;
 			Tutorial tutorial = null;
 			Host.Build(() => {

@@ -42,7 +42,6 @@ public class J35PlaytimeTests : GameTest {
 	[Fact]
 	public void ElsewhereTheRecorderCountsAndWritesNothing () {
 		Host.Platform = RuntimePlatform.IPhonePlayer;
-		dataAnalyticRecorder.gameplayTime = 0f;
 		GameObject recorder = null;
 		Host.Build(() => {
 			recorder = Obj("DataAnalytic");

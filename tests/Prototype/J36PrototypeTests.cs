@@ -76,8 +76,6 @@ public class J36PrototypeTests : GameTest {
 			small.transform.position = new Vector3(30, 0, 80);
 			single = small.AddComponent<NewCollect>();
 		});
-		Global.collectcount = 0;
-		NewCollect.smalllight = 5;
 		p.controller.GetComponent<CharControl_upanddown2>().enabled = false;
 		Host.Step();
 
@@ -114,8 +112,6 @@ public class J36PrototypeTests : GameTest {
 			line.char1 = l.a;
 			line.char2 = l.b;
 		});
-		Global.gameEnd = false;
-		Global.TwoPlayer = false;
 		Host.Run(1f);
 		Assert.False(EndGame.gameEnd);
 		Assert.False(Global.gameEnd);

@@ -73,7 +73,6 @@ public class J24SpeedingTests : GameTest {
 
 	[Fact]
 	public void TwoPlayersOnlyGeneratorGoesWithoutTwoPlayers () {
-		TitleScreenManager.twoPlayerMode = CharacterManager.twoPlayerMod = false;
 		SpeedingLightGeneratorGenerator gg = null;
 		Fly(fl => {
 			gg = new GameObject("GG").AddComponent<SpeedingLightGeneratorGenerator>();
@@ -108,7 +107,7 @@ public class J24SpeedingTests : GameTest {
 		Flight f = Fly(fl => {
 			Flight.Mark("StageIV-V", 5000f);
 			GameObject star = Host.Prefab(new GameObject("SpeedingStar", typeof(SpriteRenderer), typeof(SpeedingStar)));
-			SnowLayout.Child(star, "BlueTrail", typeof(ParticleSystem));
+			Child(star, "BlueTrail", typeof(ParticleSystem));
 			SpeedingStarGenerator gen = new GameObject("Gen").AddComponent<SpeedingStarGenerator>();
 			gen.transform.position = new Vector3(0f, 0f, -2000f);
 			gen.prefabTr = star.transform;
@@ -174,9 +173,10 @@ public class J24SpeedingTests : GameTest {
 	public void NebulaHitsTheStarThatEntersAndClearsWithAFlash () {
 		NebulaHitAndClear atA = null, atB = null;
 		NewSoundManager sound = null;
+		UnityEngine.UI.Image flash = null;
 		Flight f = Fly(fl => {
-			sound = SnowLayout.Sound();
-			new GameObject("Flash", typeof(UnityEngine.UI.Image), typeof(CameraFlash));
+			sound = Sounds.Build(9, 1e5f);
+			flash = Flash();
 			atA = Nebula(fl.a.position);
 			atA.canClear = false;
 			atB = Nebula(fl.b.position);
@@ -188,7 +188,7 @@ public class J24SpeedingTests : GameTest {
 		Assert.False(atB.GetComponent<ParticleSystem>().enableEmission);
 		Assert.False(atB.transform.Find("Cloud_Red_Texture").GetComponent<ParticleSystem>().enableEmission);
 		Assert.Single(sound.Lv5Sounds[1].oneShots);
-		Assert.True(GameObject.Find("Flash").GetComponent<UnityEngine.UI.Image>().enabled);
+		Assert.True(flash.enabled);
 		Host.Run(2f);
 		Assert.InRange(atB.GetComponent<Renderer>().material.GetColor("_TintColor").a, 0.96f, 0.98f);
 		NoErrors();
@@ -199,7 +199,7 @@ public class J24SpeedingTests : GameTest {
 		go.transform.position = pos;
 		go.GetComponent<SphereCollider>().isTrigger = true;
 		go.GetComponent<SphereCollider>().radius = 5f;
-		foreach (string c in new[] { "Cloud_Purple_huge", "Cloud_Red_huge", "Cloud_Red_Texture" }) SnowLayout.Child(go, c, typeof(ParticleSystem));
+		foreach (string c in new[] { "Cloud_Purple_huge", "Cloud_Red_huge", "Cloud_Red_Texture" }) Child(go, c, typeof(ParticleSystem));
 		return go.AddComponent<NebulaHitAndClear>();
 	}
 
@@ -209,12 +209,12 @@ public class J24SpeedingTests : GameTest {
 		LevelGating gate = null;
 		Transform clearer = null;
 		Flight f = Fly(fl => {
-			new GameObject("Flash", typeof(UnityEngine.UI.Image), typeof(CameraFlash));
+			Flash();
 			fl.controller.AddComponent<CharMove>();
 			gate = Flight.Mark("Gate", 104f).gameObject.AddComponent<LevelGating>();
 			gate.char1 = fl.a; gate.char2 = fl.b;
-			GameObject branch = SnowLayout.Child(gate.gameObject, "Branch", typeof(ParticleSystem));
-			SnowLayout.Child(branch, "Rain", typeof(ParticleSystem), typeof(Rain));
+			GameObject branch = Child(gate.gameObject, "Branch", typeof(ParticleSystem));
+			Child(branch, "Rain", typeof(ParticleSystem), typeof(Rain));
 			clearer = Flight.Mark("Clearer", 0f);
 			clearer.gameObject.AddComponent<LevelClear>().gates = new[] { gate.transform };
 		});

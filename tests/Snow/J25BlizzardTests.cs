@@ -14,7 +14,6 @@ public class J25BlizzardTests : GameTest {
 		});
 		CharacterManager.gameStage = CharacterManager.STAGE.V;
 		CharacterManager.reachGround = true;
-		BoostLadderManager.boostTimer = 0f; // a boost left by a ladder would hold the gusts
 		return f;
 	}
 
@@ -31,10 +30,9 @@ public class J25BlizzardTests : GameTest {
 			zone.intervalMin = zone.intervalMax = 1f;
 			zone.windDuration = 2f;
 			par = new GameObject("Blizzard", typeof(ParticleSystem)).AddComponent<BlizzardSnowParticle>();
-			warm = SnowLayout.Child(fl.a.gameObject, "WarmLight", typeof(SpriteRenderer)).AddComponent<SnowCharWarmLightManager>();
+			warm = Child(fl.a.gameObject, "WarmLight", typeof(SpriteRenderer)).AddComponent<SnowCharWarmLightManager>();
 			warm.Char1 = true;
 		});
-		UnityEngine.Random.seed = 3;
 		Host.Run(1f);
 		// the wind turns at once (its timer is out and the pair is past the centre mark less 200): from RIGHT to LEFT
 		Assert.Equal(SnowLevelManager.DIRECTION.LEFT, SnowLevelManager.directionState);
@@ -67,10 +65,10 @@ public class J25BlizzardTests : GameTest {
 	public void SteeringAgainstTheWindBrakesAAndAShieldsB () {
 		CharacterWindSheild shield = null;
 		Flight f = Snow(5f, 1000f, fl => {
-			GameObject go = SnowLayout.Child(fl.a.gameObject, "Shield");
+			GameObject go = Child(fl.a.gameObject, "Shield");
 			shield = go.AddComponent<CharacterWindSheild>();
 			Set(shield, "parentTr", fl.a);
-			Set(shield, "movingDustRdr", SnowLayout.Child(go, "Dust", typeof(MeshRenderer)).GetComponent<MeshRenderer>());
+			Set(shield, "movingDustRdr", Child(go, "Dust", typeof(MeshRenderer)).GetComponent<MeshRenderer>());
 		});
 		Host.Step();
 		SnowLevelManager.Blow(3f, 0.5f);

@@ -5,34 +5,29 @@ using Xunit;
 // J26 Snow stairs and circle unlock: NewSnowStair lights stair by stair, each after the one before is FULL, with
 // its sound; the last activates SnowLevelActiveSymbol, which unlocks Circle3, stops time for 8 s and lets go of
 // the camera; the background floors, the checkpoint and the slow zones follow the unlock.
-public class J26SnowStairsTests : GameTest, IDisposable {
-	// the world is reset without OnDisable, so the symbol's attractor would stay registered and pull later cameras
-	public void Dispose () {
-		CameraAttractor.attractors.Clear();
-	}
-
+public class J26SnowStairsTests : GameTest {
 	NewSoundManager sound;
 	NewSnowStair[] stairs;
 	SnowLevelActiveSymbol symbol;
 
 	Flight Stairs (float[] stairZ, Action<Flight> extra = null) {
 		Flight f = Flight.Build(new Vector3(0f, 0f, 100f), new Vector3(5f, 0f, 100f), fl => {
-			sound = SnowLayout.Sound();
+			sound = Sounds.Build(9, 1e5f);
 			SnowLayout.Blizzard(0f);
 			foreach (string m in new[] { "Circle1Mark", "Circle2Mark", "Circle3Mark" }) Flight.Mark(m, 0f);
 			GameObject circle = new GameObject("Circle3");
-			SnowLayout.Child(circle, "F_bbb", typeof(SpriteRenderer));
-			GameObject sym = SnowLayout.Child(circle, "ActiveSymbol", typeof(SpriteRenderer));
-			SnowLayout.Child(sym, "SnowSymbolLight", typeof(SpriteRenderer));
-			SnowLayout.Child(sym, "Attractor", typeof(CameraAttractor)).GetComponent<CameraAttractor>().active = true;
+			Child(circle, "F_bbb", typeof(SpriteRenderer));
+			GameObject sym = Child(circle, "ActiveSymbol", typeof(SpriteRenderer));
+			Child(sym, "SnowSymbolLight", typeof(SpriteRenderer));
+			Child(sym, "Attractor", typeof(CameraAttractor)).GetComponent<CameraAttractor>().active = true;
 			symbol = sym.AddComponent<SnowLevelActiveSymbol>();
 			symbol.LastStair = true;
 			GameObject floors = new GameObject("SnowCircles");
 			stairs = new NewSnowStair[stairZ.Length];
 			for (int i = 0; i < stairZ.Length; i++) {
-				GameObject st = SnowLayout.Child(floors, "Stair" + (i + 1), typeof(SpriteRenderer), typeof(AudioSource));
+				GameObject st = Child(floors, "Stair" + (i + 1), typeof(SpriteRenderer), typeof(AudioSource));
 				st.transform.position = new Vector3(0f, 0f, stairZ[i]);
-				SnowLayout.Child(st, "NewSnowFloorLightCover", typeof(SpriteRenderer)).GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 0f);
+				Child(st, "NewSnowFloorLightCover", typeof(SpriteRenderer)).GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 0f);
 				stairs[i] = st.AddComponent<NewSnowStair>();
 				stairs[i].myStairNumber = i + 1;
 				stairs[i].myTowerSymbol = sym;
@@ -97,20 +92,20 @@ public class J26SnowStairsTests : GameTest, IDisposable {
 		CheckPointNew checkpoint = null;
 		SlowModTrigger slow = null;
 		Flight f = Stairs(new[] { 200f }, fl => {
-			SnowLayout.Child(GameObject.Find("SnowCircles"), "FloorMark", typeof(SnowFloorMark));
+			Child(GameObject.Find("SnowCircles"), "FloorMark", typeof(SnowFloorMark));
 			for (int i = 0; i < 2; i++) {
 				GameObject fl2 = new GameObject("Floor" + i);
 				fl2.transform.position = new Vector3(0f, 0f, 10f);
-				GameObject lit = SnowLayout.Child(SnowLayout.Child(fl2, "Lighted"), "ActiveSymbol", typeof(SpriteRenderer));
-				SnowLayout.Child(lit, "SnowSymbolLight", typeof(SpriteRenderer));
-				SnowLayout.Child(SnowLayout.Child(fl2, "Normal"), "Floor", typeof(SpriteRenderer));
+				GameObject lit = Child(Child(fl2, "Lighted"), "ActiveSymbol", typeof(SpriteRenderer));
+				Child(lit, "SnowSymbolLight", typeof(SpriteRenderer));
+				Child(Child(fl2, "Normal"), "Floor", typeof(SpriteRenderer));
 				floors[i] = fl2.AddComponent<BackgroundSnowFloor>();
 				if (i > 0) floors[i].prevSnowFloor = floors[0].gameObject;
 			}
 			checkpoint = Flight.Mark("QuietCheckpoint", 300f).gameObject.AddComponent<CheckPointNew>();
 			Set(checkpoint.gameObject.AddComponent<QuietSnowCheckpointUnlock>(), "myCheckpointScript", checkpoint);
 			GameObject zones = new GameObject("SnowSlowZones");
-			slow = SnowLayout.Child(zones, "Slow").AddComponent<SlowModTrigger>();
+			slow = Child(zones, "Slow").AddComponent<SlowModTrigger>();
 			slow.transform.position = new Vector3(0f, 0f, 50f);
 			slow.transform.localScale = new Vector3(100f, 1f, 20f);
 			slow.upSpMod = 0.5f;

@@ -9,8 +9,8 @@ public class J27SnowStarsTests : GameTest {
 	static GameObject SnowStar (string name) {
 		GameObject star = new GameObject(name, typeof(SnowStarAI));
 		star.SetActive(false);
-		SnowLayout.Child(star, "BlueTrail", typeof(ParticleSystem));
-		foreach (string s in new[] { "StarShape", "StarCore", "LightYellow", "LightYellowCore" }) SnowLayout.Child(star, s, typeof(SpriteRenderer));
+		Child(star, "BlueTrail", typeof(ParticleSystem));
+		foreach (string s in new[] { "StarShape", "StarCore", "LightYellow", "LightYellowCore" }) Child(star, s, typeof(SpriteRenderer));
 		star.SetActive(true);
 		return star;
 	}
@@ -22,7 +22,6 @@ public class J27SnowStarsTests : GameTest {
 			extra(fl);
 		});
 		CharacterManager.gameStage = CharacterManager.STAGE.V;
-		SnowLevelManager.SnowBlizzardFinished = false;
 		return f;
 	}
 
@@ -78,8 +77,6 @@ public class J27SnowStarsTests : GameTest {
 	[InlineData(typeof(FallingStarToSnow))]
 	public void ChargeableStarFollowsAThenBAndIgnitesItsStar (Type type) {
 		SetStatic(typeof(CharacterManager), "hitForceEnd", new bool[2]);
-		CharControl_upanddown2.myEndState = CharControl_upanddown2.EndState.NONE;
-		constellationCheckpoint.maxZPos = Mathf.Infinity;
 		Transform a = null, b = null, star = null;
 		constellationPuzzleStar target = null;
 		Host.Build(() => {
@@ -88,10 +85,10 @@ public class J27SnowStarsTests : GameTest {
 			target = Obj("Target", new Vector3(0f, 0f, 80f)).AddComponent<constellationPuzzleStar>();
 			star = Obj("Star", new Vector3(0f, 0f, 5f)).transform;
 			star.gameObject.AddComponent<ParticleSystem>();
-			foreach (string c in new[] { "ShortTrail", "Spark", "Sphere_spark", "Core", "Snow", "SnowTrail" }) SnowLayout.Child(star.gameObject, c, typeof(ParticleSystem));
-			SnowLayout.Child(star.gameObject, "Circle", typeof(MeshRenderer));
-			GameObject magic = SnowLayout.Child(star.gameObject, "Container_Magic");
-			for (int i = 0; i < 3; i++) SnowLayout.Child(magic, "Magic" + i, typeof(AudioSource));
+			foreach (string c in new[] { "ShortTrail", "Spark", "Sphere_spark", "Core", "Snow", "SnowTrail" }) Child(star.gameObject, c, typeof(ParticleSystem));
+			Child(star.gameObject, "Circle", typeof(MeshRenderer));
+			GameObject magic = Child(star.gameObject, "Container_Magic");
+			for (int i = 0; i < 3; i++) Child(magic, "Magic" + i, typeof(AudioSource));
 			magic.AddComponent<AudioContainer>();
 			Component c2 = star.gameObject.AddComponent(type);
 			Set(c2, "playerTr", new[] { a, b });

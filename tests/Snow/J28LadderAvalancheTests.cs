@@ -13,12 +13,12 @@ public class J28LadderAvalancheTests : GameTest {
 		Flight f = Flight.Build(new Vector3(0f, 0f, 100f), new Vector3(5f, 0f, 100f), fl => {
 			ladder = new GameObject("BoostLadderManager").AddComponent<BoostLadderManager>();
 			GameObject con = new GameObject("BoostLadderAudioContainer");
-			for (int i = 0; i < 3; i++) SnowLayout.Child(con, "Ice" + i, typeof(AudioSource));
+			for (int i = 0; i < 3; i++) Child(con, "Ice" + i, typeof(AudioSource));
 			con.AddComponent<AudioContainer>();
 			sounds = con.GetComponentsInChildren<AudioSource>();
 			GameObject bar = Host.Prefab(new GameObject("IceBar", typeof(BoostLadderSingleBar)));
 			BoostLadderSingleBar barScript = bar.GetComponent<BoostLadderSingleBar>();
-			barScript.lightSprites = new[] { SnowLayout.Child(bar, "Light", typeof(SpriteRenderer)).GetComponent<SpriteRenderer>() };
+			barScript.lightSprites = new[] { Child(bar, "Light", typeof(SpriteRenderer)).GetComponent<SpriteRenderer>() };
 			barScript.frostSprites = new SpriteRenderer[0];
 			BoostLadderGenerator gen = new GameObject("BoostLadder").AddComponent<BoostLadderGenerator>();
 			gen.transform.position = new Vector3(2f, 0f, 130f);
@@ -40,17 +40,17 @@ public class J28LadderAvalancheTests : GameTest {
 
 	static AvalancheManager Avalanche (string name, out EndPillarLineBeamState down) {
 		GameObject go = new GameObject(name);
-		GameObject melt = SnowLayout.Child(go, "Melt", typeof(ParticleSystem));
-		SnowLayout.Child(melt, "Smoke", typeof(ParticleSystem));
+		GameObject melt = Child(go, "Melt", typeof(ParticleSystem));
+		Child(melt, "Smoke", typeof(ParticleSystem));
 		AvalancheBreakDown breakDown = melt.AddComponent<AvalancheBreakDown>();
-		breakDown.iceSpriteTr = new[] { SnowLayout.Child(go, "Ice", typeof(SpriteRenderer)).transform };
+		breakDown.iceSpriteTr = new[] { Child(go, "Ice", typeof(SpriteRenderer)).transform };
 		breakDown.iceSpriteHeight = new[] { 10f };
-		SnowLayout.Child(go, "Brick", typeof(SpriteRenderer), typeof(AvalancheIceFall));
-		GameObject pillar = SnowLayout.Child(go, "Pillar", typeof(SpriteRenderer));
+		Child(go, "Brick", typeof(SpriteRenderer), typeof(AvalancheIceFall));
+		GameObject pillar = Child(go, "Pillar", typeof(SpriteRenderer));
 		pillar.SetActive(false);
 		down = pillar.AddComponent<EndPillarLineBeamState>();
 		down.beamRdrs = new SpriteRenderer[0];
-		down.energyPar = SnowLayout.Child(pillar, "Energy", typeof(ParticleSystem)).GetComponent<ParticleSystem>();
+		down.energyPar = Child(pillar, "Energy", typeof(ParticleSystem)).GetComponent<ParticleSystem>();
 		pillar.SetActive(true);
 		AvalancheManager ava = go.AddComponent<AvalancheManager>();
 		ava.avalancheDelay = 0.5f; ava.downPillarDelay = 0.5f;
@@ -73,7 +73,6 @@ public class J28LadderAvalancheTests : GameTest {
 			pm.midAvaTr = Flight.Mark("MidAva", 1000f);
 			pm.avaMangers = avas;
 		});
-		SnowLevelCircleManager.Circle3Unlocked = false;
 		Transform brick = avas[0].transform.Find("Brick");
 		AvalancheBreakDown melt = avas[0].GetComponentInChildren<AvalancheBreakDown>();
 		Host.Step();

@@ -2,19 +2,13 @@ using System.Reflection;
 using UnityEngine;
 
 // Pieces the speeding and snow levels add to the flight layout (tests/Helpers/Flight.cs), built inside its extra
-// callback: a SpeedingLight prefab and its generator, the SoundManager children the snow scripts play.
+// callback: a SpeedingLight prefab and its generator, the blizzard's SnowLevelManager and its marks.
 public static class SnowLayout {
-	public static GameObject Child (GameObject parent, string name, params System.Type[] types) {
-		GameObject go = new GameObject(name, types);
-		go.transform.SetParent(parent.transform, false);
-		return go;
-	}
-
 	// a SpeedingLight as its prefab has it: the star sprite and its light
 	public static GameObject SpeedingLight (string name) {
 		GameObject go = new GameObject(name, typeof(PoolObject), typeof(SpeedingLight));
-		Child(go, "StarSprite", typeof(SpriteRenderer));
-		Child(go, "Light", typeof(SpriteRenderer));
+		GameTest.Child(go, "StarSprite", typeof(SpriteRenderer));
+		GameTest.Child(go, "Light", typeof(SpriteRenderer));
 		return go;
 	}
 
@@ -30,23 +24,6 @@ public static class SnowLayout {
 		gen.T = 100f;
 		gen.zDelta = 50f;
 		return gen;
-	}
-
-	// the SoundManager NewSoundManager.Start looks through: its groups of sources and its sound marks
-	public static NewSoundManager Sound () {
-		GameObject sm = new GameObject("SoundManager", typeof(AudioSource));
-		string[] groups = { "Lv1Lv2Sounds", "Lv2LaserSounds/1Lines", "Lv2LaserSounds/2Lines", "Lv2LaserSounds/3Lines",
-			"Lv2LaserSounds/4Lines", "Lv2LaserSounds/5+Lines", "Lv2SoundsPart1_1", "Lv2SoundsPart1_2", "Lv2SoundsPart1_3",
-			"Lv2SoundsPart2_1", "Lv2SoundsPart2_2", "Lv2SoundsSeries1", "Lv3Sounds", "Lv4Sounds", "SnowStairSounds", "Lv5Sounds",
-			"SnowBubbleSounds", "SnowWindSounds", "NebulaSounds", "SpeedingSounds" };
-		foreach (string g in groups) {
-			Transform p = sm.transform;
-			foreach (string part in g.Split('/')) p = p.Find(part) ?? Child(p.gameObject, part).transform;
-			for (int i = 0; i < 9; i++) Child(p.gameObject, "Source" + i, typeof(AudioSource));
-		}
-		foreach (string s in new[] { "Lv2GatingSound", "Lv3GatingSound", "Lv3BuildingLightUpSound" }) Child(sm, s, typeof(AudioSource));
-		foreach (string m in new[] { "Lv2SoundStartMark", "Lv2SoundMark1", "Lv2SoundMark2", "Lv2SoundMark3", "SnowCircleFallingMark" }) Flight.Mark(m, 1e5f);
-		return sm.AddComponent<NewSoundManager>();
 	}
 
 	// stage V's blizzard: SnowLevelManager with its marks (the pillar centre at centreX, the falling mark far above)

@@ -101,7 +101,6 @@ public class J07DesktopMenuTests : TitleTest {
 		Assert.Equal(1f, Time.timeScale);
 		Host.Frames(3);
 		Assert.Equal(new[] { LevelIndex.TRANSITION, LevelIndex.TITLE_SCREEN }, Host.SceneLoads);
-		GameController.isPause = false;
 		NoErrors();
 	}
 
@@ -114,7 +113,6 @@ public class J07DesktopMenuTests : TitleTest {
 		Host.Frames(2);
 		Assert.False(menuGo.activeSelf);
 		Assert.False(UnityEngine.Object.FindObjectOfType<InGameMenuTog>());
-		GameController.isPause = false;
 	}
 
 	[Fact]

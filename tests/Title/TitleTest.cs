@@ -24,7 +24,6 @@ public abstract class TitleTest : GameTest, IDisposable {
 		SceneManager.sceneLoaded += BuildScene;
 		TestManager._TestLevel = TestManager.TESTINGLEVEL.VI;
 		CharacterManager.iOSControlScheme = CharacterManager.iOS_CONTROL_SCHEME.VERTICAL_SPLIT;
-		GameController.isPause = false;
 	}
 
 	public void Dispose () {
@@ -32,7 +31,7 @@ public abstract class TitleTest : GameTest, IDisposable {
 	}
 
 	void BuildScene (Scene scene, LoadSceneMode mode) {
-		if (scene.buildIndex == LevelIndex.TRANSITION) Obj("LoadLevelTransition").AddComponent<LoadLevelTransition>();
+		Transition.Build(scene, mode);
 		if (scene.buildIndex == LevelIndex.ENDING) {
 			GameObject ending = Obj("EndingAnimation");
 			endingAnimator = ending.AddComponent<Animator>();
