@@ -54,11 +54,12 @@ namespace UnityEngine {
 		internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 		internal static Vector3 mousePos;
 		internal static Touch[] touchList = new Touch[0];
+		static bool touchHeld;
 
 		internal static void Reset () {
 			held.Clear(); down.Clear(); up.Clear(); queued.Clear(); axes.Clear(); mouseQueued.Clear();
 			Array.Clear(mouseHeld, 0, 3); Array.Clear(mouseDown, 0, 3); Array.Clear(mouseUp, 0, 3);
-			mousePos = Vector3.zero; touchList = new Touch[0];
+			mousePos = Vector3.zero; touchList = new Touch[0]; touchHeld = false;
 		}
 		internal static void Press (KeyCode k) { queued.Add((k, true)); }
 		internal static void Release (KeyCode k) { queued.Add((k, false)); }
@@ -78,6 +79,13 @@ namespace UnityEngine {
 				if (!q.press && mouseHeld[q.button]) { mouseHeld[q.button] = false; mouseUp[q.button] = true; }
 			}
 			mouseQueued.Clear();
+			// as Unity simulates the mouse with touches: the first touch holds button 0 and moves the mouse
+			bool touching = touchList.Length > 0;
+			if (touching) mousePos = touchList[0].position;
+			if (touching != touchHeld) {
+				touchHeld = mouseHeld[0] = touching;
+				if (touching) mouseDown[0] = true; else mouseUp[0] = true;
+			}
 		}
 
 		public static bool GetKey (KeyCode key) { return held.Contains(key); }

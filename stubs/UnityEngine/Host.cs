@@ -95,8 +95,8 @@ namespace UnityEngine {
 			Time.BeginFrame(dt);
 			Input.BeginFrame();
 			GUI.Reset();
-			RunStarts();
 			while (fixedTime + Time.fixedDeltaTime <= Time.time) {
+				RunStarts();
 				fixedTime += Time.fixedDeltaTime;
 				Time.inFixed = true;
 				foreach (MonoBehaviour mb in Running()) Messages.Call(mb, "FixedUpdate", null);

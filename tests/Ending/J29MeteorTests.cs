@@ -71,6 +71,27 @@ public class J29MeteorTests : GameTest {
 		NoErrors();
 	}
 
+	// a building in view sheds crumbles taken from the crumble pool; those that fall out of view go back to it
+	[Fact]
+	public void ABuildingShedsCrumblesFromTheCrumblePoolThatGoBackToIt () {
+		Flight f = Level6(fl => {
+			MeteorPoolInitialization init = new GameObject("MeteorPools").AddComponent<MeteorPoolInitialization>();
+			GameObject crumble = Meteor("Crumble");
+			crumble.GetComponent<MeteorMovement>().fallingSpeedSet = 100f;
+			Set(init, "crumblePrefab", crumble);
+			Set(init, "smallPrefab", Meteor("Small"));
+			Set(init, "largePrefab", Meteor("Large"));
+			Obj("Building", new Vector3(60f, 0f, 8020f)).AddComponent<BuildingCrumbles>().crumbleTr = crumble.transform;
+		});
+		Until(() => Active("Crumble").Count > 0, 1f);
+		MeteorMovement c = Active("Crumble")[0];
+		Transform pool = GameObject.Find("Crumble Pool").transform;
+		Assert.Same(pool, c.transform.parent);
+		Until(() => !c.gameObject.activeSelf, 5f);
+		Assert.Same(pool, c.transform.parent);
+		NoErrors();
+	}
+
 	[Fact]
 	public void ASceneMeteorFallsOutOfViewAndRespawnsAheadOfTheCamera () {
 		MeteorMovement m = null;
@@ -111,6 +132,21 @@ public class J29MeteorTests : GameTest {
 		Assert.True(GetStatic<float>(typeof(CameraManager), "shakeTimer") > 1.5f);
 		Assert.Single(NewSoundManager.instance.Lv5Sounds[0].oneShots);
 		Assert.True(Solid(m));
+		NoErrors();
+	}
+
+	// the crumbles of a hit on A, taken from their pool between two fixed steps of a 1/30 s frame, start before
+	// their own hits on A
+	[Fact]
+	public void TheCrumblesOfAHitComeFromThePoolAndHitAToo () {
+		MeteorMovement m = MeteorOnA(out Flight f);
+		m.crumbleTr = Meteor("Crumble").transform;
+		PoolManager.instance.CreatePool(m.crumbleTr, 10);
+		CharacterManager.Lv6Stage = CharacterManager.LV6STAGE.ENTER;
+		m.transform.position = f.a.position;
+		Host.Frames(2);
+		Assert.NotEmpty(Active("Crumble"));
+		Assert.True(NewSoundManager.instance.Lv5Sounds[0].oneShots.Count > 1);
 		NoErrors();
 	}
 

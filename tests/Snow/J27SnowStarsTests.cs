@@ -70,6 +70,22 @@ public class J27SnowStarsTests : GameTest {
 		NoErrors();
 	}
 
+	// a star that followed the pair, rose away and went back to its pool follows the pair again when taken again
+	[Fact]
+	public void AReusedRisingStarFollowsThePairAgain () {
+		GameObject prefab = null;
+		Flight f = Snow(fl => prefab = Host.Prefab(SnowStar("RisingStar")));
+		PoolManager.instance.CreatePool(prefab, 1);
+		for (int run = 0; run < 2; run++) {
+			SnowStarAI star = PoolManager.instance.ReuseObject(prefab, f.a.position + new Vector3(2f, 0f, -20f), Quaternion.identity).GetComponent<SnowStarAI>();
+			star.SetupRisingStar();
+			Host.Run(5f);
+			Assert.InRange(star.transform.position.z - f.a.position.z, -10f, 10f);
+			Until(() => !star.gameObject.activeSelf, 30f);
+		}
+		NoErrors();
+	}
+
 	// touched by A it charges for 1 s, then follows A, then B, boosting both while they are close, and rises to
 	// ignite its constellation star; a magic sound plays 0.5 s into the follow
 	[Theory]

@@ -77,17 +77,16 @@ public abstract class TitleTest : GameTest, IDisposable {
 		return go;
 	}
 
-	// a finger (the mouse) put down at x = 500, moved by dx at most perFrame px a frame, lifted (and kept up a frame)
+	// a finger put down at x = 500, moved by dx at most perFrame px a frame, lifted (and kept up a frame)
 	protected static void Drag (float dx, float perFrame = 5f) {
-		Host.SetMouse(new Vector3(500f, 300f, 0f));
-		Host.SetMouseButton(0, true);
+		Host.SetTouches(new Touch { position = new Vector2(500f, 300f) });
 		Host.Step();
 		int frames = (int)System.Math.Ceiling(System.Math.Abs(dx) / perFrame);
 		for (int i = 1; i <= frames; i++) {
-			Host.SetMouse(new Vector3(500f + dx * i / frames, 300f, 0f));
+			Host.SetTouches(new Touch { position = new Vector2(500f + dx * i / frames, 300f) });
 			Host.Step();
 		}
-		Host.SetMouseButton(0, false);
+		Host.SetTouches();
 		Host.Frames(2);
 	}
 }

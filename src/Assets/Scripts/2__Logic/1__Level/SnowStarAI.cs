@@ -32,6 +32,9 @@ public class SnowStarAI : PoolObject
 
     public override void OnObjectReuse()
     {
+        risingFollowTimer = 10;
+        savingTimer = 2;
+        liftMinimalTimer = 0;
         Start();
     }
 

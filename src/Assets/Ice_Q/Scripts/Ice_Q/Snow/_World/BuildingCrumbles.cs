@@ -37,11 +37,11 @@ public class BuildingCrumbles : MonoBehaviour
         {
             timer = createTime * Random.Range(1 - randomRangePercent, 1 + randomRangePercent);
             
-            Transform c = Instantiate(crumbleTr, 
+            Transform c = PoolManager.instance.ReuseObject(crumbleTr, 
                 myTr.position + new Vector3(
                     Random.Range(-createOffSet, createOffSet), 
                     0, 
-                    Random.Range(-createOffSet, createOffSet)), Quaternion.identity) as Transform;
+                    Random.Range(-createOffSet, createOffSet)), Quaternion.identity);
             MeteorMovement m = c.GetComponent<MeteorMovement>();
             m.autoRespawn = false;
         }
