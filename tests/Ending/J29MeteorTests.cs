@@ -31,6 +31,14 @@ public class J29MeteorTests : GameTest {
 		return gen;
 	}
 
+	// the scene's MeteorPoolInitialization, with the crumble and small prefabs given
+	static void Pools (GameObject crumble, GameObject small) {
+		MeteorPoolInitialization init = new GameObject("MeteorPools").AddComponent<MeteorPoolInitialization>();
+		Set(init, "crumblePrefab", crumble);
+		Set(init, "smallPrefab", small);
+		Set(init, "largePrefab", Meteor("Large"));
+	}
+
 	static List<MeteorMovement> Active (string name) {
 		return new List<MeteorMovement>(Object.FindObjectsOfType<MeteorMovement>()).FindAll(m => m.name.StartsWith(name));
 	}
@@ -41,11 +49,8 @@ public class J29MeteorTests : GameTest {
 	[Fact]
 	public void PoolsFillAndTheGeneratorDropsMeteorsAheadOfTheCameraThatFallAndGoBackToThePool () {
 		Flight f = Level6(fl => {
-			MeteorPoolInitialization init = new GameObject("MeteorPools").AddComponent<MeteorPoolInitialization>();
 			GameObject small = Meteor("Small");
-			Set(init, "crumblePrefab", Meteor("Crumble"));
-			Set(init, "smallPrefab", small);
-			Set(init, "largePrefab", Meteor("Large"));
+			Pools(Meteor("Crumble"), small);
 			Generator(small.transform, 2, 3f);
 		});
 		Host.Run(1f);
@@ -75,12 +80,9 @@ public class J29MeteorTests : GameTest {
 	[Fact]
 	public void ABuildingShedsCrumblesFromTheCrumblePoolThatGoBackToIt () {
 		Flight f = Level6(fl => {
-			MeteorPoolInitialization init = new GameObject("MeteorPools").AddComponent<MeteorPoolInitialization>();
 			GameObject crumble = Meteor("Crumble");
 			crumble.GetComponent<MeteorMovement>().fallingSpeedSet = 100f;
-			Set(init, "crumblePrefab", crumble);
-			Set(init, "smallPrefab", Meteor("Small"));
-			Set(init, "largePrefab", Meteor("Large"));
+			Pools(crumble, Meteor("Small"));
 			Obj("Building", new Vector3(60f, 0f, 8020f)).AddComponent<BuildingCrumbles>().crumbleTr = crumble.transform;
 		});
 		Until(() => Active("Crumble").Count > 0, 1f);
