@@ -33,7 +33,7 @@ public class ClearWhiteCloud : MonoBehaviour {
 			}
 		}
 		else if(brightness < standardBrightness){
-			brightness += standardBrightness/reappearingTime * Time.deltaTime;
+			brightness = Mathf.Min(brightness + standardBrightness/reappearingTime * Time.deltaTime, standardBrightness);
 		}
 
 		myRenderer.material.SetColor ("_TintColor", new Color(1, 1, 1, brightness));

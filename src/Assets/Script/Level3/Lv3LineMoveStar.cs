@@ -60,7 +60,7 @@ public class Lv3LineMoveStar : MonoBehaviour
             if (speed > 0)
 
             {
-                speed = speed - (Time.deltaTime * 30);
+                speed = Mathf.Max(speed - (Time.deltaTime * 30), 0);
 
             }
         }

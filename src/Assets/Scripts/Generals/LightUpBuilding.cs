@@ -125,6 +125,8 @@ public class LightUpBuilding : MonoBehaviour {
 			} else {
 				fadeAlphaMod = 0;
 			}
+		} else {
+			fadeAlphaMod = 1f;
 		}
 		
 		for(int i = 0; i < 3; i++){

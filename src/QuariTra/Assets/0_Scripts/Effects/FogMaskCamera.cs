@@ -10,6 +10,11 @@ public class FogMaskCamera : MonoBehaviour
 		material.SetTexture("_CameraMask", GetComponent<Camera>().targetTexture);
 	}
 
+	void OnDestroy ()
+	{
+		Destroy(GetComponent<Camera>().targetTexture);
+	}
+
 	void OnDrawGizmos()
 	{
 		Gizmos.color = Color.green;

@@ -39,7 +39,8 @@ public class LadderGenerator : MonoBehaviour
     }
     public void Clear()
     {
-        DestroyImmediate(emptyTr.gameObject);
+        if (emptyTr != null)
+            DestroyImmediate(emptyTr.gameObject);
     }
     void OnDrawGizmos()
     {

@@ -38,7 +38,7 @@ public class SpeedingStar : MonoBehaviour
         theta = Random.Range(0, Mathf.PI * 2);
         phi = Random.Range(0, Mathf.PI * 2);
         spTheta = Random.Range(0.5f, 2f) * 0.1f;
-        spPhi = Random.Range(-1, 1) * 0.2f;
+        spPhi = Random.Range(-1f, 1f) * 0.2f;
         stageVmark = GameObject.Find("StageIV-V").transform;
         enterSnowOffSet = 0;
         if (Random.Range(0, 100) < 30)
