@@ -393,7 +393,7 @@ public class FallenStarRecharge : MonoBehaviour {
             speedMax = speedMax_Rising;
             followingEndSpeedMod = direction_current.magnitude;
 
-            CharacterManager.HitForceEnd(a);
+            CharacterManager.HitForceEnd(b);
         }
         followingTimer -= Time.deltaTime;
     }

@@ -6,6 +6,22 @@ using Xunit;
 public class J36PrototypeTests : GameTest {
 
 	[Fact]
+	public void TheBlackFadeOfTheBoundaryClearsWhenBComesBackInside () {
+		PrototypeLayout p = PrototypeLayout.Build(new Vector3(0, 0, 0), new Vector3(300, 0, 0), l => {
+			FadeBoundary fade = new GameObject("FadeBoundary").AddComponent<FadeBoundary>();
+			fade.black = new Texture2D(1, 1);
+			fade.myPlayer = new[] { l.a, l.b };
+		});
+		Host.Step();
+		Assert.Equal(0.5f, GUI.color.a, 3);
+
+		p.b.position = new Vector3(10, 0, 0);
+		Host.Step();
+		Assert.Equal(0f, GUI.color.a);
+		NoErrors();
+	}
+
+	[Fact]
 	public void AnyKeyHidesTheTitlesDropsTheStarAndLoadsTheGameAfterTheBlackFade () {
 		GameStart start = null;
 		Renderer[] titles = new Renderer[3];

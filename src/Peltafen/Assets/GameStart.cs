@@ -27,6 +27,7 @@ public class GameStart : MonoBehaviour {
 
 	float alphaWhite;
 
+	bool keyDown;
 
 	void Start () {
 		GameBegin = false;
@@ -38,9 +39,13 @@ public class GameStart : MonoBehaviour {
 
 	}
 	
+	void Update () {
+		if (Input.anyKeyDown) keyDown = true;
+	}
+	
 	void FixedUpdate () {
 		Cursor.visible = false;
-		if (Input.anyKeyDown&&!GameBegin) {
+		if (keyDown&&!GameBegin) {
 
 			display2P = false;
 			starFont.label.fontSize = 40;

@@ -24,6 +24,8 @@ public class FadeBoundary : MonoBehaviour {
             else 
                 FadeBoundaryAlpha = 1;
         }
+        else
+            FadeBoundaryAlpha = 0;
         if (FadeBoundaryAlpha > 0.99f && myPlayer[0].position.x < 0)
             LeftOut = true;
         else if (FadeBoundaryAlpha > 0.99f && myPlayer[0].position.x > 0)

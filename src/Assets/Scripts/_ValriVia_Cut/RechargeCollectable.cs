@@ -103,8 +103,6 @@ public class RechargeCollectable : MonoBehaviour {
             {
                 tempSpeed += Time.deltaTime / 5.0f;
             }
-            transform.position += new Vector3(0, 0, tempSpeed);
-
             transform.Translate(Vector3.forward * tempSpeed * Time.deltaTime);
            
 
@@ -125,7 +123,7 @@ public class RechargeCollectable : MonoBehaviour {
         if ( donerising )
         {
             riseSpeed += Time.deltaTime / 10.0f;
-            transform.Translate(Vector3.forward * riseSpeed);
+            transform.Translate(Vector3.forward * riseSpeed * Time.deltaTime);
         }
 
 

@@ -388,7 +388,7 @@ public class FallingStarToSnow : MonoBehaviour {
             myState = STATE.RISING;
             speedMax = speedMax_Rising;
             followingEndSpeedMod = direction_current.magnitude;
-            CharacterManager.HitForceEnd(_1P);
+            CharacterManager.HitForceEnd(_2P);
         }
         followingTimer -= Time.deltaTime;
 

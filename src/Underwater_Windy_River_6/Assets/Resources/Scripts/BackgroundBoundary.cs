@@ -30,7 +30,7 @@ public class BackgroundBoundary : MonoBehaviour {
 		Xdiff = Mathf.Abs(centerPosition.x - transform.position.x);
 		if(Mountain==false){
 			if(Xdiff > followdistant){
-				if(centerPosition.x < 0){
+				if(centerPosition.x < transform.position.x){
 					transform.position = new Vector3(centerPosition.x + followdistant, transform.position.y,transform.position.z);
 				}else{
 					transform.position = new Vector3(centerPosition.x - followdistant, transform.position.y,transform.position.z);

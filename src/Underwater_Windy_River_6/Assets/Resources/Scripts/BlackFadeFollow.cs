@@ -22,6 +22,8 @@ public class BlackFadeFollow : MonoBehaviour {
 		myRdr.color = new Color (0,0,0, BlackFadeAlpha);
 		if(myXdiff > boundaryRange){
 			BlackFadeAlpha = (myXdiff - boundaryRange)/100;
+		}else{
+			BlackFadeAlpha = 0;
 		}
 	}
 }
