@@ -103,6 +103,8 @@ public class RechargeCollectable : MonoBehaviour {
             {
                 tempSpeed += Time.deltaTime / 5.0f;
             }
+            transform.position += new Vector3(0, 0, tempSpeed * Time.deltaTime);
+
             transform.Translate(Vector3.forward * tempSpeed * Time.deltaTime);
            
 
