@@ -373,7 +373,7 @@ public class ControlTest: MonoBehaviour {
 			
 			
 		} else if (myEndState == EndState.RISING) {
-			if (bUpSpeed < bUpSpeedMax_End) {
+			if (bUpSpeedMax < bUpSpeedMax_End) {
 				bUpSpeedMax += 1 * Time.deltaTime;
 			}
 			
@@ -491,7 +491,7 @@ public class ControlTest: MonoBehaviour {
 			
 			if (snowCheckTimer <= 0) {
 				inSnow = false;
-				snowCheckTime = 0;
+				snowCheckTimer = 0;
 			} else {
 				snowCheckTimer -= Time.deltaTime;
 			}

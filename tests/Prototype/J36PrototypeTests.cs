@@ -132,4 +132,50 @@ public class J36PrototypeTests : GameTest {
 		Host.Run(1.5f);
 		Assert.Equal(new[] { 0 }, Host.SceneLoads.ToArray());
 	}
+
+	// NewControl with B just below a floating checkpoint, which lifts B at its vertical cap (10 a second while A is not beside it)
+	static PrototypeLayout Lifted (float aX) {
+		return PrototypeLayout.Build(new Vector3(aX, 0, 75), new Vector3(0, 0, 75), l => {
+			l.Control<NewControl>();
+			FloatingCheckPoint checkPoint = Obj("FloatingCheckPoint", new Vector3(0, 0, 100)).AddComponent<FloatingCheckPoint>();
+			checkPoint.bTr = l.b;
+			Child(checkPoint.gameObject, "FloatingCloud", typeof(ParticleSystem));
+		});
+	}
+
+	[Fact]
+	public void NewControlLiftsBNoFasterThanItsCapWhenAIsFarToTheLeft () {
+		PrototypeLayout p = Lifted(-40f);
+		float z = p.b.position.z;
+		for (int i = 0; i < 90; i++) {
+			Host.Step();
+			Assert.True(p.b.position.z - z <= 10f / 30f + 0.001f, "B rose " + (p.b.position.z - z) * 30f + " a second");
+			z = p.b.position.z;
+		}
+		Assert.True(z > 85f);
+		NoErrors();
+	}
+
+	[Fact]
+	public void NewControlSlowsBInALaterSnowfallAsInTheFirst () {
+		// A keeps far to the right, B's rise shows the snow's slow-down
+		PrototypeLayout p = Lifted(80f);
+		Host.PressKey(KeyCode.RightArrow);
+		System.Func<float> slowest = () => {
+			float min = float.MaxValue;
+			for (int i = 0; i < 30; i++) {
+				float z = p.b.position.z;
+				Host.Step();
+				min = Mathf.Min(min, (p.b.position.z - z) * 30f);
+			}
+			return min;
+		};
+		Host.Run(1.5f);
+		NewControl.snowEffectInitial = true;
+		float first = slowest();
+		NewControl.snowEffectInitial = true;
+		float second = slowest();
+		Assert.True(first < 8f && second <= first, first + " then " + second);
+		NoErrors();
+	}
 }

@@ -120,7 +120,7 @@ public class Camera_3D : MonoBehaviour {
 			zPosTransition = constellationCheckpoint.maxZPos - upperBoundaryZmod;
 		}
 		
-		float zMid = midPos.z + cameraUpOffset;
+		float zMid = zPosTransition;
 		return new Vector3 (midPos.x, yPos, zMid);
 	}
 	

@@ -264,7 +264,7 @@ public class CharControlEnergy : MonoBehaviour
 
         else if (myEndState == EndState.RISING)
         {
-            if (bUpSpeed < bUpSpeedMax_End)
+            if (bUpSpeedMax < bUpSpeedMax_End)
                 bUpSpeedMax += 1 * Time.deltaTime; // The function for bUpSpeedMax Increment
 
             bSpeedMax = Mathf.Lerp(bSpeedMax, bSpeedMax_End, endbSpeedMaxLerpRate * Time.deltaTime);

@@ -249,7 +249,7 @@ public class CharControl_tutorial : MonoBehaviour {
 			}
 			
 		} else if (myEndState == EndState.RISING) {
-			if (bUpSpeed < bUpSpeedMax_End) {
+			if (bUpSpeedMax < bUpSpeedMax_End) {
 				bUpSpeedMax += 1f * Time.deltaTime;
 			}
 			bSpeedMax = Mathf.Lerp (bSpeedMax, bSpeedMax_End, endbSpeedMaxLerpRate*Time.deltaTime);
@@ -313,7 +313,7 @@ public class CharControl_tutorial : MonoBehaviour {
 		if (inSnow) {
 			if(snowCheckTimer <= 0){
 				inSnow = false;
-				snowCheckTime = 0;
+				snowCheckTimer = 0;
 			}else{
 				snowCheckTimer -= Time.deltaTime;
 			}

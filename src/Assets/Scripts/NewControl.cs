@@ -219,7 +219,7 @@ public class NewControl : MonoBehaviour {
 				myEndState = EndState.RISING;
 			}
 		} else if (myEndState == EndState.RISING) {
-			if (bUpSpeed < bUpSpeedMax_End) {
+			if (bUpSpeedMax < bUpSpeedMax_End) {
 				bUpSpeedMax += 1 * Time.deltaTime;
 			}
 			bSpeedMax = Mathf.Lerp(bSpeedMax, bSpeedMax_End, endbSpeedMaxLerpRate * Time.deltaTime);
@@ -291,7 +291,7 @@ public class NewControl : MonoBehaviour {
 		if (inSnow) {
 			if (snowCheckTimer <= 0) {
 				inSnow = false;
-				snowCheckTime = 0;
+				snowCheckTimer = 0;
 			} else {
 				snowCheckTimer -= Time.deltaTime;
 			}
@@ -424,8 +424,8 @@ public class NewControl : MonoBehaviour {
 		} else {
 			bUpSpeed -= bUpAc * Time.deltaTime;
 		}
-		if (xDiff < 5) {
-			bUpSpeedMax = bUpSpeedMax_v + 2*(5 - xDiff);
+		if (Mathf.Abs(xDiff) < 5) {
+			bUpSpeedMax = bUpSpeedMax_v + 2*(5 - Mathf.Abs(xDiff));
 		}
 
 		bUpSpeed = LimitValue(bUpSpeed, -bUpSpeedMax, bUpSpeedMax * currentSnowMod);

@@ -226,7 +226,7 @@ public class CharControl_Nov22Copy : MonoBehaviour {
 			}
 		}
 		else if (myEndState == EndState.RISING) {
-			 if( bUpSpeed < bUpSpeedMax_End) {
+			 if( bUpSpeedMax < bUpSpeedMax_End) {
 				bUpSpeedMax += 1f * Time.deltaTime;
 			}
 			bSpeedMax = Mathf.Lerp(bSpeedMax, bSpeedMax_End, endbSpeedMaxLerpRate * Time.deltaTime);
