@@ -389,7 +389,7 @@ public class CharControl_upanddown2 : MonoBehaviour
         }
         else if (myEndState == EndState.RISING)
         {
-            if (bUpSpeed < bUpSpeedMax_End)
+            if (bUpSpeedMax < bUpSpeedMax_End)
             {
                 bUpSpeedMax += 1f * Time.deltaTime;
             }
