@@ -48,7 +48,7 @@ public class SoundManager : MonoBehaviour {
 				}
 			}
 		}
-		if(myplayer1.position.z >1000)
+		if(myplayer1.position.z >1000 && GetComponent<AudioSource>().clip != night)
 		{
 			GetComponent<AudioSource>().clip = night;
 			GetComponent<AudioSource>().volume = 0.02f;

@@ -126,6 +126,60 @@ public class J33MusicAndSoundTests : GameTest {
 		Assert.Equal(sounds.Lv3BuildingLightUpSound.clip, sounds.GetComponent<AudioSource>().oneShots[0]);
 	}
 
+	// the older audioManager: in the rough zone each track hands over to the next once, after its clip
+	[Fact]
+	public void TheOldAudioManagerSwitchesToTheRoughTrackOnceAndKeepsIt () {
+		Transform a = null;
+		audioManager audio = null;
+		Host.Build(() => {
+			GameObject go = new GameObject("AudioManager", typeof(AudioSource));
+			foreach (string s in new[] { "Fly1", "Fly2", "Rough", "Rebirth", "Death" }) Sounds.Source(s, go.transform);
+			go.transform.Find("Fly2").GetComponent<AudioSource>().clip.length = 1f;
+			go.transform.Find("Rough").GetComponent<AudioSource>().clip.length = 5f;
+			audio = go.AddComponent<audioManager>();
+			audio.myplayer1 = a = Obj("Char1", new Vector3(0, 0, 100)).transform;
+			audio.myplayer2 = Obj("Char2", new Vector3(2, 0, 100)).transform;
+		});
+		Host.Step();
+		AudioSource fly1 = audio.transform.Find("Fly1").GetComponent<AudioSource>();
+		Assert.True(fly1.enabled);
+
+		// Fly1 fades for 5 s, Fly2 plays its 1 s clip, then Rough its 5 s clip
+		a.position = new Vector3(0, 0, 300);
+		Host.Run(6.5f);
+		for (float t = 0; t < 4f; t += 1f / 30f) {
+			Host.Step();
+			Assert.False(fly1.enabled);
+			Assert.False(audio.transform.Find("Fly2").GetComponent<AudioSource>().enabled);
+			Assert.True(audio.transform.Find("Rough").GetComponent<AudioSource>().enabled);
+		}
+		NoErrors();
+	}
+
+	// the older SoundManager: past 1000 the night music starts once and fades in to 0.2
+	[Fact]
+	public void TheOldSoundManagerFadesTheNightMusicInPast1000 () {
+		AudioSource source = null;
+		Host.Build(() => {
+			GameObject go = new GameObject("SoundManager");
+			source = go.AddComponent<AudioSource>();
+			SoundManager sounds = go.AddComponent<SoundManager>();
+			sounds.night = AudioClip.Create("night", 60f);
+			sounds.rain = AudioClip.Create("rain", 60f);
+			sounds.thunder = AudioClip.Create("thunder", 3f);
+			sounds.myplayer1 = Obj("Char1", new Vector3(0, 0, 1100)).transform;
+		});
+		Host.Step();
+		int plays = source.playCount;
+		Host.Run(2f);
+		Assert.Equal("night", source.clip.name);
+		Assert.Equal(plays, source.playCount);
+		Assert.InRange(source.volume, 0.1f, 0.2f);
+		Host.Run(3f);
+		Assert.Equal(0.2f, source.volume, 3);
+		NoErrors();
+	}
+
 	[Fact]
 	public void SoundAutoOffTurnsItsSourceOffOnceItStops () {
 		AudioSource source = null;

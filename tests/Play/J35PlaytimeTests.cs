@@ -26,7 +26,7 @@ public class J35PlaytimeTests : GameTest {
 		Play((CharacterManager.STAGE.PRE, 2f), (CharacterManager.STAGE.ATTEMPT, 1f), (CharacterManager.STAGE.III, 63f), (CharacterManager.STAGE.END, 1f));
 		Assert.Equal(67f, dataAnalyticRecorder.gameplayTime, 1);
 		Assert.Contains("Overall Gameplay Time = 1:7 ", GUI.labels);
-		Assert.Contains("pre = 0:2  atmp = 0:1  i = 0:0  ii = 0:0  iii = 1:3  iv = 0:0  v = 0:0  end = 0:1 ", GUI.labels);
+		Assert.Contains("pre = 0:2  atmp = 0:1  i = 0:0  ii = 0:0  iii = 1:3  iv = 0:0  v = 0:0  vi = 0:0  end = 0:1 ", GUI.labels);
 		Assert.False(File.Exists(Path.Combine(TimeData, "timeData.txt")));
 
 		recorder.SetActive(false);

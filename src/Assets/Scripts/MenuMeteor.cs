@@ -16,7 +16,6 @@ public class MenuMeteor : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		timer = Random.Range(0f,1f);
 		if(startTimer)
 		{
 			timer -= Time.deltaTime;
@@ -39,6 +38,7 @@ public class MenuMeteor : MonoBehaviour {
 			direction = Random.Range(-1f,1f);
 			startfall = false;
 			startTimer = true;
+			timer = Random.Range(0f,1f);
 		}
 
 	}

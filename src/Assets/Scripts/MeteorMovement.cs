@@ -234,6 +234,7 @@ public class MeteorMovement : StarMovement {
 				GetComponent<Collider>().enabled = true;
 			}
 			myTr.Find("ParticleTrail").GetComponent<ParticleSystem>().enableEmission = true;
+			broken = false;
 		}
 		
 		GetComponentInChildren<RandomSprite>().ReApearImediately();

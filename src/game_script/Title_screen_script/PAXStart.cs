@@ -37,6 +37,7 @@ public class PAXStart : MonoBehaviour {
 			if(!isActivated && Input.anyKey){
 				if(startInstantly){
 					LoadLevelTransition.LoadLevel(LevelIndex.MAIN_GAME);
+					return;
 				}
 
 				isActivated = true;

@@ -2836,7 +2836,7 @@ public class CharacterManager : MonoBehaviour {
 			{
 				if (TouchRight(i))
 				{
-					touchPosLeft = Input.GetTouch(i).position;
+					touchPosRight = Input.GetTouch(i).position;
 					return true;
 				}
 			}

@@ -50,11 +50,13 @@ public class AndroidPermissionCheck : MonoBehaviour
         }
         public void onRequestReadWriteFailed_DontAsk()
         {
-            AndroidPermissionCheck.requestPermissionsWriteAgainDontAsk();
+            if (isPhoto) AndroidPermissionCheck.requestPermissionsWriteAgainDontAskPhoto();
+            else AndroidPermissionCheck.requestPermissionsWriteAgainDontAsk();
         }
         public void onRequestReadWriteFailed()
         {
-            AndroidPermissionCheck.requestPermissionsWriteAgain();
+            if (isPhoto) AndroidPermissionCheck.requestPermissionsWriteAgainPhoto();
+            else AndroidPermissionCheck.requestPermissionsWriteAgain();
         }
     }
 

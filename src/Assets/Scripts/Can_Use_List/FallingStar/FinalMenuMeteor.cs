@@ -17,7 +17,7 @@ public class FinalMenuMeteor : MonoBehaviour {
         if (GameStart.GameBegin)
         {
 
-            if (fallspeed < 0.01f)
+            if (fallspeed > -0.01f)
             {
                 fallspeed += -0.0004f;
             }

@@ -17,6 +17,7 @@ public class audioManager : MonoBehaviour
 		private bool Calm;
 		private bool EnterSnow;
 		private bool EnterFinal;
+		private bool switching;
 		private Transform ObjFly1;
 		private Transform ObjFly2;
 		private Transform ObjRough;
@@ -67,11 +68,11 @@ public class audioManager : MonoBehaviour
 				if (!EnterSnow){
 					if (!Calm){
 							if (ObjFly1.GetComponent<AudioSource> ().enabled) {
-									StartCoroutine (MusicOver (ObjFly1, ObjFly2, 5f));
+									if (!switching) StartCoroutine (MusicOver (ObjFly1, ObjFly2, 5f));
 									ObjFly1.GetComponent<AudioSource> ().volume -= Time.deltaTime / 10;
-							} else if (ObjFly2.GetComponent<AudioSource> ().enabled) {
+							} else if (ObjFly2.GetComponent<AudioSource> ().enabled && !switching) {
 									StartCoroutine (MusicOver (ObjFly2, ObjRough, ObjFly2.GetComponent<AudioSource> ().clip.length));
-							} else if (ObjRough.GetComponent<AudioSource> ().enabled) {
+							} else if (ObjRough.GetComponent<AudioSource> ().enabled && !switching) {
 								StartCoroutine (MusicOver (ObjRough, ObjFly2, ObjRough.GetComponent<AudioSource> ().clip.length));
 							}
 					}
@@ -154,9 +155,11 @@ public class audioManager : MonoBehaviour
 
 		public IEnumerator MusicOver (Transform Clip1, Transform Clip2, float length)
 		{
+				switching = true;
 				yield return new WaitForSeconds(length);
 					Clip1.GetComponent<AudioSource>().enabled = false;
 					Clip2.GetComponent<AudioSource>().enabled = true;
+					switching = false;
 		}
 		public void startFly2 ()
 		{

@@ -362,7 +362,7 @@ public class GameController : MonoBehaviour
 	{
 		frameCount ++;
 		accumulatedTimeForFPSCount += Time.unscaledDeltaTime;
-		if (frameCount >= 9f) {
+		if (frameCount >= 10f) {
 			frameCount = 0f;
 			fps = Mathf.RoundToInt (10 / accumulatedTimeForFPSCount); 
 			FPSstring = 
