@@ -11,7 +11,7 @@ public class FallingStar : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
-        if (fallspeed < 0.01f)
+        if (fallspeed > -0.01f)
             fallspeed += -0.0005f;
         transform.position += new Vector3(0, 0, fallspeed);
     }
