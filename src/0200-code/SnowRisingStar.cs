@@ -273,6 +273,7 @@ public class SnowRisingStar : MonoBehaviour
 			SnowStationManager.StationEnergy+=1;
 			
 		}
+		direction_target = (myTopStationTarget.position-myTr.position)*0.5f;
 		Moving();
 	}
 	

@@ -151,6 +151,14 @@ public class SymbolActivateStar : MonoBehaviour {
                 State_Recharging();
                 break;
 
+            case STATE.FOLLOWING_1:
+                State_Following_1();
+                break;
+
+            case STATE.FOLLOWING_2:
+                State_Following_2();
+                break;
+
             case STATE.RISING:
                 Sate_Rising();
                 break;
@@ -199,7 +207,7 @@ public class SymbolActivateStar : MonoBehaviour {
             chargedPartycles[core_id].enableEmission = true;
         }
 
-        if (isFalling)
+        if (isFalling && myState == STATE.NONE)
         {
             if (playerTr[B].position.z > myTr.position.z - fallOutRange)
             {
@@ -242,6 +250,7 @@ public class SymbolActivateStar : MonoBehaviour {
             chargedPartycles[trail_id].enableEmission = true;
             chargedPartycles[spark_id].enableEmission = true;
             followingTimer = minFollowingTime;
+            followingEndSpeedMod = direction_current.magnitude;
         }
         else
         {
@@ -249,6 +258,30 @@ public class SymbolActivateStar : MonoBehaviour {
             rechargingTimer -= Time.deltaTime;
 
         }
+    }
+
+    void State_Following_1()
+    {
+        direction_target = playerTr[A].position - myTr.position;
+        Moving();
+        if (Vector3.Distance(myTr.position, playerTr[A].position) < catchUpRange && followingTimer <= 0)
+        {
+            myState = STATE.FOLLOWING_2;
+            followingTimer = minFollowingTime;
+        }
+        followingTimer -= Time.deltaTime;
+    }
+
+    void State_Following_2()
+    {
+        direction_target = playerTr[B].position - myTr.position;
+        Moving();
+        if (Vector3.Distance(myTr.position, playerTr[B].position) < catchUpRange && followingTimer <= 0)
+        {
+            myState = STATE.RISING;
+            followingEndSpeedMod = direction_current.magnitude;
+        }
+        followingTimer -= Time.deltaTime;
     }
 
     void Sate_Rising()
@@ -274,7 +307,7 @@ public class SymbolActivateStar : MonoBehaviour {
                 LightStar binarystar = destinationTr.GetComponent<LightStar>();
                 if (binarystar != null && binarystar.myState == LightStar.STATE.DARK)
                 {
-                    binarystar.myState = LightStar.STATE.DARK;
+                    binarystar.myState = LightStar.STATE.TO_FULL;
                     mySoundManager.PlayLv1Lv2Sounds(GetComponent<AudioSource>());
                 }
 

@@ -113,4 +113,24 @@ public class J25BlizzardTests : GameTest {
 		Assert.True(starLight.enabled && starLight.color.a > 0.2f);
 		NoErrors();
 	}
+
+	// a blowing wind pushes B sideways while the pair is in its range, and stops once they have left it
+	[Fact]
+	public void ABlowingWindStopsOnceThePairHasLeftIt () {
+		Transform a = null, b = null;
+		Host.Build(() => {
+			a = Obj("Char1", new Vector3(0f, 0f, 100f)).transform;
+			b = Obj("Char2", new Vector3(5f, 0f, 100f)).transform;
+			Obj("BlowingWind", new Vector3(0f, 0f, 100f)).AddComponent<BlowingWinds>();
+		});
+		Host.Run(1f);
+		Assert.True(b.position.x > 6f);
+		a.position += new Vector3(0f, 0f, 100f);
+		b.position += new Vector3(0f, 0f, 100f);
+		Host.Run(1f);
+		float x = b.position.x;
+		Host.Run(2f);
+		Assert.Equal(x, b.position.x);
+		NoErrors();
+	}
 }

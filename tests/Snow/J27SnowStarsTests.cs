@@ -5,6 +5,8 @@ using Xunit;
 // J27 Snow stars and chargeable stars: the generators take SnowStarAI stars from their pools; a rising star lifts
 // the pair, a falling star is saved by a star that comes within 15; InteractStar and FallingStarToSnow charge when
 // touched, follow A then B, boost both and ignite their constellation star, with a magic sound.
+// Their older kin: SnowRisingStar rises to the station, ActiveFallenStar is freed by its dark cloud,
+// and Level III's SymbolActivateStar follows or rises to its star.
 public class J27SnowStarsTests : GameTest {
 	static GameObject SnowStar (string name) {
 		GameObject star = new GameObject(name, typeof(SnowStarAI));
@@ -126,6 +128,108 @@ public class J27SnowStarsTests : GameTest {
 		Assert.False(star.Find("Core").GetComponent<ParticleSystem>().enableEmission);
 		Host.Run(5.1f);
 		Assert.True(star == null);
+		NoErrors();
+	}
+
+	// a rising snow star that took the pair along leaves B and turns to the station, where it is counted
+	[Fact]
+	public void ARisingSnowStarTurnsToTheStationAndIsCounted () {
+		Transform star = null;
+		Host.Build(() => {
+			Obj("Char1", new Vector3(0f, 0f, 100f));
+			Obj("Char2", new Vector3(20f, 0f, 100f));
+			Obj("StationTarget_Top", new Vector3(-200f, 0f, 400f));
+			Obj("StormStartMark", new Vector3(0f, 0f, 1e4f));
+			Obj("Lv4ToLv5Mark", new Vector3(0f, 0f, 1e4f));
+			star = Obj("RisingStar", new Vector3(0f, 0f, 90f)).transform;
+			star.gameObject.AddComponent<ParticleSystem>();
+			Child(star.gameObject, "RisingStarBackLight", typeof(SpriteRenderer));
+			star.gameObject.AddComponent<SnowRisingStar>();
+		});
+		CharacterManager.gameStage = CharacterManager.STAGE.V;
+		SnowRisingStar s = star.GetComponent<SnowRisingStar>();
+		Until(() => s.myState == SnowRisingStar.STATE.RISING, 10f);
+		Until(() => star == null, 20f);
+		Assert.Equal(1, SnowStationManager.StationEnergy);
+		NoErrors();
+	}
+
+	// a star held in a dark cloud: once the cloud stops, it follows B and rises away, and keeps rising
+	[Fact]
+	public void AStarFreedFromItsDarkCloudFollowsBAndKeepsRising () {
+		Transform a = null, b = null, star = null;
+		ParticleSystem cloud = null;
+		Host.Build(() => {
+			a = Obj("Char1", new Vector3(-20f, 0f, 100f)).transform;
+			b = Obj("Char2", new Vector3(0f, 0f, 100f)).transform;
+			cloud = Obj("DarkCloud", new Vector3(0f, 0f, 130f)).AddComponent<ParticleSystem>();
+			star = Obj("Star", new Vector3(0f, 0f, 130f)).transform;
+			star.gameObject.AddComponent<ParticleSystem>();
+			foreach (string c in new[] { "ShortTrail", "Spark", "Sphere_spark" }) Child(star.gameObject, c, typeof(ParticleSystem));
+			Child(star.gameObject, "Circle", typeof(MeshRenderer));
+			ActiveFallenStar s = star.gameObject.AddComponent<ActiveFallenStar>();
+			s.playerTr = new[] { a, b };
+			s.activedarkcloud = cloud.transform;
+		});
+		Func<string> state = () => Get<object>(star.GetComponent<ActiveFallenStar>(), "myState").ToString();
+		Host.Run(1f);
+		Assert.Equal("NONE", state());
+		cloud.enableEmission = false;
+		Until(() => state() == "RISING", 10f);
+		Host.Run(3f);
+		Assert.Equal("RISING", state());
+		Assert.True(star.position.z > b.position.z + 10f);
+		NoErrors();
+	}
+
+	// a Level III symbol star (SymbolActivateStar) as its prefab has it, touched by A at the flight layout
+	static SymbolActivateStar SymbolStar (Flight f, Transform destination) {
+		GameObject star = Obj("SymbolStar", f.a.position + new Vector3(0f, 0f, 3f));
+		star.AddComponent<ParticleSystem>();
+		star.AddComponent<AudioSource>();
+		foreach (string c in new[] { "ShortTrail", "Spark", "Sphere_spark", "Core" }) Child(star, c, typeof(ParticleSystem));
+		Child(star, "Circle", typeof(MeshRenderer));
+		SymbolActivateStar s = star.AddComponent<SymbolActivateStar>();
+		s.playerTr = new[] { f.a, f.b };
+		s.destinationTr = destination;
+		return s;
+	}
+
+	static readonly Vector3 PairA = new Vector3(0f, 0f, 100f), PairB = new Vector3(4f, 0f, 100f);
+
+	// left to follow, it charges, follows A, then B, and rises to ignite its star
+	[Fact]
+	public void ASymbolStarFollowsAThenBAndIgnitesItsStar () {
+		constellationPuzzleStar target = null;
+		SymbolActivateStar star = null;
+		Flight f = Flight.Build(PairA, PairB, fl => {
+			Sounds.Build();
+			target = Obj("Target", new Vector3(0f, 0f, 180f)).AddComponent<constellationPuzzleStar>();
+			star = SymbolStar(fl, target.transform);
+		});
+		bool followedB = false;
+		f.HoldUntil(PairA, PairB, () => { followedB |= star.myState == SymbolActivateStar.STATE.FOLLOWING_2; return target.isIgnited; }, 20f);
+		Assert.True(followedB);
+		NoErrors();
+	}
+
+	// sent straight up to a dark binary light star, it lights it, with one sound
+	[Fact]
+	public void ASymbolStarLightsTheDarkBinaryStarItRisesTo () {
+		NewSoundManager sound = null;
+		LightStar light = null;
+		Flight f = Flight.Build(PairA, PairB, fl => {
+			sound = Sounds.Build();
+			light = Levels12.Star("Binary", new Vector3(0f, 0f, 180f));
+			light.myState = LightStar.STATE.DARK;
+			SymbolStar(fl, light.transform).notFollow = true;
+		});
+		f.HoldUntil(PairA, PairB, () => light.myState != LightStar.STATE.DARK, 15f);
+		Assert.Equal(LightStar.STATE.TO_FULL, light.myState);
+		f.Hold(PairA, PairB, 2f);
+		int shots = 0;
+		foreach (AudioSource s in sound.Lv1Lv2Sounds) shots += s.oneShots.Count;
+		Assert.Equal(1, shots);
 		NoErrors();
 	}
 }

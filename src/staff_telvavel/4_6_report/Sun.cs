@@ -124,11 +124,14 @@ public class ActiveFallenStar : MonoBehaviour {
         UpBoost();
         Vibrant();
 
-        if (!activedarkcloud.GetComponent<ParticleSystem>().enableEmission)
+        if (tag != "FallenStar" && !activedarkcloud.GetComponent<ParticleSystem>().enableEmission)
         {
             tag = "FallenStar";
 
             myState = STATE.FOLLOWING_2;
+            chargedPartycles[shortTrail_id].enableEmission = true;
+            chargedPartycles[trail_id].enableEmission = true;
+            chargedPartycles[spark_id].enableEmission = true;
         }
 
     }
@@ -167,7 +170,7 @@ public class ActiveFallenStar : MonoBehaviour {
             chargedPartycles[sphere_spark_id].enableEmission = true;
             rechargingTimer = rechargingTime;
         }
-        if (isFalling)
+        if (isFalling && myState == STATE.NONE)
         {
             if (playerTr[player2].position.z > myTr.position.z - fallOutRange)
             {

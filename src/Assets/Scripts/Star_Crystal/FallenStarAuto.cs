@@ -221,7 +221,7 @@ public class FallenStarAuto : MonoBehaviour {
 			chargedPartycles [core_id].enableEmission = true;
 		}
 
-		if (isFalling) {
+		if (isFalling && myState == STATE.NONE) {
 			if(playerTr[b].position.z > myTr.position.z - fallOutRange){
 				myState = STATE.FALLING;
 			}
@@ -286,6 +286,7 @@ public class FallenStarAuto : MonoBehaviour {
 			chargedPartycles [trail_id].enableEmission = true;
 			chargedPartycles [spark_id].enableEmission = true;
 			followingTimer = minFollowingTime;//to make star followingabriantle first
+			followingEndSpeedMod = direction_current.magnitude;
 		} else {
 			brightness = startBrightness + (rechargingTime - rechargingTimer ) * (endBrightness - startBrightness) / rechargingTime;
 			rechargingTimer -= Time.deltaTime;

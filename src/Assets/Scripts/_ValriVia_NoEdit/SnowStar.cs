@@ -18,9 +18,9 @@ public class SnowStar : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
         if (myLine.transform.localScale.x >= 3.0f)
-            longer = !longer;
+            longer = false;
         else if (myLine.transform.localScale.x <= 0.5f)
-            longer = !longer;
+            longer = true;
         
         if (longer)
         {

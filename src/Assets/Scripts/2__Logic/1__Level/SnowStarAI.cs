@@ -98,7 +98,7 @@ public class SnowStarAI : PoolObject
         risingSpeed = Random.Range(6, 12);
         snowPillarTopZPos = GameObject.Find("SnowPillarTop").transform.position.z;
 
-        rotateRange *= Random.Range(0.9f,1.1f);
+        rotateRange = Random.Range(0.9f,1.1f);
         rotateCenterPos += Vector3.forward * Random.Range(-struggleHeightRange, struggleHeightRange);
 
         if (Random.Range(0, 100) < 50)
@@ -253,7 +253,10 @@ public class SnowStarAI : PoolObject
                 if (myTr.position.z > aTr.position.z + 300 - myTr.position.y && CharacterManager.gameStage == CharacterManager.STAGE.VI)
                 {
                     if(isSavedFromFalling)
+                    {
                         DisableSelf();
+                        break;
+                    }
                     if (myTr.position.y < -30)
                     {
                         if (Random.Range(0, 100) < 50)

@@ -222,7 +222,7 @@ public class FallingStarToSnow : MonoBehaviour {
         {
             ToRecharging();
         }
-        if (isFalling)
+        if (isFalling && myState == STATE.NONE)
         {
             if (playerTr[_2P].position.z > myTr.position.z - fallOutRange)
             {
@@ -309,6 +309,7 @@ public class FallingStarToSnow : MonoBehaviour {
             chargedPartycles[spark_id].enableEmission = true;
 
             followingTimer = minFollowingTime;
+            followingEndSpeedMod = direction_current.magnitude;
             Invoke("PlayAudio", magicSoundDelay);
         }
         else

@@ -220,7 +220,7 @@ public class InteractStar : MonoBehaviour {
             ToRecharging();
         }
         
-        if (isFalling)
+        if (isFalling && myState == STATE.NONE)
         {
             if (playerTr[_2P].position.z > myTr.position.z - fallOutRange)
             {
@@ -289,6 +289,7 @@ public class InteractStar : MonoBehaviour {
             chargedPartycles[trail_id].enableEmission = true;
             chargedPartycles[spark_id].enableEmission = true;
             followingTimer = minFollowingTime;
+            followingEndSpeedMod = direction_current.magnitude;
             Invoke("PlayMagicSound", 0.5f);
         }
         else

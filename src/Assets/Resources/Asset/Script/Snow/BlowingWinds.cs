@@ -28,7 +28,7 @@ public class BlowingWinds : MonoBehaviour {
         }
         else {
             if (blowingwindspeed > 0) {
-                blowingwindspeed -= Time.deltaTime * 15;
+                blowingwindspeed = Mathf.Max(blowingwindspeed - Time.deltaTime * 15, 0);
             }
         }
     }

@@ -115,6 +115,7 @@ public class NewSnowActivateStar : MonoBehaviour {
             if (SnowActivated)
             {
                 mystate = STATE.Lighting;
+                playLv4Sound = true;
                 if (transform.position.z > Circle3Mark)
                 {
                     SnowLevelCircleManager.Circle3Unlocked = true;

@@ -58,7 +58,7 @@ public class WindTrailMove : MonoBehaviour
         }
         else
         {
-            alpha -= Time.deltaTime;
+            alpha -= Time.deltaTime * alphaSp;
         }
 
 

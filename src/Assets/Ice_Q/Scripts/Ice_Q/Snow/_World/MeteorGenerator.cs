@@ -37,7 +37,7 @@ public class MeteorGenerator : MonoBehaviour {
     // Update is called once per frame
     void Update()
     {
-        if (cameraTr.position.z > myTr.position.z - myTr.localScale.z / 2f)
+        if (cameraTr.position.z > myTr.position.z - myTr.lossyScale.z / 2f)
         {
             if (cameraTr.position.z < myTr.position.z + myTr.lossyScale.z / 2f)
             {
