@@ -221,7 +221,7 @@ public class FallenStarRecharge : MonoBehaviour {
         }
 
         //Falling
-        if (isFalling)
+        if (isFalling && myState == STATE.NONE)
             if (playerTr[b].position.z > myTr.position.z - fallOutRange)
                 myState = STATE.FALLING;
     }
