@@ -208,4 +208,55 @@ public class J22SublevelsTests : Level3Test {
 		}
 		NoErrors();
 	}
+
+	// a symbol star (SymbolActivateStar) as its prefab has it, touched by A at the flight layout
+	static SymbolActivateStar SymbolStar (Flight f, Transform destination) {
+		GameObject star = Obj("SymbolStar", f.a.position + new Vector3(0f, 0f, 3f));
+		star.AddComponent<ParticleSystem>();
+		star.AddComponent<AudioSource>();
+		foreach (string c in new[] { "ShortTrail", "Spark", "Sphere_spark", "Core" }) Child(star, c, typeof(ParticleSystem));
+		Child(star, "Circle", typeof(MeshRenderer));
+		SymbolActivateStar s = star.AddComponent<SymbolActivateStar>();
+		s.playerTr = new[] { f.a, f.b };
+		s.destinationTr = destination;
+		return s;
+	}
+
+	static readonly Vector3 PairA = new Vector3(0f, 0f, 100f), PairB = new Vector3(4f, 0f, 100f);
+
+	// left to follow, it charges, follows A, then B, and rises to ignite its star
+	[Fact]
+	public void ASymbolStarFollowsAThenBAndIgnitesItsStar () {
+		constellationPuzzleStar target = null;
+		SymbolActivateStar star = null;
+		Flight f = Flight.Build(PairA, PairB, fl => {
+			Sounds.Build();
+			target = Obj("Target", new Vector3(0f, 0f, 180f)).AddComponent<constellationPuzzleStar>();
+			star = SymbolStar(fl, target.transform);
+		});
+		bool followedB = false;
+		f.HoldUntil(PairA, PairB, () => { followedB |= star.myState == SymbolActivateStar.STATE.FOLLOWING_2; return target.isIgnited; }, 20f);
+		Assert.True(followedB);
+		NoErrors();
+	}
+
+	// sent straight up to a dark binary light star, it lights it, with one sound
+	[Fact]
+	public void ASymbolStarLightsTheDarkBinaryStarItRisesTo () {
+		NewSoundManager sound = null;
+		LightStar light = null;
+		Flight f = Flight.Build(PairA, PairB, fl => {
+			sound = Sounds.Build();
+			light = Levels12.Star("Binary", new Vector3(0f, 0f, 180f));
+			light.myState = LightStar.STATE.DARK;
+			SymbolStar(fl, light.transform).notFollow = true;
+		});
+		f.HoldUntil(PairA, PairB, () => light.myState != LightStar.STATE.DARK, 15f);
+		Assert.Equal(LightStar.STATE.TO_FULL, light.myState);
+		f.Hold(PairA, PairB, 2f);
+		int shots = 0;
+		foreach (AudioSource s in sound.Lv1Lv2Sounds) shots += s.oneShots.Count;
+		Assert.Equal(1, shots);
+		NoErrors();
+	}
 }
