@@ -22,9 +22,9 @@ public class LightCircle : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		circleAlpha = 1 - Xdiff / 5.0f;
-
 		Xdiff = Mathf.Abs (playerTr [player1].position.x - playerTr [player2].position.x);
+
+		circleAlpha = 1 - Xdiff / 5.0f;
 
 		if (intoDarkCloud) {
 			if(Xdiff < CircleRange){
