@@ -194,4 +194,13 @@ public class J36PrototypeTests : GameTest {
 		Assert.True(first < 8f && second <= first, first + " then " + second);
 		NoErrors();
 	}
+
+	// CharControlEnergy's B, left alone beside A, drifts away from A as in the sibling controllers
+	[Fact]
+	public void CharControlEnergyKeepsBAwayFromANearby () {
+		PrototypeLayout p = PrototypeLayout.Build(new Vector3(0, 0, 0), new Vector3(3, 0, 0), l => l.Control<CharControlEnergy>());
+		Host.Run(1f);
+		Assert.True(p.b.position.x > 3f, "B went to " + p.b.position.x);
+		NoErrors();
+	}
 }

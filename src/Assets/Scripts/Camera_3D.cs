@@ -120,7 +120,7 @@ public class Camera_3D : MonoBehaviour {
 			zPosTransition = constellationCheckpoint.maxZPos - upperBoundaryZmod;
 		}
 		
-		float zMid = zPosTransition;
+		float zMid = Mathf.Min(midPos.z + cameraUpOffset, constellationCheckpoint.maxZPos - upperBoundaryZmod);
 		return new Vector3 (midPos.x, yPos, zMid);
 	}
 	

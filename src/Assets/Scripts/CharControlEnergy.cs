@@ -465,7 +465,7 @@ public class CharControlEnergy : MonoBehaviour
         /* bAc for Standard Movement */
         if (myEndState == EndState.NONE)
         {
-            bAc = 1 / (xDiff * Mathf.Abs(xDiff));
+            bAc = -1 / (xDiff * Mathf.Abs(xDiff));
         }
         else if (myEndState == EndState.ONGROUND)
         {
