@@ -312,6 +312,7 @@ public class FallenStarRecharge : MonoBehaviour {
             chargedPartycles[spark_id].enableEmission = true;
 
             followingTimer = minFollowingTime;
+            followingEndSpeedMod = direction_current.magnitude;
             Invoke("PlayAudio", magicSoundDelay);
         }
         else
