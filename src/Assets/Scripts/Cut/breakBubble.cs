@@ -35,8 +35,8 @@ public class breakBubble : MonoBehaviour {
 
         if (myRdr.enabled)
         {
-            if (Vector2.Distance(new Vector2(playerTr[0].position.x, playerTr[0].position.z), new Vector2(transform.position.x, transform.position.z)) < breakDist 
-              || Vector2.Distance(new Vector2(playerTr[1].position.x, playerTr[1].position.z), new Vector2(transform.position.x, transform.position.z)) < breakDist)
+            if (Vector2.Distance(new Vector2(playerTr[playerA].position.x, playerTr[playerA].position.z), new Vector2(transform.position.x, transform.position.z)) < breakDist 
+              || Vector2.Distance(new Vector2(playerTr[playerB].position.x, playerTr[playerB].position.z), new Vector2(transform.position.x, transform.position.z)) < breakDist)
             {
                 myPar.Play();
                 mySoundManager.PlaySnowBubbleSounds();

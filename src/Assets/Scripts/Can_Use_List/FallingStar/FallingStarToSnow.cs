@@ -241,7 +241,7 @@ public class FallingStarToSnow : MonoBehaviour {
                 {
                     if (!hasHitOnce)
                     {
-                        CharacterManager.HitStart(0);
+                        CharacterManager.HitStart(_1P);
                         hasHitOnce = true;
                         BecomeSnow();
                     }
@@ -253,7 +253,7 @@ public class FallingStarToSnow : MonoBehaviour {
                 {
                     if (!hasHitOnce)
                     {
-                        CharacterManager.HitStart(1);
+                        CharacterManager.HitStart(_2P);
                         hasHitOnce = true;
                         BecomeSnow();
                     }
