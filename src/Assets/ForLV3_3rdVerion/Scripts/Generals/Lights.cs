@@ -44,7 +44,7 @@ public class Lights : MonoBehaviour {
 		myTr = transform;
 		myRdr = myTr.GetComponent<SpriteRenderer>();
 		myColor = myRdr.color;
-		mySoundManager = mySoundManager = GameObject.Find("SoundManager").GetComponent<NewSoundManager>();
+		mySoundManager = GameObject.Find("SoundManager").GetComponent<NewSoundManager>();
 		phi = Random.Range(0f, 6f);
 	}
 	
