@@ -77,9 +77,7 @@ public class AsteroidsGenerator : MonoBehaviour
 
     float ContainerXPos(int i)
     {
-        float ret = myTr.position.x + (((0.5f + i) / COUNTAINER_COUNT) - 0.5f) * WIDTH;
-
-        return ret;
+        return myTr.position.x + (((0.5f + i) / COUNTAINER_COUNT) - 0.5f) * WIDTH;
     }
 
     // Update is called once per frame
