@@ -3,8 +3,8 @@ using UnityEngine;
 
 public class BackgroundBoundary : MonoBehaviour {
 	Transform[] playerTr = new Transform [2];				
-	readonly int a=(int)0;							// Player A, Player B 区分化
-	readonly int b=(int)1;							// Player A, Player B 区分化
+	readonly int a=0;							// Player A, Player B 区分化
+	readonly int b=1;							// Player A, Player B 区分化
 
 	public float followdistant   = 550;	
 	public float fadeheight      = 2300;

@@ -3,8 +3,8 @@ using UnityEngine;
 public class BlackMaskMove : MonoBehaviour {
 	public float blackMoveSpeed  =  2.0f;
 	public Transform[] playerTr = new Transform [2];				
-	readonly int a=(int)0;							// Player A, Player B 区分化
-	readonly int b=(int)1;							// Player A, Player B 区分化
+	readonly int a=0;							// Player A, Player B 区分化
+	readonly int b=1;							// Player A, Player B 区分化
 	public bool GateUnlocked;
 	// Use this for initialization
 	void Start () {

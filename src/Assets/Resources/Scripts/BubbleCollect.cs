@@ -3,8 +3,8 @@ using UnityEngine;
 
 public class BubbleCollect : MonoBehaviour { 
 	Transform[] playerTr = new Transform [2];				
-	readonly int a=(int)0;							// Player A, Player B 区分化
-	readonly int b=(int)1;							// Player A, Player B 区分化
+	readonly int a=0;							// Player A, Player B 区分化
+	readonly int b=1;							// Player A, Player B 区分化
 	float spinSpeed;
 	float PassbyTimer;
 	float spinRange;
@@ -25,11 +25,11 @@ public class BubbleCollect : MonoBehaviour {
 		}
 		if(Mathf.Abs(transform.position.z-playerTr[a].position.z) < spinRange && Mathf.Abs(transform.position.x-playerTr[a].position.x) < spinRange 
 				|| Mathf.Abs(transform.position.z-playerTr[b].position.z) < spinRange && Mathf.Abs(transform.position.x-playerTr[b].position.x) <spinRange){
-			if(CharacterManager.xSpeed[0] > 0 || CharacterManager.xSpeed[1] > 0){
+			if(CharacterManager.xSpeed[a] > 0 || CharacterManager.xSpeed[b] > 0){
 				if(spinSpeed < 40 && spinSpeed > -40){
 					spinSpeed = -80;
 				}
-			}else if(CharacterManager.xSpeed[0] < 0 || CharacterManager.xSpeed[1] < 0){
+			}else if(CharacterManager.xSpeed[a] < 0 || CharacterManager.xSpeed[b] < 0){
 				if(spinSpeed < 40 && spinSpeed > -40){
 					spinSpeed = 80;
 				}
