@@ -346,14 +346,14 @@ public class SymbolActivateStar : MonoBehaviour {
         
         
         direction_current = Vector3.Lerp(direction_current, direction_target, directionLerpRate * Time.deltaTime);
-        float direction_current_Sqrmag = direction_current.magnitude;
-        if (speed*direction_current_Sqrmag < speedMax)
+        float direction_current_mag = direction_current.magnitude;
+        if (speed*direction_current_mag < speedMax)
         {
             speed += acc * Time.deltaTime;
         }
-        else if (speed * direction_current_Sqrmag > speedMax)
+        else if (speed * direction_current_mag > speedMax)
         {
-            speed = speedMax / direction_current_Sqrmag;
+            speed = speedMax / direction_current_mag;
         }
 
         myTr.position += direction_current * speed * Time.deltaTime;
