@@ -24,22 +24,22 @@ public class StaticeMeteorContainer : MonoBehaviour {
 		meteorPos = new Vector3[meteorCount];
 		
 		for (int x =0; x < meteorCount; x++){
-			float random1;
-			float random2;
+			float offsetX;
+			float offsetZ;
 			if (isWorldWide){
-				random2 = Mathf.Pow(Random.Range(0.0f,1.0f),2) * HEIGHT/2;
+				offsetZ = Mathf.Pow(Random.Range(0.0f,1.0f),2) * HEIGHT/2;
 				if (Random.Range(0.0f,1.0f) < .5)
-					random2 = -random2;
-				random1 = Random.Range(-WIDTH/2,WIDTH/2);
+					offsetZ = -offsetZ;
+				offsetX = Random.Range(-WIDTH/2,WIDTH/2);
 			}
 			else {
-				float radius = Random.Range(0,2 * Mathf.PI);
+				float angle = Random.Range(0,2 * Mathf.PI);
 				
-				random1 = Random.Range(0,WIDTH* .5f) * Mathf.Sin(radius);  
-				random2 = Random.Range(0,HEIGHT * .5f) * Mathf.Cos(radius); 
+				offsetX = Random.Range(0,WIDTH* .5f) * Mathf.Sin(angle);  
+				offsetZ = Random.Range(0,HEIGHT * .5f) * Mathf.Cos(angle); 
 			}
 			
-			meteorPos[x] = new Vector3(myTr.position.x + random1,0,myTr.position.z + random2);
+			meteorPos[x] = new Vector3(myTr.position.x + offsetX,0,myTr.position.z + offsetZ);
 		}
 		
 		originPos = myTr.position;
