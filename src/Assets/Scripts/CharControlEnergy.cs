@@ -751,9 +751,9 @@ public class CharControlEnergy : MonoBehaviour
         /* Reverse Min and Max presented */
         if (min > max)
         {
-            float bal = min;
+            float temp = min;
             min = max;
-            max = bal;
+            max = temp;
         }
 
         /* Limit Value */

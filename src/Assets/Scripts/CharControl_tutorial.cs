@@ -347,9 +347,9 @@ public class CharControl_tutorial : MonoBehaviour {
 		
 		
 		//at 200 will be 0, max value is 1
-		float colorValue1 = (1f - dist*0.005f); //distance has great impact
-		colorValue1 *= 0.7f + 0.3f * Mathf.Sin (Time.time * 5); //sin add to distance
-		colorValue1 = LimitValue (colorValue1, 0.1f, 1f);
+		float alpha = (1f - dist*0.005f); //distance has great impact
+		alpha *= 0.7f + 0.3f * Mathf.Sin (Time.time * 5); //sin add to distance
+		alpha = LimitValue (alpha, 0.1f, 1f);
 
 		//check if isHit
 		if (isHit) {
@@ -367,8 +367,8 @@ public class CharControl_tutorial : MonoBehaviour {
 
 		
 		//combine all the checkings thoguh the values
-		Color starLightColor1 = new Color(colorValue, colorValue, colorValue, colorValue1*brightnessSnowMod*brightnessHitMod);
-		Color starLightColor1_control = new Color(colorValue, colorValue, colorValue, colorValue1*brightnessSnowMod*controlBrightnessMod);
+		Color starLightColor1 = new Color(colorValue, colorValue, colorValue, alpha*brightnessSnowMod*brightnessHitMod);
+		Color starLightColor1_control = new Color(colorValue, colorValue, colorValue, alpha*brightnessSnowMod*controlBrightnessMod);
 
 		if (myEndState == EndState.NONE) {
 			CircleRenderer [a].material.SetColor ("_TintColor", starLightColor1_control);
@@ -380,7 +380,7 @@ public class CharControl_tutorial : MonoBehaviour {
 		
 		//same thing for spark and short trail
 
-		float lightIntensityForTrail = colorValue1 * 0.5f;
+		float lightIntensityForTrail = alpha * 0.5f;
 		lightIntensityForTrail = LimitValue (lightIntensityForTrail, 0f, 1f);
 		
 		Color starLightColor2 = new Color(colorValue, colorValue, colorValue,lightIntensityForTrail*brightnessSnowMod*brightnessHitMod);

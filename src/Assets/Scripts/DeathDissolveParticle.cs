@@ -49,10 +49,10 @@ public class DeathDissolveParticle : MonoBehaviour
                     float angleOne = Random.Range(0f, Mathf.PI * 2);
                     float angleTwo = Random.Range(0f, Mathf.PI * 2);
 
-                    Vector3 tmp = new Vector3(Mathf.Sin(angleOne) * Mathf.Cos(angleTwo),
+                    Vector3 offset = new Vector3(Mathf.Sin(angleOne) * Mathf.Cos(angleTwo),
                         Mathf.Sin(angleOne) * Mathf.Sin(angleTwo),
                                             Mathf.Cos(angleOne)) * size;
-                    EmitEnergyFlow.Emit(myTr.position + tmp, bTr, 135, 1, 1f, 2f);
+                    EmitEnergyFlow.Emit(myTr.position + offset, bTr, 135, 1, 1f, 2f);
                 }
             }
         }

@@ -6,7 +6,7 @@ public class HintCollect : MonoBehaviour {
 	public Transform mylens;
 	public Transform starParent;
 	public Transform[] stars;
-	private Behaviour h;
+	private Behaviour halo;
 	private float slope;
 	private float refslope;
 	
@@ -16,7 +16,7 @@ public class HintCollect : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
-		h = transform.GetComponent("Halo") as Behaviour;
+		halo = transform.GetComponent("Halo") as Behaviour;
 		
 		stars = new Transform[starParent.childCount];
 		int i = 0;
@@ -109,7 +109,7 @@ public class HintCollect : MonoBehaviour {
 	int MinValue(Transform[] myArray)
 	{
 		float minDistance = 10000f;
-		int i2 = 0;
+		int nearestIndex = 0;
 		for(int i = 0;i<myArray.Length;i++)
 		{
 		if(myArray[i] == null)
@@ -117,10 +117,10 @@ public class HintCollect : MonoBehaviour {
 			if(Vector3.Distance(myArray[i].position,myplayer.position) < minDistance)
 			{
 				minDistance = Vector3.Distance(myArray[i].position,myplayer.position);
-				i2 = i;
+				nearestIndex = i;
 			}
 		}
-		return i2;
+		return nearestIndex;
 	}
 
 
