@@ -5,7 +5,7 @@ public class ListenerManager : MonoBehaviour {
 	public static bool musicPause;
 
 	static float volume = 1f;
-	bool wasPause = true; // an unpaused scene starts by clearing musicPause, as the write every frame did
+	bool wasPause = true; // an unpaused scene starts by clearing musicPause
 	
 	// Update is called once per frame
 	void Update () {

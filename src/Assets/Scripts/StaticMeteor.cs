@@ -60,7 +60,7 @@ public class StaticMeteor : PoolObject {
 				BreakMeteor();
 				CameraManager.Shake(1,1);
 				CharacterManager.DampenABrightness();
-				if (CharacterManager.upSpeed[0] > 0)	{
+				if (CharacterManager.upSpeed[a] > 0)	{
 					CharacterManager.PlayerSpeedReduce (-8);
 				}
 			}
