@@ -642,11 +642,11 @@ public class CharacterManager : MonoBehaviour {
 				break;
 
 			case STAGE.I:
-				if (bTr.position.z > stageMark [0].position.z)
+				if (bTr.position.z > stageMark [ItoII].position.z)
 					gameStage = STAGE.II;
 				break;
 			case STAGE.II:
-				if (bTr.position.z > stageMark [1].position.z)
+				if (bTr.position.z > stageMark [IItoIII].position.z)
 					gameStage = STAGE.III;
 				break;
 			case STAGE.III:
@@ -658,11 +658,11 @@ public class CharacterManager : MonoBehaviour {
 				}
 				break;
 			case STAGE.IV:
-				if (bTr.position.z > stageMark [3].position.z)
+				if (bTr.position.z > stageMark [IVtoV].position.z)
 					gameStage = STAGE.V;
 				break;
 			case STAGE.V:
-				if (bTr.position.z > stageMark [4].position.z)
+				if (bTr.position.z > stageMark [VtoVI].position.z)
 					gameStage = STAGE.VI;
 				break;
 			case STAGE.VI:
@@ -1086,7 +1086,7 @@ public class CharacterManager : MonoBehaviour {
 
 	}
 
-	public static void SetIntendedTarget(Transform targetTr, float maxtime, float speedMin = 20f, float stopRange= 1)
+	public static void SetIntendedTarget(Transform targetTr, float maxtime, float speedMin = AIspeedMinDefualt, float stopRange= AIreachRangeDefualt)
 	{
 		if(!twoPlayerMod)
 		{
@@ -1097,7 +1097,7 @@ public class CharacterManager : MonoBehaviour {
 			AIspeedMin = speedMin;
 		}
 	}
-	public static void SetIntendedTarget(Vector3 targetPos, float maxtime, float speedMin = 20f, float stopRange= 1)
+	public static void SetIntendedTarget(Vector3 targetPos, float maxtime, float speedMin = AIspeedMinDefualt, float stopRange= AIreachRangeDefualt)
 	{
 		if(!twoPlayerMod)
 		{
@@ -1543,7 +1543,7 @@ public class CharacterManager : MonoBehaviour {
 			
 	}
 
-	void NPCBoundarySpeedLerp(float left = -329f, float right = 373f)
+	void NPCBoundarySpeedLerp(float left = BOUNDARY_LEFT_DEFAULT, float right = BOUNDARY_RIGHT_DEFAULT)
 	{
 		if(bTr.position.x > right)
 			xSpeed[b]-=(bTr.position.x - right)*Time.deltaTime;
@@ -1866,7 +1866,7 @@ public class CharacterManager : MonoBehaviour {
 		case STAGE.ATTEMPT:
 		case STAGE.I:
 		case STAGE.II:
-			if(bTr.position.z<AIspeedMinDefualt) upDistSet = AIspeedMinDefualt;
+			if(bTr.position.z<20) upDistSet = 20;
 			else upDistSet = 10;
 			break;
 		case STAGE.III:
@@ -1881,7 +1881,7 @@ public class CharacterManager : MonoBehaviour {
 		case STAGE.VI:
 			if(Lv6Stage == LV6STAGE.REVIVE)
 			{
-				upDistSet = AIspeedMinDefualt;
+				upDistSet = 20;
 				upDist = upDistSet;
 			}
 			else
