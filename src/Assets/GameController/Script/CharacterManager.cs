@@ -490,10 +490,10 @@ public class CharacterManager : MonoBehaviour {
 		bTr = Utility.GetBTr();
 		a2Tr = GameObject.Find("Char1_2").transform;
 		b2Tr = GameObject.Find("Char2_2").transform;
-		charTr[0] = aTr;
-		charTr[1] = bTr;
-		charTr[2] = a2Tr;
-		charTr[3] = b2Tr;
+		charTr[a] = aTr;
+		charTr[b] = bTr;
+		charTr[a2] = a2Tr;
+		charTr[b2] = b2Tr;
 		#endregion
 
 		for(int i = 0; i < ringMeshRdrs.Length; i ++)
@@ -520,7 +520,7 @@ public class CharacterManager : MonoBehaviour {
 		#endregion
 
 		endLightenedRange = 0;
-		upSpeed[0] = -aFallSpeedMax;
+		upSpeed[a] = -aFallSpeedMax;
 		checkPointZPos = float.NegativeInfinity;
 		intentionTimer = new Timer(0f);
 		isInMyst = false;
@@ -1174,8 +1174,8 @@ public class CharacterManager : MonoBehaviour {
 	void P2GoLeftControl()
 	{
 		if (InputLeft2P()){
-				if(xSpeed[1] > 0)xSpeed[1] -= aDe * Time.deltaTime * xSpeedDeltaMod[b];
-				else xSpeed[1] -= aAc * Time.deltaTime * xSpeedDeltaMod[b];
+				if(xSpeed[b] > 0)xSpeed[b] -= aDe * Time.deltaTime * xSpeedDeltaMod[b];
+				else xSpeed[b] -= aAc * Time.deltaTime * xSpeedDeltaMod[b];
 				
 			}
 	}
@@ -1183,10 +1183,10 @@ public class CharacterManager : MonoBehaviour {
 	{
 		if (InputRight2P())
 		{
-			if (xSpeed[1] < 0)
-				xSpeed[1] += aDe * Time.deltaTime * xSpeedDeltaMod[b];
+			if (xSpeed[b] < 0)
+				xSpeed[b] += aDe * Time.deltaTime * xSpeedDeltaMod[b];
 			else
-				xSpeed[1] += aAc * Time.deltaTime * xSpeedDeltaMod[b];	
+				xSpeed[b] += aAc * Time.deltaTime * xSpeedDeltaMod[b];	
 		}
 	}
 
@@ -1321,22 +1321,22 @@ public class CharacterManager : MonoBehaviour {
 	{
 		if (xDist > PRE_B_APPROACH_DIST)
 		{
-			if (xDiff > 0 && xSpeed[1] < PRE_B_SPEED_MAX) 
+			if (xDiff > 0 && xSpeed[b] < PRE_B_SPEED_MAX) 
 			xSpeed [b] += Time.deltaTime * PRE_B_AC;
-			else if(xDiff < 0 && xSpeed[1] > -PRE_B_SPEED_MAX)
+			else if(xDiff < 0 && xSpeed[b] > -PRE_B_SPEED_MAX)
 			xSpeed [b] -= Time.deltaTime * PRE_B_AC;
 		} else if(xDiff>0)
 		{
 			if (bTr.position.x>50)
 			{
-				if(xSpeed[1] > -PRE_B_SPEED_RUN_MAX) xSpeed [b] -= Time.deltaTime * PRE_B_AC;
+				if(xSpeed[b] > -PRE_B_SPEED_RUN_MAX) xSpeed [b] -= Time.deltaTime * PRE_B_AC;
 			}
 			else Approach(ref xSpeed[b], 0f, PRE_B_AC);
 		} else if(xDiff<0)
 		{
 			if (bTr.position.x<-30)
 			{
-				if(xSpeed[1] < PRE_B_SPEED_RUN_MAX) xSpeed [b] += Time.deltaTime * PRE_B_AC;
+				if(xSpeed[b] < PRE_B_SPEED_RUN_MAX) xSpeed [b] += Time.deltaTime * PRE_B_AC;
 			}
 			else Approach(ref xSpeed[b], 0f, PRE_B_AC);
 		}
@@ -1572,7 +1572,7 @@ public class CharacterManager : MonoBehaviour {
 		EndUpSpeedManager ();
 		switch (endState) {
 		case EndState.PRE:
-			mirrorOldSp = xSpeed [1];
+			mirrorOldSp = xSpeed [b];
 			#region To get ending point
 			mirrorAxisX = (aTr.position.x + bTr.position.x) / 2f;
 			axisXDiffStart = mirrorAxisX - mirrorAxisXTarget;
@@ -1601,7 +1601,7 @@ public class CharacterManager : MonoBehaviour {
 			MirrorAxis ();
 			EndingP2Control();
 			EndSpeedAndDiffModManager ();
-			if (bTr.position.z >= TopPointTr.position.z - upSpeed [1] * Time.deltaTime) {
+			if (bTr.position.z >= TopPointTr.position.z - upSpeed [b] * Time.deltaTime) {
 				endState = EndState.LIGHTENED;
 				aTr.position = Vector3.Lerp (aTr.position, TopPointTr.position, 1f * Time.deltaTime);
 				bTr.position = Vector3.Lerp (bTr.position, TopPointTr.position, 1f * Time.deltaTime);
@@ -1614,8 +1614,8 @@ public class CharacterManager : MonoBehaviour {
 			bTr.position = Vector3.Lerp (bTr.position, TopPointTr.position, 1f * Time.deltaTime);
 			Utility.Approach(ref endZoomTimer, END_ZOOM_TIME, 1f);
 			endZoomProcessRatio = endZoomTimer / END_ZOOM_TIME;
-			upSpeed [1] = 0;
-			upSpeed [0] = 0;
+			upSpeed [b] = 0;
+			upSpeed [a] = 0;
 			if(endZoomProcessRatio == 1f){
 				if(endBackToTitleTimer.t > 0f) endBackToTitleTimer.t -=  Time.deltaTime;
 				else
@@ -1633,8 +1633,8 @@ public class CharacterManager : MonoBehaviour {
 			EndLightingRangeExpand ();
 			aTr.position = Vector3.Lerp (aTr.position, TopPointTr.position, 1f * Time.deltaTime);
 			bTr.position = Vector3.Lerp (bTr.position, TopPointTr.position, 1f * Time.deltaTime);
-			upSpeed [1] = 0;
-			upSpeed [0] = 0;
+			upSpeed [b] = 0;
+			upSpeed [a] = 0;
 			break;
 		}
 	}
@@ -1675,13 +1675,13 @@ public class CharacterManager : MonoBehaviour {
 			//v(t) = v0 - a*t, where a = v0^2 / (2d)
 			if (!endingSlowingDown) {
 				endingSlowingDown = true;
-				endingSlowingDownUpSpeedOrigin = upSpeed [1];
+				endingSlowingDownUpSpeedOrigin = upSpeed [b];
 			}
-			if (upSpeed [1] > 0) {
-				upSpeed [1] = endingSlowingDownUpSpeedOrigin - Mathf.Pow (endingSlowingDownUpSpeedOrigin, 2) / (2f * endingStartSlowRange) * endingSlowingDownTimer;
+			if (upSpeed [b] > 0) {
+				upSpeed [b] = endingSlowingDownUpSpeedOrigin - Mathf.Pow (endingSlowingDownUpSpeedOrigin, 2) / (2f * endingStartSlowRange) * endingSlowingDownTimer;
 				endingSlowingDownTimer += Time.deltaTime;
 			} else
-				upSpeed [1] = 0;
+				upSpeed [b] = 0;
 		}
 	}
 
@@ -1759,10 +1759,10 @@ public class CharacterManager : MonoBehaviour {
 		if (mirrorSwitchTimer.t > 0) {
 			mirrorSwitchTimer.t -= Time.deltaTime;
 			float procRatio = mirrorSwitchTimer.t / mirrorSwitchTimer.duration;
-			xSpeed [1] = mirrorOldSp * procRatio + (1 - procRatio) * -xSpeed [0];
+			xSpeed [b] = mirrorOldSp * procRatio + (1 - procRatio) * -xSpeed [a];
 		} else {
 			mirrorSwitchTimer.t = 0;
-			xSpeed [1] = -xSpeed [0];
+			xSpeed [b] = -xSpeed [a];
 		}
 		
 		Vector3 mirrorTargetPos = new Vector3 (2f * mirrorAxisX - aTr.position.x, bTr.position.y, bTr.position.z);
@@ -1791,13 +1791,13 @@ public class CharacterManager : MonoBehaviour {
 			if(isFromLv4)
 			{
 				if(fromLv4RisingDelay > 0 && !twoPlayerMod) fromLv4RisingDelay -= Time.deltaTime;
-				else if (upSpeed [1] > bUpSpeedMaxCurr && !twoPlayerMod)
+				else if (upSpeed [b] > bUpSpeedMaxCurr && !twoPlayerMod)
 				{
-					upSpeed [1] -= fromLv4SpeedDe * Time.deltaTime;
+					upSpeed [b] -= fromLv4SpeedDe * Time.deltaTime;
 				}
 				else 
 				{
-					SetIntendedTarget(bTr.position + new Vector3(xSpeed[1], 0, upSpeed[1]), savingMentorDelay,new Vector2(xSpeed[1], upSpeed[1]).magnitude, 1);
+					SetIntendedTarget(bTr.position + new Vector3(xSpeed[b], 0, upSpeed[b]), savingMentorDelay,new Vector2(xSpeed[b], upSpeed[b]).magnitude, 1);
 					loopSaveTimer = new Timer(savingMentorDelay);
 					isHit[0] = true;
 					Detach();
@@ -1805,33 +1805,33 @@ public class CharacterManager : MonoBehaviour {
 				}
 			}
 			else if(gameStage != STAGE.PRE && isHit[0] == false)
-				LimitValue(ref upSpeed [1], -bUpSpeedMax, bUpSpeedMaxCurr, 5);
+				LimitValue(ref upSpeed [b], -bUpSpeedMax, bUpSpeedMaxCurr, 5);
 		}
 	}
 	void NPCSpeedingVertical()
 	{
-		Approach (ref upSpeed [1], upSpeed [0] + speedingUpSpeedDifMax, upAc [0] * speedingbAcMod);
+		Approach (ref upSpeed [b], upSpeed [a] + speedingUpSpeedDifMax, upAc [a] * speedingbAcMod);
 		if (zDiff > 0)
 		{
 			float limit = speedingUpSpeedDifMax * (1 - zDist/speedingZdistMin);
-			LimitValue(ref upSpeed[1], upSpeed[0] - limit, upSpeed[0] + speedingUpSpeedDifMax);
+			LimitValue(ref upSpeed[b], upSpeed[a] - limit, upSpeed[a] + speedingUpSpeedDifMax);
 
 		}
 		else
 		{
 			float limit = speedingUpSpeedDifMax * (1 - zDist/speedingZdistMax);
-			LimitValue(ref upSpeed[1], upSpeed[0] - speedingUpSpeedDifMax, upSpeed[0] + limit);
+			LimitValue(ref upSpeed[b], upSpeed[a] - speedingUpSpeedDifMax, upSpeed[a] + limit);
 			
 		}
 	}
 	void NPCElevated()
 	{
 		if (Elevating())
-			upSpeed [1] += upAc [1] * Time.deltaTime;
+			upSpeed [b] += upAc [b] * Time.deltaTime;
 		else if(isHit[0])
-			Approach(ref upSpeed[1], upSpeed[0]+ zDiff * bSavingMentorDivingSpMod, upAc[1]);
+			Approach(ref upSpeed[b], upSpeed[a]+ zDiff * bSavingMentorDivingSpMod, upAc[b]);
 		else
-			upSpeed[1] -= upAc [1] * Time.deltaTime;
+			upSpeed[b] -= upAc [b] * Time.deltaTime;
 	}
 
 	void NPCJump()
@@ -1840,15 +1840,15 @@ public class CharacterManager : MonoBehaviour {
 			bTr.position = new Vector3 (bTr.position.x, bTr.position.y, 0);
 			if (gameStage == STAGE.PRE) {
 				if (NPCJumpCount < NPCJumpHighIndex) {
-					upSpeed [1] = jumpSpeed;
+					upSpeed [b] = jumpSpeed;
 					NPCJumpCount++;
 				} else {
 					NPCJumpCount = 0;
-					upSpeed [1] = jumpSpeed;
+					upSpeed [b] = jumpSpeed;
 					NPCJumpHighIndex = UnityEngine.Random.Range (2, 4);
 				}
 			} else
-				upSpeed [1] = jumpSpeed;
+				upSpeed [b] = jumpSpeed;
 
 			PoolManager.instance.ReuseObject(wavePrefab,new Vector3(bTr.position.x,0,-1.25f),wavePrefab.rotation);
 		}
@@ -2130,7 +2130,7 @@ public class CharacterManager : MonoBehaviour {
 		if(id > 1 || id < 0) Debug.LogWarning("HitInitiated id must be 0 or 1");
 		if (id == 0)
 		{
-			SetIntendedTarget(bTr.position + new Vector3(xSpeed[1], 0, upSpeed[1]), savingMentorDelay, new Vector2(xSpeed[1], upSpeed[1]).magnitude, 1);
+			SetIntendedTarget(bTr.position + new Vector3(xSpeed[b], 0, upSpeed[b]), savingMentorDelay, new Vector2(xSpeed[b], upSpeed[b]).magnitude, 1);
 			loopSaveTimer = new Timer(savingMentorDelay);
 		}
 		isHit [id] = true;
@@ -2163,7 +2163,7 @@ public class CharacterManager : MonoBehaviour {
 
 	void PlayerReviveHitSpeedManager()
 	{
-		Approach (ref playerReviveHitSpeed, 0f, upAc[0]);
+		Approach (ref playerReviveHitSpeed, 0f, upAc[a]);
 		aTr.Translate (Vector3.forward * playerReviveHitSpeed * Time.deltaTime);
 	}
 
@@ -2231,7 +2231,7 @@ public class CharacterManager : MonoBehaviour {
 
 	void MirrorColorSetUp ()
 	{
-		float alpha = trailPar [0].GetComponent<Renderer> ().material.GetColor ("_TintColor").a;
+		float alpha = trailPar [a].GetComponent<Renderer> ().material.GetColor ("_TintColor").a;
 		AdditiveAlpha (ref trailPar [a2], alpha * mirrorBrightnessMod);
 		AdditiveAlpha (ref trailPar [b2], alpha * mirrorBrightnessMod);
 
@@ -2242,9 +2242,9 @@ public class CharacterManager : MonoBehaviour {
 		{
 			ringMeshRdrs[a2].rdrs[i].material.SetColor("_TintColor", adjusted);
 		}
-		for(int i = 0; i < ringMeshRdrs[3].rdrs.Length; i++)
+		for(int i = 0; i < ringMeshRdrs[b2].rdrs.Length; i++)
 		{
-			ringMeshRdrs[3].rdrs[i].material.SetColor("_TintColor", adjusted);
+			ringMeshRdrs[b2].rdrs[i].material.SetColor("_TintColor", adjusted);
 		}
 	}
 
