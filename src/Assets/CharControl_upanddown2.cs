@@ -958,9 +958,9 @@ public class CharControl_upanddown2 : MonoBehaviour
     {
         if (min > max)
         {
-            float mid = min;
+            float temp = min;
             min = max;
-            max = mid;
+            max = temp;
         }
 
         if (val > max)

@@ -2167,10 +2167,10 @@ public class CharacterManager : MonoBehaviour {
 		aTr.Translate (Vector3.forward * playerReviveHitSpeed * Time.deltaTime);
 	}
 
-	public static void PlayerSpeedReduce(float a = -5f)
+	public static void PlayerSpeedReduce(float speed = -5f)
 	{
-		if(a > 0) a = -a; //in case it's plus
-		if (playerReviveHitSpeed > a)playerReviveHitSpeed = a;
+		if(speed > 0) speed = -speed; //in case it's plus
+		if (playerReviveHitSpeed > speed)playerReviveHitSpeed = speed;
 	}
 	
 	#region ExpressionManager
