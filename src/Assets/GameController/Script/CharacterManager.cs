@@ -2596,10 +2596,10 @@ public class CharacterManager : MonoBehaviour {
 		//+++make trailRdr copy ParSys
 		if(gameStage != STAGE.V && (gameStage != STAGE.III || !SubLevel3DiveIn.divingIn)) trailLifeMode = 1f;
 		else Utility.Approach(ref trailLifeMode, 0f, 1f);
-		trailRdr[0].time = currentTrailLife [0] * trailToParMod * trailLifeMode;
-		trailRdr[1].time = currentTrailLife [1] * trailToParMod * trailLifeMode;
-		if(showReflection){trailRdr[2].time = currentTrailLife [0] * trailToParMod * trailLifeMode;
-		trailRdr[3].time = currentTrailLife [1] * trailToParMod * trailLifeMode;}
+		trailRdr[a].time = currentTrailLife [a] * trailToParMod * trailLifeMode;
+		trailRdr[b].time = currentTrailLife [b] * trailToParMod * trailLifeMode;
+		if(showReflection){trailRdr[a2].time = currentTrailLife [a] * trailToParMod * trailLifeMode;
+		trailRdr[b2].time = currentTrailLife [b] * trailToParMod * trailLifeMode;}
 		//---make trailRdr copy ParSys
 	}
 
@@ -2625,13 +2625,13 @@ public class CharacterManager : MonoBehaviour {
 		#region lv5 testing_Snow stuff
 		if (gameStage == STAGE.V && !(SnowLevelManager.SnowBlizzardFinished))
 		{
-			trailPar[0].GetComponent<Renderer>().material = SnowMat;
-			trailPar[1].GetComponent<Renderer>().material = SnowMat;
+			trailPar[a].GetComponent<Renderer>().material = SnowMat;
+			trailPar[b].GetComponent<Renderer>().material = SnowMat;
 		}
 		else
 		{
-			trailPar[0].GetComponent<Renderer>().material = NormalMat;
-			trailPar[1].GetComponent<Renderer>().material = NormalMat;
+			trailPar[a].GetComponent<Renderer>().material = NormalMat;
+			trailPar[b].GetComponent<Renderer>().material = NormalMat;
 		}
 		#endregion
 	}
