@@ -4,7 +4,7 @@ public class CreditSceneManager : MonoBehaviour
 {
 	void Start()
 	{
-		Application.LoadLevelAdditive (6);
+		Application.LoadLevelAdditive (LevelIndex.ENDING);
 		GameController.isInGame = false;
 		Screen.sleepTimeout = SleepTimeout.NeverSleep;
         Time.timeScale = 1;

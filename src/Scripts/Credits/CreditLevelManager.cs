@@ -22,7 +22,7 @@ public class CreditLevelManager : MonoBehaviour
 			
 			if( delayloadtime <= 0 ){
 				
-				Application.LoadLevel(0);
+				Application.LoadLevel(LevelIndex.SPLASH_SCREEN);
 				
 			}
 

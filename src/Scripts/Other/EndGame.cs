@@ -24,7 +24,7 @@ public class EndGame : MonoBehaviour
        
         if (timer <= 0)
         {
-            Application.LoadLevel(0);
+            Application.LoadLevel(LevelIndex.SPLASH_SCREEN);
         }
 
     }

@@ -64,7 +64,7 @@ public class PAXStart : MonoBehaviour {
 	AsyncOperation load;
 	
 	IEnumerator LoadLevel(){
-		load = SceneManager.LoadSceneAsync(1, LoadSceneMode.Single);
+		load = SceneManager.LoadSceneAsync(LevelIndex.TITLE_SCREEN, LoadSceneMode.Single);
 		load.allowSceneActivation = false;
 		yield return load;
 	}
