@@ -17,7 +17,7 @@ public class LightStar : MonoBehaviour
   private Transform myTr;
   private int star = 0;
 
-  public LightStar.STATE myState;
+  public STATE myState;
   public Transform aTr;
   public Transform bTr;
   public Transform linePrefab;
@@ -365,7 +365,7 @@ public class LightStar : MonoBehaviour
       {
         if (SlowModManager.upSpModSet <= upSpModSet)
         {
-          SlowModManager.SetUpSpMod(2);
+          SlowModManager.SetUpSpMod(upSpModSet);
         }
       }
     }

@@ -124,7 +124,7 @@ public class TreeActiveStar : MonoBehaviour
 
     void Update()
     {
-        if (CharacterManager.gameStage != default(CharacterManager.STAGE))
+        if (CharacterManager.gameStage != CharacterManager.STAGE.PRE)
         {
             StateManger();
         }

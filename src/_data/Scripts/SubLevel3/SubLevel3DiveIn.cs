@@ -62,7 +62,7 @@ public class SubLevel3DiveIn : MonoBehaviour
 		{
 			//減速
 			Utility.Approach (ref diveSpeed, OriginaldiveSpeed, 10f);
-			Utility.LimitValue (ref diveSpeed, 0, 0.1f+diveDistance * diveMultiple - (base.transform.position.y - originalY));
+			Utility.LimitValue (ref diveSpeed, 0, 0.1f+diveDistance * diveMultiple - (transform.position.y - originalY));
 
 			myTr.position += new Vector3 (0, Time.deltaTime * diveSpeed, 0);
             divingIn = true;
