@@ -31,7 +31,6 @@ public class Lightened : MonoBehaviour {
 	}
 
 	float Dist(Vector3 a, Vector3 b){
-		float dist = Vector2.Distance (new Vector2 (a.x, a.z), new Vector2 (b.x, b.z));
-		return dist;
+		return Vector2.Distance (new Vector2 (a.x, a.z), new Vector2 (b.x, b.z));
 	}
 }

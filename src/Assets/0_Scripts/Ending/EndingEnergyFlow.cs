@@ -172,7 +172,6 @@ public class EndingEnergyFlow : MonoBehaviour {
 	
 	void Follow(){
 
-		Vector3 offSet = followCenterPos + offSetDir * offSetRadius;
-		myTr.position = offSet;
+		myTr.position = followCenterPos + offSetDir * offSetRadius;
 	}
 }
