@@ -863,9 +863,9 @@ public class ControlTest: MonoBehaviour {
 	float LimitValue (float val, float min, float max){
 		
 		if (min > max) {
-			float zMin = min;
+			float temp = min;
 			min = max;
-			max = zMin;
+			max = temp;
 		}
 		
 		if (val > max) {

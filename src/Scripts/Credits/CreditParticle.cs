@@ -41,13 +41,13 @@ public class CreditParticle : MonoBehaviour
 	public void SetGameParticle (ParticleSystem TargetSystem) {
 		ParticleSystem.Particle[] particles = new ParticleSystem.Particle[TargetSystem.particleCount+1];
 		
-		int num = TargetSystem.GetParticles(particles);
+		int numAlive = TargetSystem.GetParticles(particles);
 		
-		for (int i = 0; i < num; ++i)
+		for (int i = 0; i < numAlive; ++i)
 		{
 			particles[i].velocity = new Vector3(0, GameParticleSpeed, 0);
 		}
 		
-		TargetSystem.SetParticles(particles, num);
+		TargetSystem.SetParticles(particles, numAlive);
 	}
 }
