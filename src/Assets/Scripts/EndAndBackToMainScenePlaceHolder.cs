@@ -24,7 +24,7 @@ public class EndAndBackToMainScenePlaceHolder : MonoBehaviour {
 		if (isActivated) {
 			alphaFadeValue += Time.deltaTime / fadeTime;
 			if (alphaFadeValue > 2f) {
-				Application.LoadLevel (0);
+				Application.LoadLevel (LevelIndex.SPLASH_SCREEN);
 			}
 		}
 	}

@@ -118,7 +118,7 @@ public class Tutorial : MonoBehaviour {
 			
 			if(alphaFadeValue >= 1)
 		   {
-			Application.LoadLevel(2);
+			Application.LoadLevel(LevelIndex.MAIN_GAME);
 		    }
 		}
 	}

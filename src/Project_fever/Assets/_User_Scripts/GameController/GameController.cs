@@ -222,7 +222,7 @@ public class GameController : MonoBehaviour
 			
 			if(autoRestartTimer < -fadeOutTime)
 			{
-				Application.LoadLevel(0);
+				Application.LoadLevel(LevelIndex.SPLASH_SCREEN);
 				DemoEnds.AIDemoing = true;
 			}
 		}
