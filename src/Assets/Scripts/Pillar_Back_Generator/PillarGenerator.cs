@@ -60,7 +60,7 @@ public class PillarGenerator : MonoBehaviour
     }
     private GameObject InstantiateAndSetup()
     {
-        GameObject obj = Instantiate(prefab, myTr.position, Quaternion.identity);
+        GameObject obj = Instantiate(prefab, myTr.position, Quaternion.identity) as GameObject;
         obj.transform.parent = myTr;
         obj.transform.localScale = Vector3.one;
 
